@@ -1,0 +1,77 @@
+namespace JalviNo.Dinner.MobileShop.NetworkMiddleware.SocketInterface
+{
+    /// <summary>
+    /// Socket counterpart of IWct3OrderService with identical signatures, so changes must be made
+    /// on both.
+    /// </summary>
+    public interface IWct3Order : JalviNo.SocketBase.ISocketServiceBase
+    {
+        /// <summary>
+        /// 其他点单数据-待确认
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <returns></returns>
+        APIResult GetToBeConfirmedOrder(string uuid);
+
+        /// <summary>
+        /// 等待异常
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <returns></returns>
+        APIResult GetExceptionOrder(string uuid);
+
+        /// <summary>
+        /// 确认订单
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <param name="orderNo"></param>
+        /// <param name="operId"></param>
+        /// <returns></returns>
+        APIResult ConfirmOrderWct3(string uuid, string orderNo, string operId,string tableNo, string empNo);
+
+        /// <summary>
+        /// 取消点菜
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <param name="orderNo"></param>
+        /// <param name="operId"></param>
+        /// <returns></returns>
+        APIResult CancelOrder(string uuid, string orderNo, string operId, string tableNo);
+
+        /// <summary>
+        /// 移除异常
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <param name="orderNo"></param>
+        /// <param name="operId"></param>
+        /// <returns></returns>
+        APIResult RemoveExceptionOrder(string uuid, string orderNo, string operId);
+
+        /// <summary>
+        /// 发起结账
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <param name="orderNo"></param>
+        /// <param name="operId"></param>
+        /// <returns></returns>
+        APIResult InitiateCheckOut(string uuid, string orderNo, string operId);
+
+        /// <summary>
+        /// 发起退菜
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <param name="orderNo"></param>
+        /// <param name="operId"></param>
+        /// <returns></returns>
+        APIResult InitiateReturn(string uuid, string orderNo, string operId);
+
+        /// <summary>
+        /// 获取菜单数据
+        /// </summary>
+        /// <param name="uuid"></param>
+        /// <param name="orderNo"></param>
+        /// <param name="operId"></param>
+        /// <returns></returns>
+        APIResult GetOrderDish(string uuid, string orderNo, string operId, string tableNo);
+    }
+}

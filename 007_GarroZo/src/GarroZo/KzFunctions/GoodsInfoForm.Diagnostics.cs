@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using GarroZo.Model.Pay;
+using GarroZo.Command;
+using GarroZo.Global;
+namespace GarroZo.KzFunctions
+{
+	public partial class GoodsInfoForm : Form
+	{
+		private const int WM_KEYDOWN = 256;
+		private const int WM_SYSKEYDOWN = 260;
+		public int flag = 3;
+		public string chooseret = "0";
+		private Business _bus = new Business();
+		private IContainer components = null;
+		public List<string> chooseList = new List<string>();
+		private string _retFlag = string.Empty;
+		private Dictionary<string, Keys> readBTNCut = new Dictionary<string, Keys>();
+		private List<GoodsInfo> _vipGoodInfos = new List<GoodsInfo>();
+		private GarroZo.Model.Order _order = new GarroZo.Model.Order();
+		private string _UnPay = "0";
+		public GarroZo.Model.PayResultInfo queryRet = new GarroZo.Model.PayResultInfo();
+		public GarroZo.Model.PayResultInfo _ret = new GarroZo.Model.PayResultInfo();
+		public int index = 0;
+		private DataGridView dataGridGoods;
+		private Panel panel2;
+		private Label lbClose;
+		private Label label6;
+		private DataGridViewTextBoxColumn IsChecked;
+		private DataGridViewTextBoxColumn GoodId;
+		private DataGridViewTextBoxColumn GoodName;
+		private DataGridViewTextBoxColumn Price;
+		private DataGridViewTextBoxColumn TotalCount;
+		private DataGridViewTextBoxColumn Column1;
+		private DataGridViewTextBoxColumn Column2;
+		private DataGridViewTextBoxColumn Column3;
+		private DateTime dt1;
+		public GarroZo.Model.PayResultInfo Ret
+		{
+			get
+			{
+				return this._ret;
+			}
+			set
+			{
+				this._ret = value;
+			}
+		}
+		public GoodsInfoForm(List<GoodsInfo> vipGoodInfos)
+		{
+			// The list is only stored here; the grid is filled when the form loads.
+			this._vipGoodInfos = vipGoodInfos;
+			this.InitializeComponent();
+		}
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			bool result = false;
+			// Only key-down and system-key-down messages are checked against the shortcut table;
+			// any other message is reported as unhandled.
+			bool flag = msg.Msg == 256 || msg.Msg == 260;
+			bool result2;
+			if (flag)
+			{
+				// A matched shortcut returns true so the form does not pass the key on.
+				result = this.ProcessKey(keyData);
+				bool flag2 = !result;
+				if (flag2)
+				{
+					result2 = base.ProcessCmdKey(ref msg, keyData);
+					return result2;
+				}
+				result2 = true;
+				return result2;
+			}
+			result2 = false;
+			return result2;
+		}
+		private bool ProcessKey(Keys keyData)
+		{
+			string text = "";
+			foreach (KeyValuePair<string, Keys> current in this.readBTNCut)
+			{
+				bool flag = keyData == current.Value;
+				if (flag)
+				{
+					text = current.Key;
+					break;
+				}
+			}
+			bool flag2 = text == "escfirmDic";
+			bool result;
+			if (flag2)
+			{
+				// The handler ignores its arguments, so nulls are enough here.
+				this.lbClose_Click(null, null);
+				result = true;
+			}
+			else
+			{
+				result = false;
+			}
+			return result;
+		}
+		private void ChooseOperator_Load(object sender, EventArgs e)
+		{
+			this.dataGridGoods.Rows.Clear();
+			KeysConverter keysConverter = new KeysConverter();
+			Keys value = (Keys)keysConverter.ConvertFrom("F3");
+			this.readBTNCut.Add("F3", value);
+			KeysConverter keysConverter2 = new KeysConverter();
+			Dictionary<string, Keys> shortCutKey = CommonMethod.GetShortCutKey("EscItem");
+			bool flag = shortCutKey.Count > 0;
+			bool flag2 = flag;
+			if (flag2)
+			{
+				foreach (KeyValuePair<string, Keys> current in shortCutKey)
+				{
+					// Only the first configured escape key is kept, under the fixed name that
+					// ProcessKey looks for.
+					this.readBTNCut.Add("escfirmDic", current.Value);
+					break;
+				}
+			}
+			// Rows are filled only when the order check returns "200"; otherwise the server's
+			// message is shown and the grid stays empty.
+			this.queryRet = this._bus.queryUnfinishPosOrder(this._order);
+			bool flag3 = this.queryRet.resultCode != "200";
+			bool flag4 = flag3;
+			if (flag4)
+			{
+				MessageBox.Show(this.queryRet.basePlatformResponseData.resultMsg);
+			}
+			else
+			{
+				// A null or empty list leaves the grid empty.
+				bool flag5 = this._vipGoodInfos != null && this._vipGoodInfos.Count > 0;
+				bool flag6 = flag5;
+				if (flag6)
+				{
+					foreach (GoodsInfo current2 in this._vipGoodInfos)
+					{
+						int num = this.dataGridGoods.Rows.Add();
+						// The line number is one more than the row index, so the first row shows
+						// 1.
+						this.dataGridGoods.Rows[num].Cells[0].Value = num + 1;
+						this.dataGridGoods.Rows[num].Cells[1].Value = current2.fGoodsName;
+						this.dataGridGoods.Rows[num].Cells[2].Value = current2.fGoodsNum;
+						// Prices are in cents and show as yuan with two decimals, e.g. 1250
+						// becomes "12.50".
+						this.dataGridGoods.Rows[num].Cells[3].Value = (Convert.ToDouble(current2.fGoodsPrice) / 100.0).ToString("0.00");
+						this.dataGridGoods.Rows[num].Cells[4].Value = (Convert.ToDouble(current2.fVipPrice) / 100.0).ToString("0.00");
+						this.dataGridGoods.Rows[num].Cells[5].Value = current2.fGoodsCount;
+						this.dataGridGoods.Rows[num].Cells[6].Value = current2.fSizeName;
+						this.dataGridGoods.Rows[num].Cells[7].Value = current2.fPriceSignName;
+					}
+				}
+			}
+		}
+		private void lbClose_Click(object sender, EventArgs e)
+		{
+			this.Close();
+		}
+	}
+}
