@@ -11,7 +11,7 @@ namespace UMSOCXLib;
 [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl)]
 [Guid("E083E848-B477-4F16-BCD5-72D74BC1E2AF")]
 [ComSourceInterfaces("UMSOCXLib._DUmsocxEvents\0\0")]
-public class UmsocxClass : _DUmsocx, Umsocx, _DUmsocxEvents_Event
+public partial class UmsocxClass : _DUmsocx, Umsocx, _DUmsocxEvents_Event
 {
     /// <summary>
     /// Calls go through IDispatch by this id, so it must match the id in _DUmsocx.
@@ -32,7 +32,7 @@ public class UmsocxClass : _DUmsocx, Umsocx, _DUmsocxEvents_Event
 [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
 [Guid("5AF7F6CD-59BA-4C89-9644-7712C5BFACC8")]
-public interface _DUmsocx
+public partial interface _DUmsocx
 {
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime),
      DispId(3)]
