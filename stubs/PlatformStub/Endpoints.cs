@@ -411,7 +411,7 @@ namespace PlatformStub
             var tenders = Store.payments.Where(p => p.fOrderNumber == order.settlementNo)
                 .Select(p => new JObject { ["fCardCode"] = p.fCardCode ?? "", ["fPayType"] = p.fPayType, ["fPayName"] = p.fPayName, ["fFee"] = p.fFee, ["payFlag"] = "1" });
             return Ok(new JObject { ["code"] = "SUCCESS", ["fOrderNumber"] = order.settlementNo, ["list"] = new JArray() }, "支付成功",
-                new { zhaoling = change.ToString(), printer = "1", fPaySubInfoList = new JArray(tenders) });
+                new { zhaoling = change.ToString(), fPaySubInfoList = new JArray(tenders) });
         }
 
         // ---- verification of orders paid online, open orders ----
@@ -423,7 +423,7 @@ namespace PlatformStub
             return new JObject
             {
                 ["fOrderNum"] = o.fOrderNum, ["fThirdOrderNum"] = o.fThirdOrderNum ?? "", ["fShopCode"] = o.fShopCode,
-                ["fShopName"] = Store.Shop(o.fShopCode).fShopName, ["fCusName"] = m?.fCusName ?? "", ["fCusPhone"] = m?.fPhone ?? "",
+                ["fShopName"] = Store.ShopName(o.fShopCode), ["fCusName"] = m?.fCusName ?? "", ["fCusPhone"] = m?.fPhone ?? "",
                 ["fEvmetorPayId"] = o.settlementNo ?? "", ["fModifyTime"] = o.modifyTime ?? "", ["fPayer"] = first?.fPayName ?? "",
                 ["fFeeAll"] = o.status == "1" ? Store.Settled(o) : Store.OrderMoney(o),
             };
@@ -527,7 +527,7 @@ namespace PlatformStub
             if (m == null) return Fail("会员不存在");
             if (m.fState != 1) return Fail("会员已停用");
             var info = UserInfo(m);
-            info["fRegisterShopName"] = Store.Shop(m.fRegisterShop ?? "").fShopName ?? "";
+            info["fRegisterShopName"] = Store.ShopName(m.fRegisterShop);
             var open = Store.orders.LastOrDefault(o => o.fCusCode == m.fCusCode && o.fShopCode == shop && o.status != "1");
             return Ok(new JObject { ["userInfo"] = info, ["fOrderNumber"] = open?.fOrderNum ?? "" }, "登录成功");
         }

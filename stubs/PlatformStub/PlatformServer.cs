@@ -41,6 +41,16 @@ namespace PlatformStub
             _thread.Start();
         }
 
+        /// <summary>A port on 127.0.0.1 that is free now, for tests that start their own server.</summary>
+        public static int FreePort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         public void Stop()
         {
             if (_listener == null) return;

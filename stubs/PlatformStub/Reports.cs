@@ -108,7 +108,7 @@ namespace PlatformStub
             var bean = new JObject
             {
                 ["fCardCode"] = card.fCardCode, ["fCusCode"] = card.fCusCode ?? "", ["fCusPhone"] = m?.fPhone ?? "", ["fCusName"] = m?.fCusName ?? "",
-                ["fShopName"] = Store.Shop(card.fShopCode ?? "").fShopName ?? "", ["fShopUserCode"] = card.fShopUserCode ?? "",
+                ["fShopName"] = Store.ShopName(card.fShopCode), ["fShopUserCode"] = card.fShopUserCode ?? "",
                 ["fShopUserName"] = card.fShopUserName ?? "", ["fTicketName"] = card.fTicketName ?? "", ["fPackageType"] = card.fPackageType,
                 ["fPrice"] = card.fPrice, ["fIntegral"] = card.fIntegral, ["fOldee"] = card.fOldee, ["fee"] = card.fee,
                 ["fMainId"] = card.fMainId ?? "", ["fOrderNum"] = card.fOrderNum ?? "", ["fPackageCode"] = card.fPackageCode ?? "",

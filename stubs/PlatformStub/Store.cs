@@ -279,6 +279,11 @@ namespace PlatformStub
             return shop;
         }
 
+        public string ShopName(string code)
+        {
+            return shops.Find(s => s.shopUniqueId == code)?.fShopName ?? code ?? "";
+        }
+
         /// <summary>A member by code, phone or card number.</summary>
         public Member FindMember(string id)
         {
