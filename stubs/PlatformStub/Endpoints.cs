@@ -249,14 +249,14 @@ namespace PlatformStub
             }, owner);
         }
 
-        /// <summary>What a member can pay with: stored value (1), points (3), free coupons and packages, and those this order holds.</summary>
+        /// <summary>What a member can pay with: stored value (1), points (3), free coupons and packages, and those this order (with no order: any order) holds.</summary>
         JArray MemberArray(Member m, Order order)
         {
             var list = new JArray();
             if (m == null) return list;
             list.Add(MemberFields(new JObject { ["fTicketCode"] = "1", ["fTicketName"] = "账户余额", ["payType"] = "1", ["fee"] = m.balance.ToString(), ["fuserFlag"] = "0" }, m));
             list.Add(MemberFields(new JObject { ["fTicketCode"] = "3", ["fTicketName"] = "积分", ["payType"] = "3", ["fee"] = m.points.ToString(), ["fuserFlag"] = "0" }, m));
-            foreach (var c in Store.coupons.Where(c => c.fCusCode == m.fCusCode && (c.state == "0" || (c.state == "1" && order != null && c.orderNum == order.fOrderNum))))
+            foreach (var c in Store.coupons.Where(c => c.fCusCode == m.fCusCode && (c.state == "0" || (c.state == "1" && (order == null || c.orderNum == order.fOrderNum)))))
                 list.Add(CouponItem(c, m, order));
             return list;
         }
