@@ -94,13 +94,12 @@ namespace PlatformStub
             {
                 case "1": break;
                 case "5": order.discount = 1m; break;
-                case "6": extra["fMinDiscount"] = shop.minDiscount; break;
+                case "6": extra["fMinDiscount"] = (shop.minDiscount * 10m).ToString("0.#", CultureInfo.InvariantCulture); break;
                 case "7":
                     if (!shop.allowDiscount) return Fail("门店未开启整单折扣");
-                    decimal rate;
-                    if (!decimal.TryParse(S(body, "fPosDiscount"), NumberStyles.Any, CultureInfo.InvariantCulture, out rate)) return Fail("折扣无效");
-                    if (rate > 1m && rate <= 10m) rate /= 10m;
-                    else if (rate > 10m && rate <= 100m) rate /= 100m;
+                    decimal zhe;
+                    if (!decimal.TryParse(S(body, "fPosDiscount"), NumberStyles.Any, CultureInfo.InvariantCulture, out zhe)) return Fail("折扣无效");
+                    decimal rate = zhe / 10m;
                     if (rate <= 0m || rate > 1m || rate < shop.minDiscount)
                         return Fail("折扣超出范围,最低" + (shop.minDiscount * 10m).ToString("0.#", CultureInfo.InvariantCulture) + "折");
                     order.discount = rate;
