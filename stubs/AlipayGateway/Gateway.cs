@@ -105,17 +105,25 @@ namespace AlipayGateway
 
         void Serve(HttpListenerContext ctx)
         {
-            string body;
-            using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-            var form = System.Web.HttpUtility.ParseQueryString(body, Encoding.UTF8);
-            var parameters = form.AllKeys.Where(k => k != null).ToDictionary(k => k, k => form[k]);
-            string answer;
-            lock (Store) answer = Handle(parameters);
-            var data = Encoding.UTF8.GetBytes(answer);
-            ctx.Response.ContentType = "text/html;charset=utf-8";
-            ctx.Response.ContentLength64 = data.Length;
-            ctx.Response.OutputStream.Write(data, 0, data.Length);
-            ctx.Response.OutputStream.Close();
+            // A worker thread must not let an exception out: it would end the whole process.
+            try
+            {
+                string body;
+                using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
+                var form = System.Web.HttpUtility.ParseQueryString(body, Encoding.UTF8);
+                var parameters = form.AllKeys.Where(k => k != null).ToDictionary(k => k, k => form[k]);
+                string answer;
+                lock (Store) answer = Handle(parameters);
+                var data = Encoding.UTF8.GetBytes(answer);
+                ctx.Response.ContentType = "text/html;charset=utf-8";
+                ctx.Response.ContentLength64 = data.Length;
+                ctx.Response.OutputStream.Write(data, 0, data.Length);
+                ctx.Response.OutputStream.Close();
+            }
+            catch (Exception)
+            {
+                try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch (Exception) { }
+            }
         }
 
         /// <summary>The gateway's answer to one request: {"&lt;method&gt;_response": {...}}.</summary>

@@ -101,8 +101,13 @@ namespace PlatformStub
             }
             catch (Exception ex)
             {
-                ctx.Response.StatusCode = 500;
-                Reply(ctx, "text/plain;charset=UTF-8", Encoding.UTF8.GetBytes(ex.Message));
+                // A worker thread must not let an exception out: it would end the whole process.
+                try
+                {
+                    ctx.Response.StatusCode = 500;
+                    Reply(ctx, "text/plain;charset=UTF-8", Encoding.UTF8.GetBytes(ex.Message));
+                }
+                catch (Exception) { }
             }
         }
 
