@@ -405,11 +405,11 @@ namespace PlatformStub
         }
 
         /// <summary>The PayResultInfo of a settled order: its tenders, the change and the settlement number.</summary>
-        string Settled(Order order, long change)
+        string Settled(Order order, long change, string msg = "支付成功")
         {
             var tenders = Store.payments.Where(p => p.fOrderNumber == order.settlementNo)
                 .Select(p => new JObject { ["fCardCode"] = p.fCardCode ?? "", ["fPayType"] = p.fPayType, ["fPayName"] = p.fPayName, ["fFee"] = p.fFee, ["payFlag"] = "1" });
-            return Ok(new JObject { ["code"] = "SUCCESS", ["fOrderNumber"] = order.settlementNo, ["list"] = new JArray() }, "支付成功",
+            return Ok(new JObject { ["code"] = "SUCCESS", ["fOrderNumber"] = order.settlementNo, ["list"] = new JArray() }, msg,
                 new { zhaoling = change.ToString(), fPaySubInfoList = new JArray(tenders) });
         }
 
@@ -447,7 +447,7 @@ namespace PlatformStub
             if (order.verified) return Fail("订单已核销");
             order.verified = true;
             Changed();
-            return Settled(order, 0);
+            return Settled(order, 0, "核销成功");
         }
 
         /// <summary>Orders not paid yet, of the shop named in the body or header (all shops when none is).</summary>
