@@ -390,7 +390,7 @@ namespace EVMETOR.XSK.Setup
                 SILogger.WriteLog("开始进行解压客户端...");
                 // Entry names are read as GB2312 so that Chinese file names in the packages come
                 // out correctly.
-                using (ZipFile zipFile1 = ZipFile.Read(package, Encoding.GetEncoding("gb2312")))
+                using (ZipFile zipFile1 = ZipFile.Read(package, new ReadOptions { Encoding = Encoding.GetEncoding("gb2312") }))
                 {
                     zipFile1.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(ZipFile_ExtractProgress);
                     zipFile1.ExtractAll(SetupConfig.HostInstallLocation, ExtractExistingFileAction.OverwriteSilently);
@@ -399,7 +399,7 @@ namespace EVMETOR.XSK.Setup
                     // A second full copy of the client package goes under CommonApplicationData,
                     // separate from the install folder.
                     String webPackage = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "evmetor", "xsk", "uninstall");
-                    using (ZipFile zipFile2 = ZipFile.Read(package, Encoding.GetEncoding("gb2312")))
+                    using (ZipFile zipFile2 = ZipFile.Read(package, new ReadOptions { Encoding = Encoding.GetEncoding("gb2312") }))
                     {
                         zipFile2.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(ZipFile_ExtractProgress);
                         zipFile2.ExtractAll(webPackage, ExtractExistingFileAction.OverwriteSilently);
@@ -428,7 +428,7 @@ namespace EVMETOR.XSK.Setup
             {
                 SILogger.WriteLog("开始进行解压...");
                 String pgDirPath = SetupConfig.GetPgSQLDirectory();
-                using (ZipFile zipFile3 = ZipFile.Read(package, Encoding.GetEncoding("gb2312")))
+                using (ZipFile zipFile3 = ZipFile.Read(package, new ReadOptions { Encoding = Encoding.GetEncoding("gb2312") }))
                 {
                     zipFile3.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zipFileLock_ExtractProgress);
                     zipFile3.ExtractAll(pgDirPath, ExtractExistingFileAction.OverwriteSilently);
@@ -453,7 +453,7 @@ namespace EVMETOR.XSK.Setup
             {
                 String dirPath = SetupConfig.GetMakeOutDirectory();
                 SILogger.WriteLog("开始进行解压...");
-                using (ZipFile zipFile4 = ZipFile.Read(package, Encoding.GetEncoding("gb2312")))
+                using (ZipFile zipFile4 = ZipFile.Read(package, new ReadOptions { Encoding = Encoding.GetEncoding("gb2312") }))
                 {
                     // Shares the 30–40 band with the database package. When both are installed,
                     // the bar moves back to 30 for this one.
