@@ -1,0 +1,86 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
+using EVMETOR.XSK.Setup;
+using Microsoft.Win32;
+
+namespace Till.Tests.P002
+{
+    /// <summary>
+    /// Test helper, run by SetupTests with mono from the folder that holds Setup.exe and its
+    /// payload, since Setup finds the payload next to the started exe. It runs Setup's
+    /// Program.Main with the same arguments ("-u {guid}" or none) and clicks the wizard through
+    /// like a person: page one (type, 出品程序), page two (folder), then Finish, after printing
+    /// the registry values the tests check. Arguments after Main's own: type radio, MakeOut,
+    /// folder, and "rollback", which starts the rollback without the error's message box.
+    /// </summary>
+    static class SetupDriver
+    {
+        static string[] _args;
+        static int _step;
+
+        static void Main(string[] args)
+        {
+            _args = args;
+            Application.Idle += StartTimer;
+            string[] mainArgs = args[0] == "-u" ? new[] { args[0], args[1] } : new string[0];
+            typeof(FrmInstall).Assembly.EntryPoint.Invoke(null, new object[] { mainArgs });
+        }
+
+        static void StartTimer(object sender, EventArgs e)
+        {
+            Application.Idle -= StartTimer;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += Drive;
+            timer.Start();
+        }
+
+        static T Get<T>(Form form, string field)
+        {
+            return (T)typeof(FrmInstall).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        static void Drive(object sender, EventArgs e)
+        {
+            if (Application.OpenForms.Count == 0 || !Application.OpenForms[0].Visible)
+            {
+                return;
+            }
+            Form form = Application.OpenForms[0];
+            if (_step == 0 && _args[0] == "install")
+            {
+                Get<RadioButton>(form, _args[1]).Checked = true;
+                Get<CheckBox>(form, "chkCP").Checked = bool.Parse(_args[2]);
+                Get<Button>(form, "btnNextOne").PerformClick();
+                Get<TextBox>(form, "txtPath").Text = _args[3];
+                if (_args.Length > 4)
+                {
+                    var install = Get<BackgroundWorker>(form, "bgwInstall");
+                    install.RunWorkerCompleted -= (RunWorkerCompletedEventHandler)Delegate.CreateDelegate(
+                        typeof(RunWorkerCompletedEventHandler), form, "bgwInstall_RunWorkerCompleted");
+                    install.RunWorkerCompleted += (s, a) => Get<BackgroundWorker>(form, "bgwRollback").RunWorkerAsync();
+                }
+                Get<Button>(form, "btnNextTwo").PerformClick();
+            }
+            _step++;
+            Button finish = Get<Button>(form, "btnFinish");
+            if (_step > 1 && finish.Enabled)
+            {
+                ((Timer)sender).Stop();
+                Console.WriteLine("Finish=" + finish.Text);
+                string uninstall = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + SetupConfig.ProductGuid;
+                foreach (string name in new[] { "ClientType", "InstallLocation", "UninstallString", "ProductID" })
+                {
+                    Console.WriteLine(name + "=" + Registry.GetValue(uninstall, name, null));
+                }
+                foreach (string name in new[] { "ClientPath", "MakeOut" })
+                {
+                    Console.WriteLine(name + "=" + Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\evmetor\isscyms\3.5\setup", name, null));
+                }
+                Console.Out.Flush();
+                finish.PerformClick();
+            }
+        }
+    }
+}
