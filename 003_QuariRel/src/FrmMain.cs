@@ -571,7 +571,7 @@ namespace QuariRel
                 waitFrm.TopMost = true;
                 waitFrm.ShowDialog();
                 this.TopMost = true;
-                if (waitFrm.refund_status == wxpay_trade_state.SUCCESS)
+                if (waitFrm.refund_status == wxpay_refund_status.SUCCES)
                 {
                     //交易成功
 

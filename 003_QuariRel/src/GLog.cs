@@ -19,8 +19,8 @@ namespace QuariRel
                 try
                 {
                     String path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().ManifestModule.FullyQualifiedName);
-                    string filename = path + @"\WxLog\WxLog" + DateTime.Today.ToString("yyyyMMdd") + ".txt";
-                    String fileDir = filename.Substring(0, filename.LastIndexOf("\\"));
+                    string filename = Path.Combine(path, "WxLog", "WxLog" + DateTime.Today.ToString("yyyyMMdd") + ".txt");
+                    String fileDir = Path.GetDirectoryName(filename);
                     if (!Directory.Exists(fileDir))
                     {
                         Directory.CreateDirectory(fileDir);
