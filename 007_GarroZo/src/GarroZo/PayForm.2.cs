@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GarroZo.DAL;
 using GarroZo.Global;
 using GarroZo.Model;
 using System.Linq;
-using GarroZo.BLL;
 using Newtonsoft.Json;
 using GarroZo.Properties;
 using System.Net.Sockets;

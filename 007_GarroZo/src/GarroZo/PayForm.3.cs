@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using GarroZo.Model;
 using GarroZo.Model.Professional;
 using GarroZo.Global;
-using GarroZo.Model.Sys;
-using GarroZo.LocalDAL;
 
 namespace GarroZo
 {
@@ -359,7 +357,7 @@ namespace GarroZo
                 _order.fCusName = this.lbCusNa.Text;
                 _order.fCusPhone = lbPhone.Text;
                 _order.fRequery = "0";
-                KzPay.ScanPayPro scanForm = new KzPay.ScanPayPro(_order);
+                MelnoRo.ScanPayPro scanForm = new MelnoRo.ScanPayPro(_order);
                 scanForm.ShowDialog();
 
                 // The result is taken over and the form closed only when the scan dialog reports

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using Welteren.BasePayConfigInfo.Model;
 using System.Xml;//XML文件相关
-using Welteren.BasePayConfigInfo.DAL;
-using KzPayUtil;
 using GarroZo.Model;
 using System.Xml.Linq;//XML文件相关
 using GarroZo.Model.Professional;
-using KzHelper;
-using GarroZo.ModelHelper.DataBase;
-using GarroZo.DAL.DataBase;
 
 namespace GarroZo
 {

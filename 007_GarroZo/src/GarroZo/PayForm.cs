@@ -76,6 +76,15 @@ namespace GarroZo
             this.backgroundWorker1.RunWorkerAsync();
         }
 
+        /// <summary>
+        /// The worker has no work of its own: once it completes (on the window's thread), the
+        /// confirmation the button names runs.
+        /// </summary>
+        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            btPay_Click(sender, e);
+        }
+
         loadOrderRetResult cr = new loadOrderRetResult();
         loadOrderRetResult coupon = new loadOrderRetResult();
         loadOrderRetResult basecr = new loadOrderRetResult();

@@ -5,17 +5,17 @@ using System.Collections;
 using System.Linq;
 using System.Text;
 using PayServer.Alipay20.Util;
-using PayServer.Alipay20.Class.PayPost;
+using static PayServer.Alipay20.Class.PayPost;
 using System.Windows.Forms;
 using GarroZo.Model;
-using PayServer.Alipay20.Class.PayResponse;
+using static PayServer.Alipay20.Class.PayResponse;
 using Jayrock.Json.Conversion;
 using GarroZo.Log;
-using PayServer.Alipay20.Class.QueryPost;
-using PayServer.Alipay20.Class.QueryResponse;
-using PayServer.Alipay20.Class.RefundPos;
+using static PayServer.Alipay20.Class.QueryPost;
+using static PayServer.Alipay20.Class.QueryResponse;
+using static PayServer.Alipay20.Class.RefundPos;
 using GarroZo.Global;
-using PayServer.Alipay20.Class.RefundResponse;
+using static PayServer.Alipay20.Class.RefundResponse;
 namespace GarroZo.Command
 {
     /// <summary>

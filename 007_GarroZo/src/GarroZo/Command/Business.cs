@@ -4,7 +4,6 @@ using GarroZo.Model.Pay;
 using GarroZo.Model.Functions;
 using GarroZo.Global;
 using GarroZo.Log;
-using GarroZo.Forms;
 using GarroZo.Model.Professional;
 
 namespace GarroZo.Command

@@ -7,7 +7,6 @@ using System.Timers;
 using System.Security.Cryptography.X509Certificates;
 using PayServer.Alipay20.Util;
 using Newtonsoft.Json;
-using GarroZo.Files;
 using System.Dynamic;
 using System.Runtime.InteropServices;
 

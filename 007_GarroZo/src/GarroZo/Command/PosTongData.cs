@@ -1,5 +1,4 @@
 using System;
-using GarroZo.DataBase;
 using Newtonsoft.Json;
 
 namespace GarroZo.Command

@@ -20,6 +20,11 @@ namespace Microsoft.Office.Interop.Excel
         [IndexerName("_Default")]
         object this[[In, Optional, MarshalAs(UnmanagedType.Struct)] object RowIndex, [In, MarshalAs(UnmanagedType.Struct), Optional] object ColumnIndex]
         { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Struct)] get; [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)] [param: In, Optional, MarshalAs(UnmanagedType.Struct)] set; }
+
+        [DispId(0xc5)]
+        Microsoft.Office.Interop.Excel.Range get_Range([In, MarshalAs(UnmanagedType.Struct)] object Cell1, [In, Optional, MarshalAs(UnmanagedType.Struct)] object Cell2);
+
+        object HorizontalAlignment { [DispId(0x88)] [return: MarshalAs(UnmanagedType.Struct)] get; [param: In, MarshalAs(UnmanagedType.Struct)] [DispId(0x88)] set; }
     }
 
     /// <summary>
