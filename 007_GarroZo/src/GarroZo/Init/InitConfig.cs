@@ -31,6 +31,8 @@ namespace GarroZo.Init
 
             GlobalResource.AlipayConfig = CommonMethod.GetConfigElement(@"WelviVikUser.config", "AlipayConfig");
 
+            GlobalResource.BaseConfig = CommonMethod.GetConfigElement(@"WelviVikUser.config", "BaseConfig");
+
             #endregion
         }
     }

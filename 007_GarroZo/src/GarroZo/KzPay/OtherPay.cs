@@ -6,7 +6,7 @@ namespace GarroZo.KzPay
 {
     /// <summary>
     /// Cash: the amount received must cover what is still to pay; the difference is the change
-    /// (Ret.zhaoling, yuan) and the order is settled.
+    /// (Ret.zhaoling, in cents like the tenders) and the order is settled.
     /// </summary>
     public class OtherPay : SettleForm
     {
@@ -34,7 +34,7 @@ namespace GarroZo.KzPay
             }
             PaySubInfoList cash = new PaySubInfoList { fCardCode = "8", fPayType = "8", fPayName = "现金", fFee = Cents(unpaid), fIsOtherPay = true };
             if (Settle(cash))
-                Ret.zhaoling = (received - unpaid).ToString("0.00");
+                Ret.zhaoling = Cents(received - unpaid).ToString();
         }
     }
 }
