@@ -52,7 +52,7 @@ namespace Till.Tests.P007
                 .On("PayForm", f => ((Button)Cashier.Find(f, "btnCash")).PerformClick())
                 .On("OtherPay", f => Cashier.Enter(f, "tbAmount", "60"));
             string ret = Pay(c, "P8850", 8850, "MP8850");
-            Console.WriteLine("RET " + ret + " MSG " + string.Join(";", c.Messages));
+            Assert.Empty(c.Messages);
 
             Assert.Empty(c.Messages);
             Assert.StartsWith("200\\", ret);
@@ -64,6 +64,120 @@ namespace Till.Tests.P007
                 Assert.Equal(6150, _p.Server.Store.members.First(m => m.fCusCode == "MP8850").balance);
                 Assert.Equal(2, _p.Server.Store.payments.Count(x => x.fOrderNum == "P8850"));
             }
+        }
+
+        private static Action<Form> UseStoredValue()
+        {
+            return f =>
+            {
+                Cashier.Field<ListBox>(f, "listBox1").SelectedIndex = 0;
+                Cashier.Call(f, "listBox1_Click", null, EventArgs.Empty);
+            };
+        }
+
+        [Fact]
+        public void AmountDue_FollowsEachTenderAndDeletion()
+        {
+            SeedOrder("P2", 8850, 10000);
+            var due = new System.Collections.Generic.List<string>();
+            Cashier c = new Cashier()
+                .On("PayForm", UseStoredValue())
+                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "20"))
+                .On("PayForm", f =>
+                {
+                    due.Add(Cashier.Field<Label>(f, "lbUnPay").Text);
+                    Cashier.Field<ListBox>(f, "listBox2").SelectedIndex = 0;
+                    Cashier.Call(f, "listBox2_Click", null, EventArgs.Empty);
+                })
+                .On("IntegrationPay", f => Cashier.Enter(f, "tbAmount", "10"))
+                .On("PayForm", f =>
+                {
+                    due.Add(Cashier.Field<Label>(f, "lbUnPay").Text);
+                    DataGridView grid = Cashier.Field<DataGridView>(f, "dgvPayInfo");
+                    grid.Rows[0].Selected = true;
+                    Cashier.Call(f, "DeletePayInfoRow");
+                    due.Add(Cashier.Field<Label>(f, "lbUnPay").Text);
+                    due.Add(grid.Rows.Count.ToString());
+                    f.Close();
+                });
+            Pay(c, "P2", 8850, "MP2");
+
+            Assert.Empty(c.Messages);
+            Assert.Equal(new[] { "68.50", "58.50", "68.50", "1" }, due);
+        }
+
+        [Fact]
+        public void RoundOff_TakesTheCentsOffTheAmountDue()
+        {
+            SeedOrder("P3", 8850, 10000);
+            string due = null;
+            Cashier c = new Cashier()
+                .On("PayForm", f => Cashier.Click(f, "btML"))
+                .On("PayForm", f =>
+                {
+                    due = Cashier.Field<Label>(f, "lbUnPay").Text;
+                    Cashier.Click(f, "btnCash");
+                })
+                .On("OtherPay", f => Cashier.Enter(f, "tbAmount", "88"));
+            string ret = Pay(c, "P3", 8850, "MP3");
+
+            Assert.Equal("88.00", due);
+            Assert.StartsWith("200\\", ret);
+            Assert.Contains("\\XX\\50\\抹零", ret);
+        }
+
+        [Fact]
+        public void Confirm_WithMoneyStillDue_IsRefused()
+        {
+            SeedOrder("P4", 8850, 10000);
+            Cashier c = null;
+            c = new Cashier()
+                .On("PayForm", f => Cashier.Click(f, "btnComfirm"))
+                .On("PayForm", f => f.Close(), () => c.Messages.Count > 0);
+            string ret = Pay(c, "P4", 8850, "MP4");
+
+            Assert.Equal(new[] { "支付金额不等于应付金额！" }, c.Messages);
+            Assert.StartsWith("\\", ret);
+            lock (_p.Server.Store)
+                Assert.DoesNotContain(_p.Server.Store.payments, x => x.fOrderNum == "P4");
+        }
+
+        [Fact]
+        public void PayInfoRefused_ClosesTheWindowWithItsMessage()
+        {
+            SeedOrder("P5", 8850, 10000);
+            lock (_p.Server.Store)
+                _p.Server.Store.orders.First(o => o.fOrderNum == "P5").status = "1";
+            Cashier c = new Cashier();
+            string ret = Pay(c, "P5", 8850, "");
+
+            Assert.Single(c.Messages);
+            Assert.NotEqual("", c.Messages[0]);
+            Assert.StartsWith("\\", ret);
+        }
+
+        [Fact]
+        public void WalletTenders_AreHandedBackAs5ForWeChatAnd12ForAlipay()
+        {
+            SeedOrder("P6", 3000, 0);
+            SeedOrder("P7", 3000, 0);
+            _p.Seed(new
+            {
+                wallets = new[]
+                {
+                    new { authCode = "134567890123450006", channel = "wechat", balance = 100000L },
+                    new { authCode = "284567890123450007", channel = "alipay", balance = 100000L }
+                }
+            });
+            string wechat = Pay(new Cashier()
+                .On("PayForm", f => Cashier.Click(f, "btnJalvino"))
+                .On("ScanPay", f => Cashier.Enter(f, "tbAmount", "134567890123450006")), "P6", 3000, "MP6");
+            string alipay = Pay(new Cashier()
+                .On("PayForm", f => Cashier.Click(f, "btnJalvino"))
+                .On("ScanPay", f => Cashier.Enter(f, "tbAmount", "284567890123450007")), "P7", 3000, "MP7");
+
+            Assert.Contains("?134567890123450006\\5\\3000\\微信", wechat);
+            Assert.Contains("?284567890123450007\\12\\3000\\支付宝", alipay);
         }
     }
 }

@@ -74,9 +74,10 @@ namespace Till.Tests.P007
             _timer.Start();
         }
 
-        public Cashier On(string formType, Action<Form> act)
+        /// <summary>A step on the next open window of that type (once ready() holds).</summary>
+        public Cashier On(string formType, Action<Form> act, Func<bool> ready = null)
         {
-            _steps.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == formType, act));
+            _steps.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f.GetType().Name == formType && (ready == null || ready()), act));
             return this;
         }
 
@@ -138,6 +139,12 @@ namespace Till.Tests.P007
         public static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true).First();
+        }
+
+        /// <summary>Presses a button of the window.</summary>
+        public static void Click(Form f, string button)
+        {
+            ((Button)Find(f, button)).PerformClick();
         }
 
         /// <summary>Types the text into the dialog's entry box and presses its OK.</summary>
