@@ -13,7 +13,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
         /// <summary>
         /// 连接对象
         /// </summary>
-        public SqlConnection Conn
+        public System.Data.Common.DbConnection Conn
         {
             // The first read in a logical call context creates the connection and stores it under
             // "SXConn", so later reads in the same context reuse it. The connection is never
@@ -25,13 +25,14 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 var conn = CallContext.GetData("SXConn");
                 if (conn == null)
                 {
-                    var sqlConnection =  new System.Data.SqlClient.SqlConnection(ClientContext.Current.ConnectionString);
+                    var sqlConnection = System.Data.Common.DbProviderFactories.GetFactory(ClientContext.Current.ProviderName).CreateConnection();
+                    sqlConnection.ConnectionString = ClientContext.Current.ConnectionString;
                     CallContext.SetData("SXConn", sqlConnection);
                     return sqlConnection;
                 }
                 else
                 {
-                    System.Data.SqlClient.SqlConnection sqlConn = conn as System.Data.SqlClient.SqlConnection;
+                    var sqlConn = conn as System.Data.Common.DbConnection;
                     return sqlConn;
                 }
                 #endregion
@@ -58,6 +59,11 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
         /// </summary>
         /// <value>The name of the database.</value>
         public string InitialCatalog { get; set; }
+
+        /// <summary>
+        /// 服务的日志记录器
+        /// </summary>
+        public log4net.ILog ClientLogger => log4net.LogManager.GetLogger(GetType());
         /// <summary>
         /// 初始化对象
         /// </summary>

@@ -1,0 +1,73 @@
+using System;
+using System.Configuration;
+using System.Data.Common;
+using System.Runtime.Remoting.Messaging;
+
+namespace JalviNo.Dinner.WCT3.ClientMiddleWare
+{
+    /// <summary>
+    /// 客户端上下文：门店、产品标志与数据库连接，读自宿主程序的配置文件
+    /// (connectionStrings 的 "WCT3" 项及其 providerName，appSettings 的同名键；产品标志默认关闭)
+    /// </summary>
+    public class ClientContext
+    {
+        private static ClientContext current;
+
+        /// <summary>当前上下文；未设置时从配置文件读出</summary>
+        public static ClientContext Current
+        {
+            get { return current ?? (current = FromConfig()); }
+            set { current = value; }
+        }
+
+        public string ConnectionString { get; set; }
+        /// <summary>数据库提供程序的固定名称（DbProviderFactories）</summary>
+        public string ProviderName { get; set; }
+        public string InitialCatalog { get; set; }
+        public string ShopId { get; set; }
+        public string RealBranchNo { get; set; }
+        public string HelperMode { get; set; }
+        public string ProductCode { get; set; }
+        public string FracnchNo { get; set; }
+        public string FracnchEx { get; set; }
+        public bool Isplazav5 { get; set; }
+        public bool Iscyms3 { get; set; }
+        public bool Isissrestv8 { get; set; }
+        public bool IsFracnchisees { get; set; }
+
+        /// <summary>
+        /// 当前调用的档口号：线上调用末尾的系统参数 [evmetor_sno] 存入调用上下文的值
+        /// </summary>
+        public static string GetBoothId()
+        {
+            return CallContext.GetData("evmetor_sno") as string ?? "";
+        }
+
+        /// <summary>从宿主程序的配置文件读出上下文</summary>
+        public static ClientContext FromConfig()
+        {
+            var cs = ConfigurationManager.ConnectionStrings["WCT3"];
+            var app = ConfigurationManager.AppSettings;
+            var context = new ClientContext
+            {
+                ConnectionString = cs?.ConnectionString ?? "",
+                ProviderName = string.IsNullOrEmpty(cs?.ProviderName) ? "System.Data.SqlClient" : cs.ProviderName,
+                ShopId = app["ShopId"] ?? "",
+                RealBranchNo = app["RealBranchNo"] ?? "",
+                HelperMode = app["HelperMode"] ?? "",
+                ProductCode = app["ProductCode"] ?? "",
+                FracnchNo = app["FracnchNo"] ?? "",
+                FracnchEx = app["FracnchEx"] ?? "",
+                Isplazav5 = app["Isplazav5"] == "1",
+                Iscyms3 = app["Iscyms3"] == "1",
+                Isissrestv8 = app["Isissrestv8"] == "1",
+                IsFracnchisees = app["IsFracnchisees"] == "1",
+            };
+            var builder = new DbConnectionStringBuilder { ConnectionString = context.ConnectionString };
+            object catalog;
+            if (builder.TryGetValue("Initial Catalog", out catalog) || builder.TryGetValue("Database", out catalog))
+                context.InitialCatalog = Convert.ToString(catalog);
+            return context;
+        }
+    }
+}
