@@ -323,7 +323,7 @@ BEGIN
      WHERE vch_memberno = p_card_id;
     INSERT INTO t_m_deposit (vch_memberno, ch_type, num_deposit, num_realamount, num_present, num_balance, ch_payno, ch_branchno, ch_paymode, vch_memo)
       SELECT p_card_id, '1', v_amt, v_receipt, v_amt - v_receipt, num_balance, p_flow_no, COALESCE(p_vch_salebranchno, ''), v_paymode,
-             IF(COALESCE(p_MarketingPlanNo, '') = '', CONCAT('table ', COALESCE(p_tableno, '')), CONCAT('offer ', p_MarketingPlanNo))
+             IF(COALESCE(p_MarketingPlanNo, '') = '', TRIM(CONCAT('recharge ', COALESCE(p_tableno, ''))), CONCAT('offer ', p_MarketingPlanNo))
         FROM t_m_member WHERE vch_memberno = p_card_id;
     UPDATE t_m_charge_mid SET is_proc = '1' WHERE flow_no = p_flow_no;
     SELECT 'Y', 'recharged';
