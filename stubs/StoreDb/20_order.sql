@@ -485,6 +485,13 @@ BEGIN
              ch_paymode = COALESCE((SELECT ch_paymodeno FROM t_pay_detail WHERE ch_payno = p_payno ORDER BY num_payamount DESC LIMIT 1), '')
        WHERE ch_billno = v_billno;
       UPDATE t_table SET ch_state = '0', ch_billno = '', int_people = 0, dt_open = NULL WHERE ch_billno = v_billno;
+      -- Commission for the member who referred this bill's member (t_m_referral by phone).
+      INSERT INTO t_m_commission (vch_memberno, vch_from_memberno, ch_payno, num_consume, num_commission)
+        SELECT r.vch_memberno, m.vch_memberno, p_payno, v.num_money,
+               ROUND(v.num_money * CAST(COALESCE(NULLIF(f_wx_get_parameter_soh('commission_rate', ''), ''), '0') AS DECIMAL(6,4)), 2)
+          FROM t_pay p JOIN v_pay_money v ON v.ch_payno = p.ch_payno JOIN t_m_member m ON m.vch_memberno = p.vch_memberno
+          JOIN t_m_referral r ON r.vch_tel = m.vch_tel AND r.vch_memberno <> m.vch_memberno
+         WHERE p.ch_payno = p_payno AND v.num_money > 0 LIMIT 1;
       SELECT 'Y', 'ok', v_billno, v_table, p_payno, v_food, CAST(v_total AS CHAR), CAST(v_plus AS CHAR);
     END IF;
   END IF;
