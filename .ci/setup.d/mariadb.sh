@@ -24,6 +24,8 @@ if ! ping; then
   for i in $(seq 1 60); do ping && break; sleep 1; done
 fi
 ping || { echo "mariadb did not start"; tail -20 "$DATADIR/error.log"; exit 1; }
+# A server already answering on 3306 may be Debian's own (started by the package): use its socket.
+[ -S "$SOCK" ] || SOCK=/run/mysqld/mysqld.sock
 mariadb -S "$SOCK" -u root <<'SQL'
 CREATE DATABASE IF NOT EXISTS storedb CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
 CREATE USER IF NOT EXISTS 'wct'@'127.0.0.1' IDENTIFIED BY 'wct';

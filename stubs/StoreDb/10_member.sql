@@ -33,7 +33,7 @@ END$$
 DROP PROCEDURE IF EXISTS pr_wct_getconfig$$
 CREATE PROCEDURE pr_wct_getconfig(p_boothid VARCHAR(20))
 BEGIN
-  SELECT paymode, fastmode, shopmode, qucantip, isempcheck FROM t_wct_config
+  SELECT paymode, fastmode, shopmode, qucantip, CAST(isempcheck AS CHAR) AS isempcheck FROM t_wct_config
    WHERE vch_boothid IN (COALESCE(p_boothid, ''), '') ORDER BY vch_boothid = '' LIMIT 1;
 END$$
 
@@ -67,7 +67,7 @@ SELECT m.vch_memberno AS memberNo, m.vch_cardno AS memberCard, m.vch_name AS vip
        t.ch_area_flag, t.ch_attribute, t.ch_calc_type, t.ch_favourable, t.ch_int_calc, t.ch_projectno,
        t.ch_spec_calc, CAST(t.int_calc AS CHAR) AS int_calc, CAST(t.int_calc_time AS CHAR) AS int_calc_time,
        CAST(t.num_amount AS CHAR) AS num_amount, t.ch_pricekind AS mprice_type, t.ch_wmpricekind AS mwmprice_type,
-       t.int_discount AS vip_discount, m.plus_id,
+       CAST(t.int_discount AS DECIMAL(6,2)) AS vip_discount, m.plus_id,
        CASE WHEN m.plus_id <> '' AND m.dt_plus_end > NOW() THEN '1' ELSE '0' END AS plus_state,
        COALESCE(p.plus_fav_type, '') AS plus_fav_type, COALESCE(p.plus_projectno, '') AS plus_projectno,
        '' AS plus_fav_type2, '' AS plus_projectno2, '' AS plus_projectno3, m.ch_typeno AS pointRule,
