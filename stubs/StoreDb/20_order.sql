@@ -322,11 +322,14 @@ BEGIN
   END IF;
 END$$
 
+-- code 'Y' while the order is open; 'N' when finished (state '3') or unknown; then the state,
+-- pay mode, bill type and pick-up number.
 DROP PROCEDURE IF EXISTS pr_wct_get_wm_state$$
 CREATE PROCEDURE pr_wct_get_wm_state(p_billno VARCHAR(40))
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_order WHERE ch_billno = p_billno) THEN SELECT 'N', 'bill not found', '', '', '', '';
-  ELSE SELECT 'Y', 'ok', ch_state, ch_paymode, ch_billtype, getfoodno FROM t_order WHERE ch_billno = p_billno;
+  ELSE SELECT IF(ch_state = '3', 'N', 'Y'), IF(ch_state = '3', 'finished', 'open'), ch_state, ch_paymode, ch_billtype, getfoodno
+         FROM t_order WHERE ch_billno = p_billno;
   END IF;
 END$$
 

@@ -70,7 +70,7 @@ CREATE TABLE t_wx_sim_order (
   product_point DECIMAL(12,2) NOT NULL DEFAULT 0, product_snapshot VARCHAR(1000) NOT NULL DEFAULT '', remark VARCHAR(200) NOT NULL DEFAULT '',
   out_trade_no VARCHAR(64) NOT NULL DEFAULT '', dt_push DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP);
 
-INSERT INTO t_employee VALUES ('001', 'Waiter One', '123', '0000', '');
+INSERT INTO t_employee VALUES ('001', 'Waiter One', '123', '', '');
 INSERT INTO t_wx_app VALUES ('wxapp1', 'secret1');
 INSERT INTO t_wx_parameter (vch_parameter, vch_value, vch_explain) VALUES
   ('wx_appid', 'wxapp1', 'official account of the store'), ('wx_queue_template', 'TPL_QUEUE', 'template of the queue message');
@@ -83,9 +83,10 @@ DROP PROCEDURE IF EXISTS pr_wxsf_employee_update$$
 CREATE PROCEDURE pr_wxsf_employee_update(p_empno VARCHAR(20), p_password VARCHAR(64), OUT p_code INT, OUT p_message VARCHAR(64),
   p_branchno VARCHAR(20), p_openid VARCHAR(64))
 BEGIN
-  IF NOT EXISTS (SELECT 1 FROM t_employee WHERE vch_empno = p_empno AND vch_password = COALESCE(p_password, '')
-                  AND (ch_branchno = '' OR COALESCE(p_branchno, '') IN ('', ch_branchno))) THEN
+  IF NOT EXISTS (SELECT 1 FROM t_employee WHERE vch_empno = p_empno AND vch_password = COALESCE(p_password, '')) THEN
     SET p_code = 0, p_message = 'employee number or password wrong';
+  ELSEIF NOT EXISTS (SELECT 1 FROM t_employee WHERE vch_empno = p_empno AND (ch_branchno = '' OR COALESCE(p_branchno, '') IN ('', ch_branchno))) THEN
+    SET p_code = 0, p_message = 'employee of another branch';
   ELSEIF COALESCE(p_openid, '') = '' THEN SET p_code = 0, p_message = 'no WeChat id to bind';
   ELSE
     UPDATE t_employee SET vch_openid = '' WHERE vch_openid = p_openid AND vch_empno <> p_empno;
