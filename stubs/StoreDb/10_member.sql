@@ -345,28 +345,28 @@ BEGIN
 END$$
 
 -- Histories of the last period (from operdate), newest first, page by page (1-based).
-DROP PROCEDURE IF EXISTS pr_wct_get_member_depositlist$$
-CREATE PROCEDURE pr_wct_get_member_depositlist(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
+DROP PROCEDURE IF EXISTS pr_m_deposit_list$$
+CREATE PROCEDURE pr_m_deposit_list(p_memberno VARCHAR(30), p_type VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
 BEGIN
   DECLARE v_size INT DEFAULT IF(COALESCE(p_pageSize, 0) <= 0, 100000, p_pageSize);
   DECLARE v_skip INT DEFAULT GREATEST(COALESCE(p_pageIndex, 1) - 1, 0) * v_size;
   SELECT int_flowid, vch_memberno AS memberno, num_deposit AS amount, num_realamount AS realamount, num_present AS present,
          num_balance AS balance, ch_payno AS payno, ch_branchno AS branchno, ch_paymode AS paymode, vch_memo AS memo,
          DATE_FORMAT(dt_operdate, '%Y-%m-%d %H:%i:%s') AS operdate
-    FROM t_m_deposit WHERE vch_memberno = p_memberno AND ch_type = '1' AND dt_operdate >= COALESCE(p_operdate, '1900-01-01')
+    FROM t_m_deposit WHERE vch_memberno = p_memberno AND ch_type = p_type AND dt_operdate >= COALESCE(p_operdate, '1900-01-01')
    ORDER BY int_flowid DESC LIMIT v_skip, v_size;
+END$$
+
+DROP PROCEDURE IF EXISTS pr_wct_get_member_depositlist$$
+CREATE PROCEDURE pr_wct_get_member_depositlist(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
+BEGIN
+  CALL pr_m_deposit_list(p_memberno, '1', p_operdate, p_pageIndex, p_pageSize);
 END$$
 
 DROP PROCEDURE IF EXISTS pr_wct_get_member_deposit_pay_list$$
 CREATE PROCEDURE pr_wct_get_member_deposit_pay_list(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
 BEGIN
-  DECLARE v_size INT DEFAULT IF(COALESCE(p_pageSize, 0) <= 0, 100000, p_pageSize);
-  DECLARE v_skip INT DEFAULT GREATEST(COALESCE(p_pageIndex, 1) - 1, 0) * v_size;
-  SELECT int_flowid, vch_memberno AS memberno, num_deposit AS amount, num_realamount AS realamount, num_present AS present,
-         num_balance AS balance, ch_payno AS payno, ch_branchno AS branchno, ch_paymode AS paymode, vch_memo AS memo,
-         DATE_FORMAT(dt_operdate, '%Y-%m-%d %H:%i:%s') AS operdate
-    FROM t_m_deposit WHERE vch_memberno = p_memberno AND ch_type = '2' AND dt_operdate >= COALESCE(p_operdate, '1900-01-01')
-   ORDER BY int_flowid DESC LIMIT v_skip, v_size;
+  CALL pr_m_deposit_list(p_memberno, '2', p_operdate, p_pageIndex, p_pageSize);
 END$$
 
 DROP PROCEDURE IF EXISTS pr_wct_get_member_pointlist$$
