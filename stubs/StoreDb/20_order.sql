@@ -471,8 +471,11 @@ BEGIN
   DECLARE v_food VARCHAR(10);
   SELECT ch_billno, ch_tableno INTO v_billno, v_table FROM t_pay WHERE ch_payno = p_payno;
   IF v_billno IS NULL THEN SELECT 'N', 'payment not found', '', '', COALESCE(p_payno, ''), '', '0', '0';
-  ELSEIF EXISTS (SELECT 1 FROM t_order WHERE ch_billno = v_billno AND ch_state = '3') AND COALESCE(p_balance_type, '0') <> '1' THEN
-    SELECT 'N', 'bill already finished', v_billno, v_table, p_payno, '', '0', '0';
+  ELSEIF EXISTS (SELECT 1 FROM t_order WHERE ch_billno = v_billno AND ch_state = '3') THEN
+    -- a retry (balance_type '1') of a payment that went through reads the same answer again
+    SELECT IF(COALESCE(p_balance_type, '0') = '1' AND ch_payno = p_payno, 'Y', 'N'),
+           IF(COALESCE(p_balance_type, '0') = '1' AND ch_payno = p_payno, 'ok', 'bill already finished'),
+           v_billno, v_table, p_payno, getfoodno, CAST(num_cost AS CHAR), '0' FROM t_order WHERE ch_billno = v_billno;
   ELSE
     SET v_total = f_bill_total(v_billno);
     SET v_plus = COALESCE((SELECT num_plusdisc FROM t_m_plus_sum WHERE ch_payno = p_payno), 0);
