@@ -30,6 +30,8 @@ mariadb -S "$SOCK" -u root <<'SQL'
 CREATE DATABASE IF NOT EXISTS storedb CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
 CREATE USER IF NOT EXISTS 'wct'@'127.0.0.1' IDENTIFIED BY 'wct';
 CREATE USER IF NOT EXISTS 'wct'@'localhost' IDENTIFIED BY 'wct';
+ALTER USER 'wct'@'127.0.0.1' IDENTIFIED BY 'wct';
+ALTER USER 'wct'@'localhost' IDENTIFIED BY 'wct';
 GRANT ALL ON storedb.* TO 'wct'@'127.0.0.1';
 GRANT ALL ON storedb.* TO 'wct'@'localhost';
 GRANT SELECT ON mysql.proc TO 'wct'@'127.0.0.1';
