@@ -33,7 +33,7 @@ END$$
 DROP PROCEDURE IF EXISTS pr_wct_getconfig$$
 CREATE PROCEDURE pr_wct_getconfig(p_boothid VARCHAR(20))
 BEGIN
-  SELECT paymode, fastmode, shopmode, qucantip, isempcheck FROM t_wct_config
+  SELECT paymode, fastmode, shopmode, qucantip, CAST(isempcheck AS CHAR) AS isempcheck FROM t_wct_config
    WHERE vch_boothid IN (COALESCE(p_boothid, ''), '') ORDER BY vch_boothid = '' LIMIT 1;
 END$$
 
@@ -67,7 +67,7 @@ SELECT m.vch_memberno AS memberNo, m.vch_cardno AS memberCard, m.vch_name AS vip
        t.ch_area_flag, t.ch_attribute, t.ch_calc_type, t.ch_favourable, t.ch_int_calc, t.ch_projectno,
        t.ch_spec_calc, CAST(t.int_calc AS CHAR) AS int_calc, CAST(t.int_calc_time AS CHAR) AS int_calc_time,
        CAST(t.num_amount AS CHAR) AS num_amount, t.ch_pricekind AS mprice_type, t.ch_wmpricekind AS mwmprice_type,
-       t.int_discount AS vip_discount, m.plus_id,
+       CAST(t.int_discount AS DECIMAL(6,2)) AS vip_discount, m.plus_id,
        CASE WHEN m.plus_id <> '' AND m.dt_plus_end > NOW() THEN '1' ELSE '0' END AS plus_state,
        COALESCE(p.plus_fav_type, '') AS plus_fav_type, COALESCE(p.plus_projectno, '') AS plus_projectno,
        '' AS plus_fav_type2, '' AS plus_projectno2, '' AS plus_projectno3, m.ch_typeno AS pointRule,
@@ -323,7 +323,7 @@ BEGIN
      WHERE vch_memberno = p_card_id;
     INSERT INTO t_m_deposit (vch_memberno, ch_type, num_deposit, num_realamount, num_present, num_balance, ch_payno, ch_branchno, ch_paymode, vch_memo)
       SELECT p_card_id, '1', v_amt, v_receipt, v_amt - v_receipt, num_balance, p_flow_no, COALESCE(p_vch_salebranchno, ''), v_paymode,
-             IF(COALESCE(p_MarketingPlanNo, '') = '', CONCAT('table ', COALESCE(p_tableno, '')), CONCAT('offer ', p_MarketingPlanNo))
+             IF(COALESCE(p_MarketingPlanNo, '') = '', TRIM(CONCAT('recharge ', COALESCE(p_tableno, ''))), CONCAT('offer ', p_MarketingPlanNo))
         FROM t_m_member WHERE vch_memberno = p_card_id;
     UPDATE t_m_charge_mid SET is_proc = '1' WHERE flow_no = p_flow_no;
     SELECT 'Y', 'recharged';
@@ -345,28 +345,28 @@ BEGIN
 END$$
 
 -- Histories of the last period (from operdate), newest first, page by page (1-based).
-DROP PROCEDURE IF EXISTS pr_wct_get_member_depositlist$$
-CREATE PROCEDURE pr_wct_get_member_depositlist(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
+DROP PROCEDURE IF EXISTS pr_m_deposit_list$$
+CREATE PROCEDURE pr_m_deposit_list(p_memberno VARCHAR(30), p_type VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
 BEGIN
   DECLARE v_size INT DEFAULT IF(COALESCE(p_pageSize, 0) <= 0, 100000, p_pageSize);
   DECLARE v_skip INT DEFAULT GREATEST(COALESCE(p_pageIndex, 1) - 1, 0) * v_size;
   SELECT int_flowid, vch_memberno AS memberno, num_deposit AS amount, num_realamount AS realamount, num_present AS present,
          num_balance AS balance, ch_payno AS payno, ch_branchno AS branchno, ch_paymode AS paymode, vch_memo AS memo,
          DATE_FORMAT(dt_operdate, '%Y-%m-%d %H:%i:%s') AS operdate
-    FROM t_m_deposit WHERE vch_memberno = p_memberno AND ch_type = '1' AND dt_operdate >= COALESCE(p_operdate, '1900-01-01')
+    FROM t_m_deposit WHERE vch_memberno = p_memberno AND ch_type = p_type AND dt_operdate >= COALESCE(p_operdate, '1900-01-01')
    ORDER BY int_flowid DESC LIMIT v_skip, v_size;
+END$$
+
+DROP PROCEDURE IF EXISTS pr_wct_get_member_depositlist$$
+CREATE PROCEDURE pr_wct_get_member_depositlist(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
+BEGIN
+  CALL pr_m_deposit_list(p_memberno, '1', p_operdate, p_pageIndex, p_pageSize);
 END$$
 
 DROP PROCEDURE IF EXISTS pr_wct_get_member_deposit_pay_list$$
 CREATE PROCEDURE pr_wct_get_member_deposit_pay_list(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_operdate DATETIME, p_pageIndex INT, p_pageSize INT)
 BEGIN
-  DECLARE v_size INT DEFAULT IF(COALESCE(p_pageSize, 0) <= 0, 100000, p_pageSize);
-  DECLARE v_skip INT DEFAULT GREATEST(COALESCE(p_pageIndex, 1) - 1, 0) * v_size;
-  SELECT int_flowid, vch_memberno AS memberno, num_deposit AS amount, num_realamount AS realamount, num_present AS present,
-         num_balance AS balance, ch_payno AS payno, ch_branchno AS branchno, ch_paymode AS paymode, vch_memo AS memo,
-         DATE_FORMAT(dt_operdate, '%Y-%m-%d %H:%i:%s') AS operdate
-    FROM t_m_deposit WHERE vch_memberno = p_memberno AND ch_type = '2' AND dt_operdate >= COALESCE(p_operdate, '1900-01-01')
-   ORDER BY int_flowid DESC LIMIT v_skip, v_size;
+  CALL pr_m_deposit_list(p_memberno, '2', p_operdate, p_pageIndex, p_pageSize);
 END$$
 
 DROP PROCEDURE IF EXISTS pr_wct_get_member_pointlist$$
