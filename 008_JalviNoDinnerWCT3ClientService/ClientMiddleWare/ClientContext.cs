@@ -23,6 +23,15 @@ namespace JalviNo.Dinner.WCT3.ClientMiddleWare
         public string ConnectionString { get; set; }
         /// <summary>数据库提供程序的固定名称（DbProviderFactories）</summary>
         public string ProviderName { get; set; }
+
+        private DbProviderFactory providerFactory;
+
+        /// <summary>服务打开连接所用的提供程序：未设置时为 ProviderName 所注册的提供程序</summary>
+        public DbProviderFactory ProviderFactory
+        {
+            get { return providerFactory ?? (providerFactory = DbProviderFactories.GetFactory(ProviderName)); }
+            set { providerFactory = value; }
+        }
         public string InitialCatalog { get; set; }
         public string ShopId { get; set; }
         public string RealBranchNo { get; set; }

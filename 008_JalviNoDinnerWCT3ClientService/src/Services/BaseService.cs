@@ -25,7 +25,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 var conn = CallContext.GetData("SXConn");
                 if (conn == null)
                 {
-                    var sqlConnection = System.Data.Common.DbProviderFactories.GetFactory(ClientContext.Current.ProviderName).CreateConnection();
+                    var sqlConnection = ClientContext.Current.ProviderFactory.CreateConnection();
                     sqlConnection.ConnectionString = ClientContext.Current.ConnectionString;
                     CallContext.SetData("SXConn", sqlConnection);
                     return sqlConnection;
