@@ -225,6 +225,11 @@ namespace JalviNo.Dinner.SocketMiddleware.Model
     /// <summary>总部配置（pr_wct_companyinfo_get）</summary>
     public class ClientHQConfigModel
     {
+        public string ch_companyno { get; set; }
+        public string vch_company { get; set; }
+        public string vch_address { get; set; }
+        public string vch_tel { get; set; }
+        public string vch_contact { get; set; }
         public string EvmetorPayMerchantCode { get; set; }
         public string sub_mch_id { get; set; }
     }
@@ -241,11 +246,19 @@ namespace JalviNo.Dinner.SocketMiddleware.Model
     public class VipTypeInfo
     {
         public string ch_typeno { get; set; }
+        public string vch_typename { get; set; }
+        public int int_discount { get; set; }
+        public string vch_privilege { get; set; }
     }
 
     /// <summary>会员特权</summary>
     public class Privilege
     {
+        public string memberno { get; set; }
+        public string ch_typeno { get; set; }
+        public string vch_typename { get; set; }
+        public int int_discount { get; set; }
+        public string vch_privilege { get; set; }
         public string dt_limit { get; set; }
     }
 
@@ -273,35 +286,198 @@ namespace JalviNo.Dinner.SocketMiddleware.Model
     }
 
     /// <summary>微信红包（pr_wxsf_get_red_packet）</summary>
-    public class WXRedPackage { }
+    public class WXRedPackage
+    {
+        public string branchno { get; set; }
+        public string payno { get; set; }
+        public string openid { get; set; }
+        public string appid { get; set; }
+        public decimal amount { get; set; }
+        public int num { get; set; }
+        public int int_cnt { get; set; }
+    }
     /// <summary>员工红包（pr_wxsf_employee_redpag）</summary>
-    public class EmployeeRedPackage { }
+    public class EmployeeRedPackage
+    {
+        public string redpagno { get; set; }
+        public string empno { get; set; }
+        public string openid { get; set; }
+        public string appid { get; set; }
+        public decimal amount { get; set; }
+        public string wishing { get; set; }
+        public int int_cnt { get; set; }
+    }
     /// <summary>存酒（pr_wct_m_drink_query）</summary>
-    public class m_drink { }
+    public class m_drink
+    {
+        public int int_id { get; set; }
+        public string memberno { get; set; }
+        public string ch_dishno { get; set; }
+        public string vch_dishname { get; set; }
+        public decimal num_num { get; set; }
+        public string dt_limit { get; set; }
+        public string dt_operdate { get; set; }
+        public string vch_parameter { get; set; }
+        public string vch_value { get; set; }
+        public string vch_explain { get; set; }
+    }
     /// <summary>抵扣券（pr_wct_m_get_ticket）</summary>
-    public class Ticket { }
+    public class Ticket
+    {
+        public int int_id { get; set; }
+        public string ticketno { get; set; }
+        public string memberno { get; set; }
+        public string vch_tickettype { get; set; }
+        public string vch_ticketname { get; set; }
+        public decimal ticket_amt { get; set; }
+        public decimal num_amt { get; set; }
+        public string dt_begin { get; set; }
+        public string dt_end { get; set; }
+        public string begin_time { get; set; }
+        public string end_time { get; set; }
+        public string ch_state { get; set; }
+        public string origin { get; set; }
+        public decimal num_buyprice { get; set; }
+        public string branchno { get; set; }
+        public string ls_mess { get; set; }
+        public string payno { get; set; }
+        public string canuse { get; set; }
+    }
     /// <summary>全部券（pr_wct_m_get_ticket_all）</summary>
-    public class TicketAll { }
+    public class TicketAll
+    {
+        public int int_id { get; set; }
+        public string ticketno { get; set; }
+        public string memberno { get; set; }
+        public string vch_tickettype { get; set; }
+        public string vch_ticketname { get; set; }
+        public decimal ticket_amt { get; set; }
+        public decimal num_amt { get; set; }
+        public string dt_begin { get; set; }
+        public string dt_end { get; set; }
+        public string begin_time { get; set; }
+        public string end_time { get; set; }
+        public string ch_state { get; set; }
+        public string origin { get; set; }
+        public decimal num_buyprice { get; set; }
+        public string branchno { get; set; }
+        public string ls_mess { get; set; }
+        public string payno { get; set; }
+        public string canuse { get; set; }
+    }
     /// <summary>菜品券定义（pr_wct_get_dishfav_info）</summary>
-    public class FavTicketDefine { }
+    public class FavTicketDefine
+    {
+        public string ch_dishfavno { get; set; }
+        public string vch_dishfavname { get; set; }
+        public string dishno { get; set; }
+        public string vch_spec { get; set; }
+        public string fav_type { get; set; }
+        public decimal num_price { get; set; }
+        public int int_days { get; set; }
+    }
     /// <summary>消费会员信息（pr_wxsf_member_Consumption_etc）</summary>
-    public class ConsumptionMemberInfo { }
+    public class ConsumptionMemberInfo
+    {
+        public string memberno { get; set; }
+        public string vip_name { get; set; }
+        public string mobile { get; set; }
+        public string dt_operdate { get; set; }
+        public decimal num_consume { get; set; }
+        public decimal num_commission { get; set; }
+    }
     /// <summary>会员类型积分变化（pr_m_get_point_change）</summary>
-    public class t_m_type_point_change { }
+    public class t_m_type_point_change
+    {
+        public int int_id { get; set; }
+        public string ch_typeno { get; set; }
+        public decimal num_point { get; set; }
+        public decimal num_amt { get; set; }
+        public string vch_memo { get; set; }
+        public decimal member_point { get; set; }
+    }
     /// <summary>券类型设置（pr_wct_get_tickettype_info）</summary>
-    public class TicketTypeSetting { }
+    public class TicketTypeSetting
+    {
+        public string vch_tickettype { get; set; }
+        public string vch_typename { get; set; }
+        public string ch_canshare { get; set; }
+    }
     /// <summary>充值赠送（pr_wxsf_member_deposit_present）</summary>
-    public class MemberDepositPresent { }
+    public class MemberDepositPresent
+    {
+        public string ch_depositno { get; set; }
+        public string vch_name { get; set; }
+        public decimal num_deposit { get; set; }
+        public decimal num_present { get; set; }
+        public decimal int_ticket_num { get; set; }
+        public string dt_end { get; set; }
+    }
     /// <summary>PLUS会员类型（pr_wct_m_get_plus_types）</summary>
-    public class MPlusType { }
+    public class MPlusType
+    {
+        public string plus_id { get; set; }
+        public string plus_name { get; set; }
+        public decimal num_price { get; set; }
+        public int int_days { get; set; }
+        public string plus_fav_type { get; set; }
+        public string plus_projectno { get; set; }
+        public int int_discount { get; set; }
+    }
     /// <summary>充值 / 消费记录（pr_wct_get_member_depositlist）</summary>
-    public class DepositPay { }
+    public class DepositPay
+    {
+        public int int_flowid { get; set; }
+        public string memberno { get; set; }
+        public decimal amount { get; set; }
+        public decimal realamount { get; set; }
+        public decimal present { get; set; }
+        public decimal balance { get; set; }
+        public string payno { get; set; }
+        public string branchno { get; set; }
+        public string paymode { get; set; }
+        public string memo { get; set; }
+        public string operdate { get; set; }
+    }
     /// <summary>积分记录（pr_wct_get_member_pointlist）</summary>
-    public class Point { }
+    public class Point
+    {
+        public int int_flowid { get; set; }
+        public string memberno { get; set; }
+        public string type { get; set; }
+        public decimal point { get; set; }
+        public decimal point_after { get; set; }
+        public decimal amount { get; set; }
+        public string payno { get; set; }
+        public string branchno { get; set; }
+        public string memo { get; set; }
+        public string operdate { get; set; }
+    }
     /// <summary>提现记录（pr_wct_get_sendcash_trades）</summary>
-    public class CashTrade { }
+    public class CashTrade
+    {
+        public string tradeid { get; set; }
+        public decimal amount { get; set; }
+        public string state { get; set; }
+        public string errmsg { get; set; }
+        public string payno { get; set; }
+        public string paydate { get; set; }
+        public string operdate { get; set; }
+    }
     /// <summary>排号查询（pr_wct_queue_query）</summary>
-    public class PaiHaoQuery { }
+    public class PaiHaoQuery
+    {
+        public string typeno { get; set; }
+        public string typename { get; set; }
+        public int int_person1 { get; set; }
+        public int int_person2 { get; set; }
+        public string is_send { get; set; }
+        public int int_numerber_max { get; set; }
+        public int int_numerber_call { get; set; }
+        public int sum_queue { get; set; }
+        public decimal sum_person { get; set; }
+        public int sum_table { get; set; }
+    }
 }
 
 namespace JalviNo.Dinner.SocketMiddleware.Common
