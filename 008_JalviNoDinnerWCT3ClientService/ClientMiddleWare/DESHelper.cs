@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using JALVINO.Client.Exceptions;
 
 namespace JalviNo.Dinner.WCT3.ClientMiddleWare
 {
@@ -44,11 +45,23 @@ namespace JalviNo.Dinner.WCT3.ClientMiddleWare
             }
         }
 
-        /// <summary>解密余额；空值为 0</summary>
+        /// <summary>解密余额；空值为 0，无法解密的余额为业务异常</summary>
         public static decimal MemAmountDecrypt(string text)
         {
             if (string.IsNullOrEmpty(text))
                 return 0M;
+            try
+            {
+                return Decrypt(text);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+            {
+                throw new ClientBusinessException("会员余额数据无法解密：" + text);
+            }
+        }
+
+        private static decimal Decrypt(string text)
+        {
             using (var des = DES.Create())
             using (var ms = new MemoryStream())
             {

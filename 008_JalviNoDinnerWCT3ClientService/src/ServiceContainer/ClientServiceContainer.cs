@@ -201,7 +201,15 @@ namespace JalviNo.Dinner.WCT3.ClientService.ServiceContainer
                         }
                     }
 
-                    resultObj = minfo.Invoke(service, outpars.ToArray());
+                    try
+                    {
+                        resultObj = minfo.Invoke(service, outpars.ToArray());
+                    }
+                    catch (TargetInvocationException tex) when (tex.InnerException != null)
+                    {
+                        // The service's own exception decides the result, not the reflection wrapper.
+                        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(tex.InnerException).Throw();
+                    }
                     return resultObj;
                 }
                 catch (ClientBusinessException mex)
