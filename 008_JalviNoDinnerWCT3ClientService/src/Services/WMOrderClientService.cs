@@ -63,15 +63,16 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 });
                 billno = midDishDetailInfos.First().billno;
                 tableno = midDishDetailInfos.First().tableno;
-                // The finishing step runs only after every dish and note has been inserted. A
-                // result that is not successful rolls back the inserts.
+                // The finishing step runs only after every dish and note has been inserted. It
+                // reopens the connection in its own transaction, so the inserts are committed
+                // first, and a result that is not successful deletes them again.
+                transaction.Commit();
                 r  = Finnish(billno, vch_address, vch_person, vch_tel, dt_deliver, payno, ch_wxpayno, vch_wbillno, dayseq, vch_memo);
                 if (!r.State)
                 {
-                    transaction.Rollback();
+                    DeleteDish(billno, tableno);
                     return r;
                 }
-                transaction.Commit();
             }
             catch (Exception ex)
             {
