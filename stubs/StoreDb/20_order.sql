@@ -322,11 +322,14 @@ BEGIN
   END IF;
 END$$
 
+-- code 'Y' while the order is open; 'N' when finished (state '3') or unknown; then the state,
+-- pay mode, bill type and pick-up number.
 DROP PROCEDURE IF EXISTS pr_wct_get_wm_state$$
 CREATE PROCEDURE pr_wct_get_wm_state(p_billno VARCHAR(40))
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_order WHERE ch_billno = p_billno) THEN SELECT 'N', 'bill not found', '', '', '', '';
-  ELSE SELECT 'Y', 'ok', ch_state, ch_paymode, ch_billtype, getfoodno FROM t_order WHERE ch_billno = p_billno;
+  ELSE SELECT IF(ch_state = '3', 'N', 'Y'), IF(ch_state = '3', 'finished', 'open'), ch_state, ch_paymode, ch_billtype, getfoodno
+         FROM t_order WHERE ch_billno = p_billno;
   END IF;
 END$$
 
@@ -468,8 +471,11 @@ BEGIN
   DECLARE v_food VARCHAR(10);
   SELECT ch_billno, ch_tableno INTO v_billno, v_table FROM t_pay WHERE ch_payno = p_payno;
   IF v_billno IS NULL THEN SELECT 'N', 'payment not found', '', '', COALESCE(p_payno, ''), '', '0', '0';
-  ELSEIF EXISTS (SELECT 1 FROM t_order WHERE ch_billno = v_billno AND ch_state = '3') AND COALESCE(p_balance_type, '0') <> '1' THEN
-    SELECT 'N', 'bill already finished', v_billno, v_table, p_payno, '', '0', '0';
+  ELSEIF EXISTS (SELECT 1 FROM t_order WHERE ch_billno = v_billno AND ch_state = '3') THEN
+    -- a retry (balance_type '1') of a payment that went through reads the same answer again
+    SELECT IF(COALESCE(p_balance_type, '0') = '1' AND ch_payno = p_payno, 'Y', 'N'),
+           IF(COALESCE(p_balance_type, '0') = '1' AND ch_payno = p_payno, 'ok', 'bill already finished'),
+           v_billno, v_table, p_payno, getfoodno, CAST(num_cost AS CHAR), '0' FROM t_order WHERE ch_billno = v_billno;
   ELSE
     SET v_total = f_bill_total(v_billno);
     SET v_plus = COALESCE((SELECT num_plusdisc FROM t_m_plus_sum WHERE ch_payno = p_payno), 0);
