@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using JalviNo.Dinner.MobileShop.NetworkMiddleware.Model;
+using JalviNo.Dinner.SocketMiddleware.Model;
+using JalviNo.Dinner.WCT3.ClientMiddleWare;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Till.Tests.P008
+{
+    /// <summary>The dine-in and takeaway jobs of OrderClientService and WMOrderClientService.</summary>
+    [Collection("P008")]
+    public class OrderJobTests
+    {
+        private const string O = "IOrderClientService", W = "IWMOrderClientService";
+
+        internal static string NewTable()
+        {
+            var table = Store.Unique("T");
+            Store.Sql("INSERT INTO t_table (ch_tableno, vch_tablename, ch_areano) VALUES (@t, @t, 'A')", ("@t", table));
+            return table;
+        }
+
+        internal static string Dishes(string billno, string table, params (string dishno, decimal num, decimal price)[] dishes) =>
+            JsonConvert.SerializeObject(dishes.Select((d, i) => new cybr_u_tmp_orderdish
+            {
+                billno = billno, tableno = table, id = i + 1, dishno = d.dishno, spec = "", num = d.num, price = d.price, price_org = d.price,
+                suitflag = "N", dishflag = "N", seatflag = "N", weigh = "N", special = "", change_dish = "", suitno = "", operdate = DateTime.Now, discount = 100,
+            }));
+
+        /// <summary>Opens a bill on a new table with fried rice (18) and noodles (12).</summary>
+        internal static (string table, string billno) OpenBill()
+        {
+            var table = NewTable();
+            var billno = (string)Store.Api(O, "GetBillNo", table, "1").Data;
+            var memo = JsonConvert.SerializeObject(new[] { new cybr_u_orderdish_memo { billno = billno, tableno = table, id = 1, int_pm_id = 1, type = "1", no = "M1", print_memo = "less salt", num = 1, price = 0, qtyflag = "N", hand = "N", weigh = "N" } });
+            var confirmed = Store.Api(O, "Confirm", Dishes(billno, table, ("1001", 1, 18), ("1002", 1, 12)), memo, 2, "001", Store.Unique("uid"));
+            Assert.True(confirmed.State, confirmed.Msg);
+            return (table, billno);
+        }
+
+        internal static APIResult CheckOutSum(string iface, string billno, string payno, string table, string kind, decimal cost, string memberno = "", string ticketno = "", decimal ticketamt = 0)
+        {
+            var args = new List<object> { billno, payno, table, kind, cost, 0m, 0m, memberno, "", "", "", "1", 0m, 0m, 1, 0m, ticketno, ticketamt, cost, false };
+            if (iface == W) args.Add("1");
+            args.AddRange(new object[] { "", "", 0m, "", "", "", 0m, "", "", 0m, 0m, "", null });
+            return Store.Api(iface, "CheckOutSum", args.ToArray());
+        }
+
+        [Fact]
+        public void ADineInBillIsOrderedAndCheckedOutWithCash()
+        {
+            var uploads = APIUtil.Instance.Uploads.Count;
+            var (table, billno) = OpenBill();
+            Assert.True(Store.Api(O, "GetTableState", table).Data<TableState>().IsOpen);
+            var order = Store.Api(O, "GetOrder", table, "1", "{}", false, "").Data<List<ReturnOrderDetailInfo>>();
+            Assert.Equal(new[] { "1001", "1002" }, order.Select(l => l.ch_dishno));
+            Assert.Equal("less salt", order[0].dishmemo);
+
+            var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
+            var paid = CheckOutSum(O, billno, payno, table, "1", 30m);
+            Assert.True(paid.State, paid.Msg);
+            Assert.EndsWith("|" + billno, (string)paid.Data);
+
+            var finished = Store.Api(O, "ReturnOrder", billno, "1", table, new MemberInfo()).Data<List<ReturnOrderDetailInfo>>();
+            Assert.All(finished, l => Assert.Equal("finished", l.ret_message));
+            Assert.Equal(30m, finished.Sum(l => l.num_amt));
+            Assert.False(Store.Api(O, "CheckPay", billno, table, "1").State);
+            Assert.Equal(uploads + 2, APIUtil.Instance.Uploads.Count);
+        }
+
+        [Fact]
+        public void CheckingOutABillThatDoesNotExistIsRefusedAndRecorded()
+        {
+            var billno = Store.Unique("NOBILL");
+            var paid = CheckOutSum(O, billno, Store.Unique("P"), "A1", "1", 30m);
+            Assert.False(paid.State);
+            Assert.Equal("bill not found", paid.Msg);
+            Assert.Equal("bill not found", Store.Sql("SELECT vch_memo FROM t_bill_abn WHERE ch_billno = @b", ("@b", billno)));
+        }
+
+        [Fact]
+        public void ATakeawayOrderGoesFromConfirmToFinished()
+        {
+            var billno = (string)Store.Api(W, "GetBillNo", "2").Data;
+            var payno = (string)Store.Api(W, "GetPayNo", "2").Data;
+            var confirmed = Store.Api(W, "Confirm", Dishes(billno, "WM", ("2001", 2, 8)), "[]", "1 Road", "Bob", "13700000000", DateTime.Today.AddHours(12), payno, "WX1", "", "", "no onion");
+            Assert.True(confirmed.State, confirmed.Msg);
+            Assert.Equal("open", Store.Api(W, "GetOrderState", billno).Data<Dictionary<string, string>>()["retcode"]);
+            var paid = CheckOutSum(W, billno, payno, "WM", "2", 16m);
+            Assert.True(paid.State, paid.Msg);
+            Assert.Equal("finished", Store.Api(W, "GetOrderState", billno).Data<Dictionary<string, string>>()["retcode"]);
+        }
+
+        [Fact]
+        public void AFreeTableShowsItsTeaFeesAndTheWaiterIsCalled()
+        {
+            var table = NewTable();
+            var state = Store.Api(O, "GetTableState", table).Data<TableState>();
+            Assert.False(state.IsOpen);
+            Assert.Equal("P", state.TeaFee.Single().teefeetype);
+            Assert.Equal("9001", ((List<TeaFee>)Store.Call(O, "GetTeaFeeList", table)).Single().ch_dishno);
+            Assert.Equal(900, Store.Api(O, "GetTableState", "NO-SUCH-TABLE").Code);
+
+            var called = Store.Api(O, "WaiterConfirm", "1", table, "001", "more water");
+            Assert.True(called.State, called.Msg);
+            Assert.Equal("more water", Store.Sql("SELECT vch_memo FROM t_waiter_call WHERE ch_tableno = @t", ("@t", table)));
+        }
+
+        [Fact]
+        public void AMembersBillGetsMemberPricesAndIsPaidFromTheCard()
+        {
+            var member = MemberJobTests.NewMember();
+            Store.Api("IMemberClientService", "RechargeOrPay", "0101", "", "", 100m, 0m, Store.Unique("WXF"), "", "", 0, "5", "0", member.memberNo);
+            var (table, billno) = OpenBill();
+            var memberJson = JsonConvert.SerializeObject(member);
+            var order = Store.Api(O, "GetOrder", table, "1", memberJson, true, "").Data<List<ReturnOrderDetailInfo>>();
+            Assert.Equal(28m, order.Sum(l => l.num_amt));   // fried rice at its member price 16
+
+            var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
+            var card = Store.Api(O, "CheckOutPay", payno, 28m, memberJson, "0101");
+            Assert.True(card.State, card.Msg);
+            var paid = CheckOutSum(O, billno, payno, table, "1", 28m, member.memberNo);
+            Assert.True(paid.State, paid.Msg);
+            Assert.Equal(72m, ((MemberInfoMini)Store.Call("IMemberClientService", "GetMemberMini", "", "", member.memberNo, "")).amount);
+        }
+
+        [Fact]
+        public void ACouponPaysPartOfTheBillOnceOnly()
+        {
+            var member = MemberJobTests.NewMember();
+            var today = DateTime.Today;
+            Store.Api("IMemberClientService", "SendTicket", member.memberNo, "Ten off", today, today.AddDays(30), 1m, 10m, 20m, today, today.AddDays(1).AddSeconds(-1), "test", 0m, "", "");
+            var ticket = Store.Api("IMemberClientService", "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>().Single();
+            var (table, billno) = OpenBill();
+            var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
+            var used = Store.Api(O, "CheckOutTicket", payno, member.memberNo, ticket.ticketno, 10m, "0101");
+            Assert.True(used.State, used.Msg);
+            Assert.False(Store.Api(O, "CheckOutTicket", payno, member.memberNo, ticket.ticketno, 10m, "0101").State);
+            var paid = CheckOutSum(O, billno, payno, table, "1", 20m, member.memberNo, ticket.ticketno, 10m);
+            Assert.True(paid.State, paid.Msg);
+            Assert.Empty(Store.Api("IMemberClientService", "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>());
+        }
+    }
+}
