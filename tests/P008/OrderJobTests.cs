@@ -142,5 +142,105 @@ namespace Till.Tests.P008
             Assert.True(paid.State, paid.Msg);
             Assert.Empty(Store.Api("IMemberClientService", "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>());
         }
+
+        [Fact]
+        public void AScanOrderPreviewsTheCartWithTheMembersPrices()
+        {
+            var member = MemberJobTests.NewMember();
+            var table = NewTable();
+            var billno = (string)Store.Api(O, "GetBillNo", table, "0").Data;
+            var preview = Store.Api(O, "RequestOfflineDataV2", Dishes(billno, table, ("1001", 2, 18)), "[]", JsonConvert.SerializeObject(member), "", "");
+            Assert.True(preview.State, preview.Msg);
+            Assert.Equal(32m, preview.Data<List<ReturnOrderDetailInfo>>().Single().num_amt);
+        }
+
+        [Fact]
+        public void ASoldOutDishStopsTheOrder()
+        {
+            var dish = Store.Unique("D");
+            Store.Sql("INSERT INTO t_dish (ch_dishno, vch_dishname, ch_typeno, num_price, ch_saleout) VALUES (@d, 'Gone', '01', 5, 'Y')", ("@d", dish));
+            var table = NewTable();
+            var billno = (string)Store.Api(O, "GetBillNo", table, "1").Data;
+            var confirmed = Store.Api(O, "Confirm", Dishes(billno, table, ("1001", 1, 18), (dish, 1, 5)), "[]", 1, "", Store.Unique("uid"));
+            Assert.False(confirmed.State);
+            Assert.Equal("Gone is sold out", confirmed.Msg);
+            Assert.Empty(Store.Api(O, "ReturnOrder", billno, "1", table, new MemberInfo()).Data<List<ReturnOrderDetailInfo>>());
+        }
+
+        [Fact]
+        public void ADishCouponIsCheckedPutOnALineAndUsedAtCheckout()
+        {
+            var member = MemberJobTests.NewMember();
+            var favno = Store.Unique("F");
+            Store.Sql("INSERT INTO t_m_dishfav_define (ch_dishfavno, vch_dishfavname, ch_dishno, fav_type) VALUES (@f, 'Free rice', '1001', '1')", ("@f", favno));
+            var sent = Store.Call("IMemberClientService", "SendDishTicket", member.memberNo, favno, 1, "", "", "", "", 0m, "", "");
+            Assert.True(((APIResult)sent).State, sent.ToString());
+            var ticket = Store.Api("IMemberClientService", "GetDishFavTikets", member.memberNo, "1001", "0101").Data<List<DishFavTicket>>().Single();
+            var wrongDish = new DishFavTicketCheck { memberno = member.memberNo, ch_dishfavno = favno, dishno = "1002", vch_spec = "", al_dishfavid = ticket.int_id.ToString(), vch_branchno = "" };
+            Assert.False(Store.Api(O, "DishFavTicketsCheck", new List<DishFavTicketCheck> { wrongDish }).State);
+            wrongDish.dishno = "1001";
+            Assert.True(Store.Api(O, "DishFavTicketsCheck", new List<DishFavTicketCheck> { wrongDish }).State);
+
+            var (table, billno) = OpenBill();
+            var onLine = Store.Api(O, "OrderDishDishFav", new List<OrderDishDishFav> { new OrderDishDishFav { memberno = member.memberNo, billno = billno, tableno = table, int_id = 1, fav_type = "1", ch_dishfavno = favno, int_id_fav = ticket.int_id } });
+            Assert.True(onLine.State, onLine.Msg);
+            Assert.Equal(12m, Store.Api(O, "ReturnOrder", billno, "1", table, new MemberInfo()).Data<List<ReturnOrderDetailInfo>>().Sum(l => l.num_amt - l.present_amt));
+            var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
+            var use = new CheckOutDishFavTicket { payno = payno, memberno = member.memberNo, ch_dishfavno = favno, ch_branchno = "0101", al_flowid = "1", al_dishfavid = ticket.int_id.ToString() };
+            Assert.True(Store.Api(O, "CheckOutDishFavTicket", new List<CheckOutDishFavTicket> { use }).State);
+            Assert.False(Store.Api(O, "CheckOutDishFavTicket", new List<CheckOutDishFavTicket> { use }).State);
+        }
+
+        [Fact]
+        public void ASaleGivesTheMemberTheCouponsOfItsRuleOnce()
+        {
+            var member = MemberJobTests.NewMember();
+            var rule = Store.Unique("R");
+            Store.Sql("INSERT INTO t_sale_ticket_rule (ch_depositno, num_min_amount, vch_ticketname, num_ticket_amt, int_num, dt_begin, dt_end) VALUES (@r, 25, 'Come back', 5, 2, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 1 DAY)", ("@r", rule));
+            var (table, billno) = OpenBill();
+            var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
+            Assert.True(CheckOutSum(O, billno, payno, table, "1", 30m, member.memberNo).State);
+            Assert.Equal(30m, Store.Api(O, "GetGiftAmount", billno, table, payno).Data<decimal>());
+            var given = Store.Api(O, "SaleSendTicket", member.memberNo, billno, table, payno, "0101", 30m);
+            Assert.True(given.State, given.Msg);
+            Store.Api(O, "SaleSendTicket", member.memberNo, billno, table, payno, "0101", 30m);
+            Assert.Equal(2, Store.Api("IMemberClientService", "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>().Count(t => t.vch_ticketname == "Come back"));
+        }
+
+        /// <summary>Confirms a bill in a domain of its own whose config turns IsDebug on, and hands back the log.</summary>
+        public class DebugRun : MarshalByRefObject
+        {
+            public string[] ConfirmedBillLog()
+            {
+                var memory = new log4net.Appender.MemoryAppender();
+                log4net.Config.BasicConfigurator.Configure(memory);
+                var (_, billno) = OpenBill();
+                return memory.GetEvents().Select(e => e.RenderedMessage).Append(billno).ToArray();
+            }
+        }
+
+        [Fact]
+        public void WithIsDebugTheFullProcedureCallIsLoggedAndTheCheckTextFallsBack()
+        {
+            var config = System.IO.Path.GetTempFileName();
+            var own = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            var text = System.IO.File.Exists(own) ? System.IO.File.ReadAllText(own) : "<configuration></configuration>";
+            System.IO.File.WriteAllText(config, text.Replace("<configuration>", "<configuration><appSettings><add key=\"IsDebug\" value=\"1\" /></appSettings>"));
+            var domain = AppDomain.CreateDomain("IsDebug", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                var run = (DebugRun)domain.CreateInstanceAndUnwrap(typeof(DebugRun).Assembly.FullName, typeof(DebugRun).FullName);
+                var logged = run.ConfirmedBillLog();
+                var billno = logged.Last();
+                Assert.Contains(logged, m => m.Contains("EXEC dbo.pr_wct_orderdish") && m.Contains("@billno = '" + billno + "'") && m.Contains("@dishno = N'1002'"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                System.IO.File.Delete(config);
+            }
+            var stamp = new DateTime(2026, 1, 2, 3, 4, 5);
+            Assert.Equal("1001\t20260102030405", Store.Call(O, "GetCheckText", " 1001 ", stamp));
+        }
     }
 }

@@ -41,7 +41,7 @@ namespace Till.Tests.P008
         internal static APIResult Api(string iface, string method, params object[] args)
         {
             var result = Call(iface, method, args);
-            Assert.IsType<APIResult>(result);
+            Assert.True(result is APIResult, method + ": " + result);
             return (APIResult)result;
         }
 
