@@ -7,7 +7,8 @@ namespace JalviNo.Dinner.WCT3.ClientMiddleWare
 {
     /// <summary>
     /// 客户端上下文：门店、产品标志与数据库连接，读自宿主程序的配置文件
-    /// (connectionStrings 的 "WCT3" 项及其 providerName，appSettings 的同名键；产品标志默认关闭)
+    /// (connectionStrings 的 "WCT3" 项及其 providerName，appSettings 的同名键；产品标志默认关闭；
+    /// 微信接口地址 WxApiBase / WxPayBase 与商户号 WxMchId)
     /// </summary>
     public class ClientContext
     {
@@ -43,6 +44,12 @@ namespace JalviNo.Dinner.WCT3.ClientMiddleWare
         public bool Iscyms3 { get; set; }
         public bool Isissrestv8 { get; set; }
         public bool IsFracnchisees { get; set; }
+        /// <summary>微信公众号接口地址</summary>
+        public string WxApiBase { get; set; }
+        /// <summary>微信支付接口地址</summary>
+        public string WxPayBase { get; set; }
+        /// <summary>微信支付商户号</summary>
+        public string WxMchId { get; set; }
 
         /// <summary>
         /// 当前调用的档口号：线上调用末尾的系统参数 [evmetor_sno] 存入调用上下文的值
@@ -71,6 +78,9 @@ namespace JalviNo.Dinner.WCT3.ClientMiddleWare
                 Iscyms3 = app["Iscyms3"] == "1",
                 Isissrestv8 = app["Isissrestv8"] == "1",
                 IsFracnchisees = app["IsFracnchisees"] == "1",
+                WxApiBase = app["WxApiBase"] ?? "https://api.weixin.qq.com",
+                WxPayBase = app["WxPayBase"] ?? "https://api.mch.weixin.qq.com",
+                WxMchId = app["WxMchId"] ?? "",
             };
             var builder = new DbConnectionStringBuilder { ConnectionString = context.ConnectionString };
             object catalog;

@@ -23,10 +23,26 @@ namespace Till.Tests.P008
         internal static readonly string ConnectionString = Environment.GetEnvironmentVariable("P008_STOREDB")
             ?? "Data Source=127.0.0.1;Initial Catalog=storedb;User ID=wct;Password=wct";
 
+        /// <summary>The WeChat API stand-in, on a free port of 127.0.0.1, knowing the store's app.</summary>
+        internal static readonly WeChatApi.WeChatApiServer WeChat = StartWeChat();
+
+        private static WeChatApi.WeChatApiServer StartWeChat()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new WeChatApi.WeChatApiServer(port);
+            server.Apps["wxapp1"] = "secret1";
+            server.Start();
+            return server;
+        }
+
         internal static ClientContext NewContext() => new ClientContext
         {
             ConnectionString = ConnectionString, ProviderName = "SqlServerDialect", ProviderFactory = SqlServerDialectFactory.Instance,
             InitialCatalog = "storedb", ShopId = "S001", RealBranchNo = "0101", HelperMode = "", ProductCode = "", FracnchNo = "", FracnchEx = "",
+            WxApiBase = WeChat.BaseAddress, WxPayBase = WeChat.BaseAddress, WxMchId = "1900000001",
         };
 
         internal static object Call(string iface, string method, params object[] args)

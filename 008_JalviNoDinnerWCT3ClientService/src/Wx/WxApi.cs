@@ -1,5 +1,5 @@
 using System;
-using System.Configuration;
+using JalviNo.Dinner.WCT3.ClientMiddleWare;
 using System.Net;
 using System.Text;
 using Newtonsoft.Json;
@@ -8,13 +8,13 @@ using Newtonsoft.Json.Linq;
 namespace JalviNo.Dinner.WCT3.ClientService.Wx
 {
     /// <summary>
-    /// 微信接口调用：公众号接口的地址取 appSettings 的 "WxApiBase"，支付接口的地址取 "WxPayBase"
+    /// 微信接口调用：公众号接口与支付接口的地址取 ClientContext 的 WxApiBase / WxPayBase
     /// </summary>
     internal static class WxApi
     {
-        internal static string ApiBase => (ConfigurationManager.AppSettings["WxApiBase"] ?? "https://api.weixin.qq.com").TrimEnd('/');
+        internal static string ApiBase => (ClientContext.Current.WxApiBase ?? "").TrimEnd('/');
 
-        internal static string PayBase => (ConfigurationManager.AppSettings["WxPayBase"] ?? "https://api.mch.weixin.qq.com").TrimEnd('/');
+        internal static string PayBase => (ClientContext.Current.WxPayBase ?? "").TrimEnd('/');
 
         /// <summary>取公众号的 access_token；失败时抛出微信返回的错误</summary>
         internal static string GetAccessToken(string appid, string secret)

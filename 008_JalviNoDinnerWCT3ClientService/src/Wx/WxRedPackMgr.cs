@@ -1,9 +1,9 @@
 using System;
-using System.Configuration;
 using System.Globalization;
 using System.Xml.Linq;
 using JalviNo.Dinner.SocketMiddleware.Interface;
 using JalviNo.Dinner.SocketMiddleware.Model;
+using JalviNo.Dinner.WCT3.ClientMiddleWare;
 using JalviNo.Dinner.WCT3.ClientService.ServiceContainer;
 using JALVINO.Client;
 
@@ -11,7 +11,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Wx
 {
     /// <summary>
     /// 通过微信支付企业付款给会员发放现金：先记录并扣减可提现金额，再发起付款，最后记录付款结果。
-    /// 重试时按交易号取回原记录，金额用记录中的金额。商户号取 appSettings 的 "WxMchId"。
+    /// 重试时按交易号取回原记录，金额用记录中的金额。商户号取 ClientContext 的 WxMchId。
     /// </summary>
     public static class WxRedPackMgr
     {
@@ -39,7 +39,7 @@ namespace JalviNo.Dinner.WCT3.ClientService.Wx
             {
                 var request = new XElement("xml",
                     new XElement("mch_appid", record.appid),
-                    new XElement("mchid", ConfigurationManager.AppSettings["WxMchId"] ?? ""),
+                    new XElement("mchid", ClientContext.Current.WxMchId ?? ""),
                     new XElement("nonce_str", Guid.NewGuid().ToString("N")),
                     new XElement("partner_trade_no", record.tradeid),
                     new XElement("openid", record.openid),
