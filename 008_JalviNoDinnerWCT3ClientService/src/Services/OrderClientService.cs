@@ -1,5 +1,4 @@
 using Dapper;
-using Senparc.Weixin.TenPay.V3;
 using JalviNo.Dinner.SocketMiddleware;
 using JalviNo.Dinner.SocketMiddleware.Common;
 using JalviNo.Dinner.SocketMiddleware.Interface;
