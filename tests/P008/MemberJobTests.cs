@@ -84,6 +84,19 @@ namespace Till.Tests.P008
         }
 
         [Fact]
+        public void ARechargePlanGivesItsBonusOnTopOfTheRecharge()
+        {
+            var member = NewMember();
+            var plan = Store.Unique("DP");
+            Store.Sql("INSERT INTO t_m_deposit_present (ch_depositno, vch_name, num_deposit, num_present, dt_begin, dt_end) VALUES (@p, 'Hundred', 100, 20, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 1 DAY)", ("@p", plan));
+            Assert.Contains(Store.Api(M, "GetDepositPresent", member.memberNo, "0101", 0m).Data<List<MemberDepositPresent>>(), p => p.ch_depositno == plan);
+            var present = decimal.Parse(Store.Api(M, "GetPresent", member.memberNo, 100m).Data.ToString());
+            Assert.Equal(20m, present);
+            Assert.True(Store.Api(M, "RechargeOrPay", "0101", "", "", 100m, present, Store.Unique("WXF"), "", plan, 0, "5", "0", member.memberNo).State);
+            Assert.Equal(120m, Balance(member.memberNo));
+        }
+
+        [Fact]
         public void APaymentAboveTheBalanceIsRefusedByTheNRow()
         {
             var member = NewMember();

@@ -58,10 +58,14 @@ namespace Till.Tests.P008
             Assert.Equal(new[] { "1001", "1002" }, order.Select(l => l.ch_dishno));
             Assert.Equal("less salt", order[0].dishmemo);
 
+            Assert.Equal(3, Store.Api(O, "GetOrderIntId", billno, table).Data<int>());
+            Assert.True(Store.Api(O, "TableWaitBalacnce", billno, table).State);
+
             var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
             var paid = CheckOutSum(O, billno, payno, table, "1", 30m);
             Assert.True(paid.State, paid.Msg);
             Assert.EndsWith("|" + billno, (string)paid.Data);
+            Assert.Equal(DateTime.Today, Store.Api(O, "GetMaxCheckDate", table).Data<DateTime>().Date);
 
             var finished = Store.Api(O, "ReturnOrder", billno, "1", table, new MemberInfo()).Data<List<ReturnOrderDetailInfo>>();
             Assert.All(finished, l => Assert.Equal("finished", l.ret_message));

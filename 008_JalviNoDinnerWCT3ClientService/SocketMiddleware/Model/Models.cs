@@ -343,27 +343,9 @@ namespace JalviNo.Dinner.SocketMiddleware.Model
         public string payno { get; set; }
         public string canuse { get; set; }
     }
-    /// <summary>全部券（pr_wct_m_get_ticket_all）</summary>
-    public class TicketAll
+    /// <summary>全部券（pr_wct_m_get_ticket_all），列同 Ticket</summary>
+    public class TicketAll : Ticket
     {
-        public int int_id { get; set; }
-        public string ticketno { get; set; }
-        public string memberno { get; set; }
-        public string vch_tickettype { get; set; }
-        public string vch_ticketname { get; set; }
-        public decimal ticket_amt { get; set; }
-        public decimal num_amt { get; set; }
-        public string dt_begin { get; set; }
-        public string dt_end { get; set; }
-        public string begin_time { get; set; }
-        public string end_time { get; set; }
-        public string ch_state { get; set; }
-        public string origin { get; set; }
-        public decimal num_buyprice { get; set; }
-        public string branchno { get; set; }
-        public string ls_mess { get; set; }
-        public string payno { get; set; }
-        public string canuse { get; set; }
     }
     /// <summary>菜品券定义（pr_wct_get_dishfav_info）</summary>
     public class FavTicketDefine
