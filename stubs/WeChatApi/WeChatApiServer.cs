@@ -107,6 +107,7 @@ namespace WeChatApi
             if (string.IsNullOrEmpty((string)message["touser"])) return Error(40003, "invalid openid");
             if (string.IsNullOrEmpty((string)message["template_id"])) return Error(40037, "invalid template_id");
             Messages.Add(Tuple.Create(appid, message));
+            Console.WriteLine("template message {0} to {1} from {2}", message["template_id"], message["touser"], appid);
             return new JObject { ["errcode"] = 0, ["errmsg"] = "ok", ["msgid"] = ++sequence }.ToString();
         }
 
@@ -129,6 +130,7 @@ namespace WeChatApi
                 Balance -= amount;
                 var paymentNo = "PAY" + (++sequence).ToString("D10");
                 Transfers[tradeNo] = Tuple.Create(Field("openid"), amount, paymentNo);
+                Console.WriteLine("transfer {0}: {1} fen to {2}, payment {3}", tradeNo, amount, Field("openid"), paymentNo);
                 Success(paymentNo);
             }
             return reply.ToString();
