@@ -48,5 +48,25 @@ namespace Till.Tests.P008
                 ClientContext.Current = Store.NewContext();
             }
         }
+
+        [Fact]
+        public void OnPlazaV5TheBoothOfTheCallPicksItsOwnConfig()
+        {
+            var booth = Store.Unique("B");
+            Store.Sql("INSERT INTO t_wct_config (vch_boothid, paymode, fastmode, shopmode, qucantip, isempcheck) VALUES (@b, '9', '0', '1', '', 0)", ("@b", booth));
+            var context = Store.NewContext();
+            context.Isplazav5 = true;
+            ClientContext.Current = context;
+            try
+            {
+                Assert.NotEqual("9", Store.Api("IOrderClientService", "GetConfig").Data<ClientConfigModel>().paymode);
+                Assert.Equal("9", Store.Api("IOrderClientService", "GetConfig", "[evmetor_sno]" + booth).Data<ClientConfigModel>().paymode);
+            }
+            finally
+            {
+                System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("evmetor_sno");
+                ClientContext.Current = Store.NewContext();
+            }
+        }
     }
 }
