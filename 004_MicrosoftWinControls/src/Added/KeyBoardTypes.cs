@@ -71,8 +71,9 @@ namespace Microsoft.WinControls.Default.KeyBoard
             {
                 KeyBoard.KeyBoardIcon = this;
                 KeyBoard.LinkControl = LinkControl;
+                Size size = KeyBoard.Size;
                 m_form = new KeyBoardForm(KeyBoard) { KeyIcon = this, LinkControl = LinkControl };
-                m_form.Size = new Size(Math.Max(KeyBoard.Width, 100), Math.Max(KeyBoard.Height, 60));
+                m_form.ClientSize = new Size(Math.Max(size.Width, 100) + 8, Math.Max(size.Height, 60) + 8);
             }
             if (m_form.Visible) { m_form.Visible = false; return; }
             Control anchor = LinkControl ?? this;
