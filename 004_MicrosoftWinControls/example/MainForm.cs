@@ -9,6 +9,8 @@ using Microsoft.WinControls.Common;
 using Microsoft.WinControls.Default;
 using Microsoft.WinControls.Default.CheckBoxList;
 using Microsoft.WinControls.Default.CheckedSet;
+using Microsoft.WinControls.Default.DataGrid;
+using Microsoft.WinControls.Default.SelectControl;
 using Microsoft.WinControls.Default.GroupSelect;
 using Microsoft.WinControls.Default.KeyBoard;
 using Microsoft.WinControls.Default.Numeric;
@@ -46,6 +48,9 @@ namespace WinControlsExample
         public CheckBoxListEx CheckList;
         public GroupSelectEx Groups;
         public Panel GroupView;
+        public DataGridViewEx Grid;
+        public List<OrderLine> Orders = OrderLine.Sample();
+        public WinSelect DishSelect;
 
         public MainForm()
         {
@@ -71,9 +76,11 @@ namespace WinControlsExample
 
             PageList.Add(BuildBasicPage());
             PageList.Add(BuildListPage());
+            PageList.Add(BuildGridPage());
             foreach (Panel p in PageList) Pages.Controls.Add(p);
             Tabs.Add(new TabHeaderData { Text = "基本控件", LinkCtrl = PageList[0] }, false);
             Tabs.Add(new TabHeaderData { Text = "列表", LinkCtrl = PageList[1] }, false);
+            Tabs.Add(new TabHeaderData { Text = "表格", LinkCtrl = PageList[2] }, false);
             Tabs.ItemClick += (s, e) => Say("tab: " + (s is TabHeaderBar ? ((TabHeaderBar)s).Data.Text : ((TabHeaderData)s).Text));
             Tabs.SetCurrentItem(0);
             PageList[0].BringToFront();
@@ -190,6 +197,68 @@ namespace WinControlsExample
             page.Controls.Add(GroupView);
             page.Controls.Add(up);
             page.Controls.Add(down);
+            return page;
+        }
+
+        Panel BuildGridPage()
+        {
+            var page = new Panel { Dock = DockStyle.Fill, Name = "gridPage" };
+            Grid = new DataGridViewEx
+            {
+                Location = new Point(10, 40), Size = new Size(700, 300), AutoGenerateColumns = false, RowHeadersVisible = false, AllowUserToAddRows = false,
+                ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing, ColumnHeadersHeight = 48,
+                ColumnHeaderRowCount = 2, MinRowHeight = 28, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                TreeConfig = new ListTreeViewConfig
+                {
+                    ParentPropertyName = "Parent", ChildListName = "Children", StatusPropertyName = "Status",
+                    EcIconPropertyName = "colName", CollapsedValue = "collapsed", ExpandedValue = "expanded", Indent = 16
+                }
+            };
+            var colName = new DataGridViewTextBoxColumn { Name = "colName", HeaderText = "菜品", DataPropertyName = "Name", Width = 200 };
+            colName.SetOffset(14, 0);
+            var colCategory = new DataGridViewTextBoxColumn { Name = "colCategory", HeaderText = "分类", DataPropertyName = "Category", Width = 100 };
+            var colPrice = new DataGridViewTextBoxColumn { Name = "colPrice", HeaderText = "单价", DataPropertyName = "Price", Width = 100 };
+            var colCount = new DataGridViewTextBoxColumn { Name = "colCount", HeaderText = "数量", DataPropertyName = "Count", Width = 100 };
+            var colAction = new DataGridViewRichLabelColumnEx { Name = "colAction", HeaderText = "操作", Width = 160 };
+            colAction.Items.Add(new RichLabelItem
+            {
+                Name = "remove", Action = "remove", Text = "删除", LabelType = RichLabelType.Text, IsHotArea = true, Width = 50, Height = 20, OffsetX = 10, OffsetY = 4,
+                BackColor = Color.FromArgb(108, 139, 211), ForeColor = Color.White, SelectedForeColor = Color.White, SelectedBackColor = Color.SteelBlue, BorderColor = Color.FromArgb(108, 139, 211), Radius = 4,
+                TextHorizontalAlign = TextHorizontalAlign.Center, TextVerticalAlign = TextVerticalAlign.Middle
+            });
+            var cross = new DataGridViewCrossColumn { HeaderText = "金额" };
+            cross.Columns.Add(colPrice);
+            cross.Columns.Add(colCount);
+            Grid.Columns.AddRange(colName, colCategory, colPrice, colCount, colAction);
+            Grid.CrossColumns.Add(cross);
+            colCategory.SetFilter(new ColumnFilterConfig { DataSource = new[] { "全部", "套餐", "热菜", "凉菜", "饮品" }, Width = 100 });
+            Grid.AfterFilterConfirm = (column, value) =>
+            {
+                string category = value.ToString();
+                Grid.SetBindSource(category == "全部" ? Orders : Orders.Where(o => o.Category == category).ToList());
+                Say("filter: " + category + ", rows " + Grid.Rows.Count);
+            };
+            Grid.AfterButtonClick = (cell, button, before) =>
+            {
+                var line = (OrderLine)cell.OwningRow.DataBoundItem;
+                Say(button.Name + ": " + line.Name);
+            };
+            Grid.GetCellItemContentHandler = (g, column, cell, item, data, value, dflt, lines, bounds) => item.Text;
+            Grid.AfterEc = (s, e) => Say("rows " + Grid.Rows.Count);
+            Grid.SetBindSource(Orders);
+            page.Controls.Add(Grid);
+
+            DishSelect = new WinSelect { Location = new Point(10, 8), Size = new Size(220, 24), ReadOnly = false, NoFoundPrompt = "没有这道菜" };
+            DishSelect.TextBox.InputPrompt = "输入菜名查找";
+            DishSelect.SearchHandler = (sender, popup, text) =>
+            {
+                var list = popup as FrmDropDownListOne;
+                list.DisplayMember = "Name";
+                list.ValueMember = "Id";
+                list.SetData(SampleData.Menu().Where(d => d.ParentId != 0 && (d.Name.Contains(text) || d.Code.Contains(text.ToLower()))).ToList());
+            };
+            DishSelect.AfterSelect = (sender, data) => Say("chosen: " + DishSelect.Text + " = " + DishSelect.Value);
+            page.Controls.Add(DishSelect);
             return page;
         }
     }

@@ -23,8 +23,11 @@ namespace BarcodeLib
         public Color BackColor { get; set; } = Color.White;
         public Color ForeColor { get; set; } = Color.Black;
 
+        private bool m_disposed;
+
         public Image Encode(TYPE type, string data)
         {
+            if (m_disposed) throw new ObjectDisposedException(nameof(Barcode));
             var writer = new BarcodeWriter
             {
                 Format = BarcodeFormat.CODE_128,
@@ -47,6 +50,6 @@ namespace BarcodeLib
             return img;
         }
 
-        public void Dispose() { }
+        public void Dispose() { m_disposed = true; }
     }
 }

@@ -204,7 +204,7 @@ namespace Microsoft.WinControls.Default.DataGrid
         public FrmColumnFilter()
         {
             TopMost = true;
-            m_list = new ListBox { Dock = DockStyle.Fill, BorderStyle = BorderStyle.None, IntegralHeight = false };
+            m_list = new ListBox { Dock = DockStyle.Fill, BorderStyle = BorderStyle.None, IntegralHeight = false, FormattingEnabled = true };
             m_list.Format += (s, e) => e.Value = GetItemText(e.ListItem);
             m_list.MouseClick += (s, e) => { if (m_list.IndexFromPoint(e.Location) >= 0) Confirm(); };
             m_list.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Confirm(); };
@@ -360,7 +360,12 @@ namespace Microsoft.WinControls.Default.DataGrid
         public static int GetEcIconOffsetX(this DataGridViewColumn column) { return Of(column).EcIconOffsetX; }
         public static int GetEcIconOffsetY(this DataGridViewColumn column) { return Of(column).EcIconOffsetY; }
         public static int GetCorssCellInitX(this DataGridViewColumn column) { return Of(column).CrossCellInitX; }
-        public static void SetCorssCellInitX(this DataGridViewColumn column, int x) { Of(column).CrossCellInitX = x; }
+        /// <summary>Records where the column's header starts and marks its header style (Tag) as placed, so the spanning header above can be drawn.</summary>
+        public static void SetCorssCellInitX(this DataGridViewColumn column, int x)
+        {
+            Of(column).CrossCellInitX = x;
+            if (column.HeaderCell.Style.Tag == null) column.HeaderCell.Style.Tag = x;
+        }
         public static NumericSpinnerData GetNumericSpinner(this DataGridViewColumn column) { return Of(column).NumericSpinner; }
         public static void SetNumericSpinner(this DataGridViewColumn column, NumericSpinnerData data) { Of(column).NumericSpinner = data; }
         public static CheckCellStyle GetCheckStyle(this DataGridViewCheckBoxColumn column) { return Of(column).CheckStyle; }

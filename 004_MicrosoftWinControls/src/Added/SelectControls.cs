@@ -163,6 +163,7 @@ namespace Microsoft.WinControls.Default.SelectControl
             listBox.Dock = DockStyle.Fill;
             listBox.BorderStyle = BorderStyle.None;
             listBox.IntegralHeight = false;
+            listBox.FormattingEnabled = true;
             listBox.Format += (s, e) => e.Value = GetItemText(e.ListItem);
             listBox.MouseClick += (s, e) => { if (listBox.IndexFromPoint(e.Location) >= 0) OnItemClick(); };
             lblPrompt = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.GrayText, Visible = false };
