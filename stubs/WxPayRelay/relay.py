@@ -198,7 +198,11 @@ class Handler(BaseHTTPRequestHandler):
         self.reply(200, body)
 
     def log_message(self, fmt, *args):
-        sys.stderr.write("relay: " + (fmt % args) + "\n")
+        try:
+            sys.stderr.write("relay: " + (fmt % args) + "\n")
+            sys.stderr.flush()
+        except OSError:
+            pass  # the process that started the relay (a test run) has gone
 
 
 if __name__ == "__main__":
