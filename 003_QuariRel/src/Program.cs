@@ -60,7 +60,19 @@ namespace QuariRel
                 }
                 Application.SetCompatibleTextRenderingDefault(false);
 
-                Application.Run(new FrmInit());
+                // Under Mono, Application.Exit called after nested dialogs (FrmMain, FrmWaitWx) posts
+                // its quit to a window already destroyed, and this loop would wait for ever: it ends
+                // here once the start form is gone.
+                var context = new ApplicationContext(new FrmInit());
+                Application.Idle += (s, e) =>
+                {
+                    if (context.MainForm != null && context.MainForm.IsDisposed)
+                    {
+                        context.MainForm = null;
+                        context.ExitThread();
+                    }
+                };
+                Application.Run(context);
             }
             catch (Exception exx) {
                 MessageBox.Show("Main:"+exx.Message);
