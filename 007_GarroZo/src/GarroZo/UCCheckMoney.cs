@@ -420,10 +420,10 @@ namespace GarroZo
             dlg.Filter = "Excel 文件|*.xlsx";
             dlg.FileName = "门店收银对账";
             // The dialog result is not read. Cancelling leaves FileName at its default "门店收银对账",
-            // which has no drive colon, so the check below returns before Excel is started.
+            // which is not a full path, so the check below returns before Excel is started.
             dlg.ShowDialog();
             path = dlg.FileName;
-            if (path.IndexOf(":") < 0) return;
+            if (!System.IO.Path.IsPathRooted(path)) return;
             Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();
             object missing = Missing.Value;
             if (xlApp == null)

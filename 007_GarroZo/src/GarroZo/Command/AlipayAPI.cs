@@ -66,7 +66,7 @@ namespace GarroZo.Command
             dicParam.Add("biz_content", text);
 
             //签名 
-            string key = Application.StartupPath + "\\rsa_private_key.pem";
+            string key = System.IO.Path.Combine(Application.StartupPath, "rsa_private_key.pem");
             // The signature covers every parameter added so far, so "sign" must be added only
             // after signing. Any parameter added after this point is not signed.
             string strSign = AlipaySignature.RSASign(dicParam, key, null);
@@ -83,7 +83,7 @@ namespace GarroZo.Command
             _log.WriteInfoFile("Send:" + str1);
 
             WebUtils webUtils = new WebUtils();
-            string gatewayUrl = "https://openapi.alipay.com/gateway.do?charset=utf-8";
+            string gatewayUrl = GlobalResource.AlipayConfig["GatewayUrl"];
             string str = webUtils.DoPost(gatewayUrl, dicParam, "utf-8");            
 
             //解析返回值
@@ -166,13 +166,13 @@ namespace GarroZo.Command
             dicParam.Add("biz_content", text);
 
             // 签名 
-            string key = System.Windows.Forms.Application.StartupPath + "\\rsa_private_key.pem";
+            string key = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "rsa_private_key.pem");
             string strSign = AlipaySignature.RSASign(dicParam, key, null);
             dicParam.Add("sign", strSign);
 
             // Send Http
             WebUtils webUtils = new WebUtils();
-            string gatewayUrl = "https://openapi.alipay.com/gateway.do?charset=utf-8";
+            string gatewayUrl = GlobalResource.AlipayConfig["GatewayUrl"];
             string str = webUtils.DoPost(gatewayUrl, dicParam, "utf-8");
 
             //解析返回值
@@ -356,13 +356,13 @@ namespace GarroZo.Command
             dicParam.Add("biz_content", text);
 
             //签名
-            string key = System.Windows.Forms.Application.StartupPath + "\\rsa_private_key.pem";
+            string key = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "rsa_private_key.pem");
             string strSign = AlipaySignature.RSASign(dicParam, key, null);
             dicParam.Add("sign", strSign);
 
             //send http
             WebUtils webUtils = new WebUtils();
-            string gatewayUrl = "https://openapi.alipay.com/gateway.do?charset=utf-8";
+            string gatewayUrl = GlobalResource.AlipayConfig["GatewayUrl"];
             string str = webUtils.DoPost(gatewayUrl, dicParam, "utf-8");
 
             //解析返回值

@@ -381,9 +381,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 RechargeBackContirmRet info = new RechargeBackContirmRet();
-                // logicCode is overwritten two lines below, so the value that is returned is
-                // "001".
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -406,7 +404,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 WDcardBackRet info = new WDcardBackRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -425,7 +423,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 QueryPackageSubInfoByPackageCodeRet info = new QueryPackageSubInfoByPackageCodeRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -445,7 +443,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 QueryPackageInfoRet info = new QueryPackageInfoRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -473,7 +471,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 QueryShopInfoListRet info = new QueryShopInfoListRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -498,7 +496,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 QueryCusPackageDetailsInfoRet info = new QueryCusPackageDetailsInfoRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -521,7 +519,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 RepairChangeCardRet info = new RepairChangeCardRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -553,7 +551,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 QueryCusPackageInfoRet info = new QueryCusPackageInfoRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -582,7 +580,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 MemberBusinessCardInfoRet info = new MemberBusinessCardInfoRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -611,7 +609,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 MemberBusinessCardInfoRet info = new MemberBusinessCardInfoRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -630,7 +628,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 SendValidateRet info = new SendValidateRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -657,7 +655,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 MultipleCardRet info = new MultipleCardRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -686,7 +684,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 CYShopCheckMoneyRet info = new CYShopCheckMoneyRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -708,7 +706,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 InVoiceSetRet info = new InVoiceSetRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 
@@ -731,7 +729,7 @@ namespace GarroZo.Command
             catch (Exception ex)
             {
                 InVoiceSetRet info = new InVoiceSetRet();
-                info.logicCode = "1";
+                info.resultCode = "1";
                 info.resultMsg = "服务器不可用";
                 info.logicCode = "001";
 

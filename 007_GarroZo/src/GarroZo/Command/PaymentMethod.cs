@@ -120,10 +120,8 @@ namespace GarroZo.Command
             if (string.IsNullOrEmpty(model.memberId))
             {
                 PayLoginRet payLoginRet = new PayLoginRet();
-                // This assumes the PayLoginRet constructor creates basePlatformResponseData, and
-                // the result code is written into that nested object.
-                payLoginRet.basePlatformResponseData.resultCode = "1";
-                payLoginRet.basePlatformResponseData.resultMsg = "号码不能为空";
+                payLoginRet.resultCode = payLoginRet.basePlatformResponseData.resultCode = "1";
+                payLoginRet.resultMsg = payLoginRet.basePlatformResponseData.resultMsg = "号码不能为空";
                 return payLoginRet;
             }
             GarroZo.Command.Business bi = new GarroZo.Command.Business();
@@ -199,7 +197,9 @@ namespace GarroZo.Command
             // A fixed file name on the desktop is reused for each print. The old file is deleted
             // first so Save writes a fresh bitmap, and concurrent prints would overwrite each
             // other.
-            string filePath = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + @"\QRCode.bmp";
+            string desktop = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+            System.IO.Directory.CreateDirectory(desktop);
+            string filePath = System.IO.Path.Combine(desktop, "QRCode.bmp");
             if (System.IO.File.Exists(filePath))
                 System.IO.File.Delete(filePath);
             img.Save(filePath, System.Drawing.Imaging.ImageFormat.Bmp);
@@ -262,8 +262,8 @@ namespace GarroZo.Command
             if (model.fFee < 0)
             {
                 PayResultInfo payResultInfo = new PayResultInfo();
-                payResultInfo.basePlatformResponseData.resultCode = "1";
-                payResultInfo.basePlatformResponseData.resultMsg = "代支付金额不可为负数";
+                payResultInfo.resultCode = payResultInfo.basePlatformResponseData.resultCode = "1";
+                payResultInfo.resultMsg = payResultInfo.basePlatformResponseData.resultMsg = "代支付金额不可为负数";
                 return payResultInfo;
             }
             PayForm payForm = new PayForm(model);
