@@ -96,7 +96,11 @@ namespace Till.Tests.P007
             if (IsMessageBox(top))
             {
                 Messages.Add(MessageText(top));
-                top.Close();
+                Button ok = top.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK);
+                if (ok != null)
+                    ok.PerformClick();
+                else
+                    top.Close();
                 return;
             }
             if (_next < _steps.Count && _steps[_next].Key(top))
