@@ -96,7 +96,7 @@ namespace Till.Tests.P007
             if (IsMessageBox(top))
             {
                 Messages.Add(MessageText(top));
-                Button ok = top.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK);
+                Button ok = top.Controls.OfType<Button>().FirstOrDefault();
                 if (ok != null)
                     ok.PerformClick();
                 else

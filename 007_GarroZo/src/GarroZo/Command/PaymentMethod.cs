@@ -218,6 +218,8 @@ namespace GarroZo.Command
                 loghelp.WriteInfoFile("打印开始111");
                 CommonMethod.CurrentPrint(img, tbName+"                 \n");
             }
+            // The image's connection is given back, or later requests to the same host wait for one.
+            webResponse.Close();
         }
         /// <summary>
         /// 关单用反结账
