@@ -498,6 +498,14 @@ namespace GarroZo.KzFunctions
                     btn.Text = "套餐详情";
                     this.groupBox1.Controls.Add(btn);
                     btn.Click += new System.EventHandler(this.btn_Click);
+                    // The marketing detail button opens UCMarketingDetail (btn1_Click).
+                    Button btn1 = new Button();
+                    btn1.Width = 120;
+                    btn1.Height = 40;
+                    btn1.Location = new Point(140, 250);
+                    btn1.Text = "营销明细";
+                    this.groupBox1.Controls.Add(btn1);
+                    btn1.Click += new System.EventHandler(this.btn1_Click);
 
 
                     // Confirm is enabled only here. The failure path and btnReset_Click disable it

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GarroZo.KzFunctions;
 using GarroZo.Model;
-using GarroZo.Model.Professional;
 
 namespace GarroZo.MelnoRo
 {
@@ -42,7 +41,7 @@ namespace GarroZo.MelnoRo
         {
             Control view = null;
             if (flag == 5)
-                view = new UCWDCardBack(new QueryCusPackageInfoRet());
+                view = new UCWDCardBack(null);
             else if (flag == 6)
                 view = new UCCheckMoney();
             if (view == null)
