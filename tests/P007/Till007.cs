@@ -53,6 +53,26 @@ namespace Till.Tests.P007
         }
     }
 
+    public sealed class UiContext : System.Threading.SynchronizationContext
+    {
+        private readonly Control _control = new Control();
+
+        public UiContext()
+        {
+            _control.CreateControl();
+        }
+
+        public override void Post(System.Threading.SendOrPostCallback d, object state)
+        {
+            _control.BeginInvoke(d, state);
+        }
+
+        public override void Send(System.Threading.SendOrPostCallback d, object state)
+        {
+            _control.Invoke(d, state);
+        }
+    }
+
     [CollectionDefinition("P007")]
     public class P007Collection : ICollectionFixture<Platform> { }
 
@@ -68,6 +88,13 @@ namespace Till.Tests.P007
         public readonly List<string> Messages = new List<string>();
         private int _next;
 
+        private readonly System.Threading.SynchronizationContext _before = System.Threading.SynchronizationContext.Current;
+        private readonly UiContext _ui = new UiContext();
+
+        /// <summary>
+        /// The windows run with a context that posts to this thread, as in the program (xUnit sets
+        /// its own, and Mono's WinForms context posts to the first thread that made one).
+        /// </summary>
         public Cashier()
         {
             _timer.Tick += Tick;
@@ -106,7 +133,11 @@ namespace Till.Tests.P007
             if (_next < _steps.Count && _steps[_next].Key(top))
             {
                 Action<Form> act = _steps[_next++].Value;
-                top.BeginInvoke(new Action(() => act(top)));
+                top.BeginInvoke(new Action(() =>
+                {
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(_ui);
+                    act(top);
+                }));
             }
         }
 
@@ -127,6 +158,7 @@ namespace Till.Tests.P007
         {
             _timer.Stop();
             _timer.Dispose();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(_before);
         }
 
         // Helpers on the cashier's windows.
