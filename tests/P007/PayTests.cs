@@ -179,5 +179,18 @@ namespace Till.Tests.P007
             Assert.Contains("?134567890123450006\\5\\3000\\微信", wechat);
             Assert.Contains("?284567890123450007\\12\\3000\\支付宝", alipay);
         }
+
+        [Fact]
+        public void WalletAwaitingTheBuyer_IsQueriedAgainUntilPaid()
+        {
+            SeedOrder("P9", 2000, 0);
+            _p.Seed(new { wallets = new[] { new { authCode = "284567890123450009", channel = "alipay", balance = 100000L, needPassword = true } } });
+            string ret = Pay(new Cashier()
+                .On("PayForm", f => Cashier.Click(f, "btnJalvino"))
+                .On("ScanPay", f => Cashier.Enter(f, "tbAmount", "284567890123450009")), "P9", 2000, "MP9");
+
+            Assert.StartsWith("200\\", ret);
+            Assert.Contains("?284567890123450009\\12\\2000\\支付宝", ret);
+        }
     }
 }
