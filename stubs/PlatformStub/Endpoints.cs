@@ -94,13 +94,12 @@ namespace PlatformStub
             {
                 case "1": break;
                 case "5": order.discount = 1m; break;
-                case "6": extra["fMinDiscount"] = shop.minDiscount; break;
+                case "6": extra["fMinDiscount"] = (shop.minDiscount * 10m).ToString("0.#", CultureInfo.InvariantCulture); break;
                 case "7":
                     if (!shop.allowDiscount) return Fail("门店未开启整单折扣");
-                    decimal rate;
-                    if (!decimal.TryParse(S(body, "fPosDiscount"), NumberStyles.Any, CultureInfo.InvariantCulture, out rate)) return Fail("折扣无效");
-                    if (rate > 1m && rate <= 10m) rate /= 10m;
-                    else if (rate > 10m && rate <= 100m) rate /= 100m;
+                    decimal zhe;
+                    if (!decimal.TryParse(S(body, "fPosDiscount"), NumberStyles.Any, CultureInfo.InvariantCulture, out zhe)) return Fail("折扣无效");
+                    decimal rate = zhe / 10m;
                     if (rate <= 0m || rate > 1m || rate < shop.minDiscount)
                         return Fail("折扣超出范围,最低" + (shop.minDiscount * 10m).ToString("0.#", CultureInfo.InvariantCulture) + "折");
                     order.discount = rate;
@@ -406,11 +405,11 @@ namespace PlatformStub
         }
 
         /// <summary>The PayResultInfo of a settled order: its tenders, the change and the settlement number.</summary>
-        string Settled(Order order, long change)
+        string Settled(Order order, long change, string msg = "支付成功")
         {
             var tenders = Store.payments.Where(p => p.fOrderNumber == order.settlementNo)
                 .Select(p => new JObject { ["fCardCode"] = p.fCardCode ?? "", ["fPayType"] = p.fPayType, ["fPayName"] = p.fPayName, ["fFee"] = p.fFee, ["payFlag"] = "1" });
-            return Ok(new JObject { ["code"] = "SUCCESS", ["fOrderNumber"] = order.settlementNo, ["list"] = new JArray() }, "支付成功",
+            return Ok(new JObject { ["code"] = "SUCCESS", ["fOrderNumber"] = order.settlementNo, ["list"] = new JArray() }, msg,
                 new { zhaoling = change.ToString(), fPaySubInfoList = new JArray(tenders) });
         }
 
@@ -448,7 +447,7 @@ namespace PlatformStub
             if (order.verified) return Fail("订单已核销");
             order.verified = true;
             Changed();
-            return Settled(order, 0);
+            return Settled(order, 0, "核销成功");
         }
 
         /// <summary>Orders not paid yet, of the shop named in the body or header (all shops when none is).</summary>
