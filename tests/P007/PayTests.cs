@@ -192,5 +192,30 @@ namespace Till.Tests.P007
             Assert.StartsWith("200\\", ret);
             Assert.Contains("?284567890123450009\\12\\2000\\支付宝", ret);
         }
+
+        [Fact]
+        public void CouponReadByCode_LowersTheAmountDue_AndIsUsedBySettling()
+        {
+            SeedOrder("P10", 6000, 0);
+            _p.Seed(new { coupons = new[] { new { fTicketCode = "CP10", fTicketName = "10 off 50", payType = "2", fee = 1000L, fLowMoney = 5000, fCusCode = "MP10" } } });
+            string due = null;
+            Cashier c = new Cashier()
+                .On("PayForm", f =>
+                {
+                    Cashier.Field<TabControl>(f, "tabControl1").SelectedIndex = 0;
+                    Cashier.Find(f, "tbCouponNum").Text = "CP10";
+                    Cashier.Click(f, "btnCoupon");
+                    due = Cashier.Field<Label>(f, "lbUnPay").Text;
+                    Cashier.Click(f, "btnCash");
+                })
+                .On("OtherPay", f => Cashier.Enter(f, "tbAmount", "50"));
+            string ret = Pay(c, "P10", 6000, "MP10");
+
+            Assert.Equal("50.00", due);
+            Assert.Empty(c.Messages);
+            Assert.Contains("?CP10\\2\\1000\\优惠券\\8\\8\\5000\\现金", ret);
+            lock (_p.Server.Store)
+                Assert.Equal("2", _p.Server.Store.coupons.First(x => x.fTicketCode == "CP10").state);
+        }
     }
 }
