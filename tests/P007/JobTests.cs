@@ -157,5 +157,26 @@ namespace Till.Tests.P007
 
             Assert.Contains("Table D8", File.ReadAllText(Path.Combine(_p.PrintDir, "Counter.txt")));
         }
+
+        [Fact]
+        public void KzUpdate_CallsTheNamedJobAndPrintsItsString()
+        {
+            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("mono",
+                "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KzUpdate.exe") + "\" member shop=S8 phone=13900000801")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                WorkingDirectory = Environment.CurrentDirectory
+            };
+            string output;
+            using (System.Diagnostics.Process kz = System.Diagnostics.Process.Start(start))
+            {
+                output = kz.StandardOutput.ReadToEnd();
+                Assert.True(kz.WaitForExit(60000));
+            }
+
+            Assert.StartsWith("200|", output);
+            Assert.Contains("|M801|Wang|", output);
+        }
     }
 }
