@@ -1,0 +1,217 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.WinControls.Common;
+using Microsoft.WinControls.Default.DataGrid;
+using Microsoft.WinControls.Default.SelectControl;
+using Xunit;
+
+namespace Till.Tests.P004
+{
+    [Serializable]
+    public class Line
+    {
+        public string Name { get; set; }
+        public string Category { get; set; }
+        public decimal Price { get; set; }
+        public string Status { get; set; } = "c";
+        public bool Selected { get; set; }
+        public Line Parent { get; set; }
+        public List<Line> Children { get; set; } = new List<Line>();
+    }
+
+    [Collection("P004 WinForms")]
+    public class GridTests
+    {
+        static readonly ListTreeViewConfig Tree = new ListTreeViewConfig
+        {
+            ParentPropertyName = "Parent", ChildListName = "Children", StatusPropertyName = "Status",
+            EcIconPropertyName = "colName", CollapsedValue = "c", ExpandedValue = "e"
+        };
+
+        static List<Line> Sample()
+        {
+            var set = new Line { Name = "set", Category = "set", Status = "e", Price = 88 };
+            var inner = new Line { Name = "inner", Category = "set", Status = "c" };
+            inner.Children.Add(new Line { Name = "deep" });
+            set.Children.Add(inner);
+            set.Children.Add(new Line { Name = "cold", Category = "cold" });
+            return new List<Line> { set, new Line { Name = "fish", Category = "hot", Price = 32 }, new Line { Name = "tea", Category = "drink", Price = 8 } };
+        }
+
+        static DataGridViewEx Grid(Form form)
+        {
+            var grid = new DataGridViewEx { Size = new Size(500, 200), AutoGenerateColumns = false, AllowUserToAddRows = false, TreeConfig = Tree };
+            grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colName", DataPropertyName = "Name" });
+            grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colCategory", DataPropertyName = "Category" });
+            grid.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Selected", DataPropertyName = "Selected", TrueValue = true, FalseValue = false });
+            form.Controls.Add(grid);
+            return grid;
+        }
+
+        static Form Host()
+        {
+            var form = new Form { Size = new Size(600, 300), ShowInTaskbar = false };
+            form.Show();
+            return form;
+        }
+
+        static List<string> Names(DataGridViewEx grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => ((Line)r.DataBoundItem).Name).ToList();
+        }
+
+        // The flat view lists each root followed by its children, depth first, and leaves out
+        // the children of collapsed rows; each child learns its parent.
+        [Fact]
+        public void TreeViewFlatteningHonoursCollapsedRows()
+        {
+            List<Line> lines = Sample();
+            var view = (IList)ListTreeViewTool.GetView(lines, Tree);
+            Assert.IsType<List<Line>>(view);
+            Assert.Equal(new[] { "set", "inner", "cold", "fish", "tea" }, view.Cast<Line>().Select(l => l.Name));
+            Assert.Same(lines[0], lines[0].Children[0].Parent);
+            Assert.Same(lines[0].Children[0], lines[0].Children[0].Children[0].Parent);
+        }
+
+        [Fact]
+        public void ExpandingATreeRowInsertsItsChildrenAndCollapsingRemovesThem()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.SetBindSource(Sample());
+                Assert.Equal(5, grid.Rows.Count);
+                grid.SwitchTreeRowStatus(1, false);
+                Assert.Equal(new[] { "set", "inner", "deep", "cold", "fish", "tea" }, Names(grid));
+                Assert.Equal("e", ((Line)grid.Rows[1].DataBoundItem).Status);
+                grid.SwitchTreeRowStatus(1, true);
+                Assert.Equal(new[] { "set", "inner", "cold", "fish", "tea" }, Names(grid));
+            }
+        }
+
+        [Fact]
+        public void ColumnFilterPopupHandsTheChosenValueToTheGrid()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                List<Line> lines = Sample();
+                grid.SetBindSource(lines);
+                DataGridViewColumn column = grid.Columns["colCategory"];
+                column.SetFilter(new ColumnFilterConfig { DataSource = new[] { "hot", "drink" } });
+                grid.AfterFilterConfirm = (c, value) => grid.SetBindSource(lines.Where(l => l.Category == (string)value).ToList());
+                typeof(DataGridViewEx).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                var popup = (FrmColumnFilter)column.HeaderCell.Tag;
+                Assert.True(popup.Visible);
+                Assert.Equal(new object[] { "hot", "drink" }, popup.Items);
+                popup.Select(1);
+                Assert.Equal("drink", popup.ReturnObject);
+                Assert.False(popup.Visible);
+                Assert.Equal(new[] { "tea" }, Names(grid));
+                popup.Close();
+            }
+        }
+
+        [Fact]
+        public void CheckedListReturnsUncheckedCopiesOfTheCheckedRows()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                grid.CheckColumnName = "Selected";
+                List<Line> lines = Sample();
+                lines[1].Selected = lines[2].Selected = true;
+                grid.SetBindSource(lines);
+                List<Line> picked = grid.GetCheckedList<Line>();
+                Assert.Equal(new[] { "fish", "tea" }, picked.Select(l => l.Name));
+                Assert.False(picked[0].Selected);
+                Assert.True(lines[1].Selected);
+                Assert.Same(lines[1], grid.GetCheckedList<Line>(false, false)[0]);
+            }
+        }
+
+        [Fact]
+        public void DisabledRowsAndCellsAreReported()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.SetBindSource(Sample());
+                grid.DisableMode = CellDisableMode.EatchCellSingleValidate;
+                grid.SetCellEnable(2, 0, false, "sold out");
+                Assert.False(grid.Rows[2].Cells[0].GetEnable());
+                Assert.Equal("sold out", grid.Rows[2].Cells[0].ToolTipText);
+                Assert.Equal(grid.DisableBackColor, grid.Rows[2].Cells[0].Style.BackColor);
+                grid.SetCellEnable(2, 0, true);
+                Assert.True(grid.Rows[2].Cells[0].GetEnable());
+            }
+        }
+
+        // A WinSelect bound to a record reads its Text and Value from the record and writes a
+        // choice from its pop-up list back into it.
+        [Fact]
+        public void WinSelectWritesTheChosenItemBackToItsData()
+        {
+            var record = new Line { Name = "old", Price = 1 };
+            var select = new WinSelect { Size = new Size(200, 24), ReadOnly = false };
+            select.Binder.DisplayMember = "Name";
+            select.Binder.ValueMemeber = "Price";
+            using (Form form = Host())
+            {
+                form.Controls.Add(select);
+                select.SetData(record);
+                Assert.Equal("old", select.Text);
+                Assert.Equal(1m, select.Value);
+                object chosen = null;
+                select.AfterSelect = (s, data) => chosen = data;
+                var list = new FrmDropDownListOne { EditControl = select, DisplayMember = "Name", ValueMember = "Price" };
+                var items = Sample();
+                list.SetData(items);
+                list.ProcessKey(Keys.Down);
+                list.ProcessKey(Keys.Enter);
+                Assert.Equal("fish", record.Name);
+                Assert.Equal(32m, record.Price);
+                Assert.Equal("fish", select.Text);
+                Assert.Same(items[1], chosen);
+                list.SetData(new List<Line>());
+                Assert.Empty(list.Items);
+                list.Close();
+            }
+        }
+
+        // Clickable areas come back in cell coordinates, widened by the click offset, and a
+        // point hits the area that contains it.
+        [Fact]
+        public void RichLabelHotAreasAreHitTested()
+        {
+            var item = new RichLabelItem { Name = "del", Action = "remove", IsHotArea = true, Width = 40, Height = 20, OffsetX = 10, ClickOffset = 2 };
+            var items = new List<RichLabelItem> { item };
+            using (var bmp = new Bitmap(200, 40))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                var config = new RichItemGetContentHandlerConfig { Caller = new CheckBoxHolder(), Data = new Line(), Bounds = new Rectangle(0, 0, 200, 40) };
+                item.IsDefaultContent = true;
+                item.DisplayMember = "Name";
+                RichItemsDrawResult result = RichItemTool.DrawRichLabel(g, new Rectangle(0, 0, 200, 40), items, new Line { Name = "x" }, config);
+                HotArea area = Assert.Single(result.HotAreas);
+                Assert.Equal("remove", area.Action);
+                Assert.Same(item, area.Config);
+                Point inside = new Point(area.Bounds.X + 1, area.Bounds.Y + 1);
+                Assert.Same(area, RichItemTool.GetHotArea(result.HotAreas, inside.X, inside.Y));
+                Assert.Null(RichItemTool.GetHotArea(result.HotAreas, area.Bounds.Right + 5, inside.Y));
+                item.Enabled = false;
+                result = RichItemTool.DrawRichLabel(g, new Rectangle(0, 0, 200, 40), items, new Line { Name = "x" }, config);
+                Assert.Empty(result.HotAreas);
+            }
+        }
+
+        class CheckBoxHolder { }
+    }
+}
