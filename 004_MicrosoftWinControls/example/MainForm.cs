@@ -207,7 +207,7 @@ namespace WinControlsExample
             {
                 Location = new Point(10, 40), Size = new Size(700, 300), AutoGenerateColumns = false, RowHeadersVisible = false, AllowUserToAddRows = false,
                 ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing, ColumnHeadersHeight = 48,
-                ColumnHeaderRowCount = 2, MinRowHeight = 28, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                ColumnHeaderRowCount = 2, MinRowHeight = 36, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 TreeConfig = new ListTreeViewConfig
                 {
                     ParentPropertyName = "Parent", ChildListName = "Children", StatusPropertyName = "Status",
@@ -238,10 +238,20 @@ namespace WinControlsExample
                 Grid.SetBindSource(category == "全部" ? Orders : Orders.Where(o => o.Category == category).ToList());
                 Say("filter: " + category + ", rows " + Grid.Rows.Count);
             };
+            colCount.SetNumericSpinner(new NumericSpinnerData { Radius = 8, OffsetX = 6 });
+            colCount.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            colPrice.SetFooter(new CellFooterData
+            {
+                DisplayMember = "Price", DecimalPlaces = 2, Align = DataGridViewContentAlignment.BottomRight,
+                GetContentHandler = (row, value, footer, e) => "小计 " + ((OrderLine)row).Price * ((OrderLine)row).Count
+            });
             Grid.AfterButtonClick = (cell, button, before) =>
             {
                 var line = (OrderLine)cell.OwningRow.DataBoundItem;
-                Say(button.Name + ": " + line.Name);
+                if (button.Name == "add") line.Count++;
+                if (button.Name == "sub" && line.Count > 1) line.Count--;
+                Grid.Refresh();
+                Say(button.Name + ": " + line.Name + " x" + line.Count);
             };
             Grid.GetCellItemContentHandler = (g, column, cell, item, data, value, dflt, lines, bounds) => item.Text;
             Grid.AfterEc = (s, e) => Say("rows " + Grid.Rows.Count);

@@ -212,6 +212,51 @@ namespace Till.Tests.P004
             }
         }
 
+        // A footer shows the row data's member, formatted to its decimals, and its content
+        // handler may replace it (here with the line's amount).
+        [Fact]
+        public void FooterShowsTheFormattedMemberThroughItsHandler()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                var seen = new List<string>();
+                grid.Columns["colCategory"].SetFooter(new CellFooterData
+                {
+                    DisplayMember = "Price", DecimalPlaces = 2,
+                    GetContentHandler = (row, value, footer, e) => { seen.Add(value); return "= " + ((Line)row).Price * 2; }
+                });
+                grid.SetBindSource(Sample());
+                grid.Refresh();
+                ControlTests.Pump(() => seen.Count >= 3, 1000);
+                Assert.Contains("32.00", seen);
+                Assert.Contains("8.00", seen);
+            }
+        }
+
+        [Fact]
+        public void PagingMovesByAScreenAndStopsAtTheEnds()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                grid.Height = 100;
+                grid.SetBindSource(Enumerable.Range(0, 20).Select(i => new Line { Name = "l" + i }).ToList());
+                // Mono leaves FirstDisplayedCell unset until something scrolls.
+                grid.FirstDisplayedCell = grid.Rows[0].Cells[0];
+                Assert.True(grid.IsCanPageDown());
+                grid.PageDown();
+                int first = grid.FirstVisibleRowIndex;
+                Assert.True(first > 0);
+                Assert.Equal(first, grid.CurrentCell.RowIndex);
+                grid.PageUp();
+                Assert.Equal(0, grid.FirstVisibleRowIndex);
+                Assert.False(grid.IsCanPageUp());
+            }
+        }
+
         class CheckBoxHolder { }
     }
 }
