@@ -48,6 +48,7 @@ namespace WinControlsExample
         public CheckBoxListEx CheckList;
         public GroupSelectEx Groups;
         public Panel GroupView;
+        public CheckBoxListEx QtyList;
         public DataGridViewEx Grid;
         public List<OrderLine> Orders = OrderLine.Sample();
         public WinSelect DishSelect;
@@ -194,6 +195,26 @@ namespace WinControlsExample
             var down = new Button { Text = "下页", Location = new Point(670, 140), Name = "btnPageDown" };
             up.Click += (s, e) => { Groups.PageUp(); Say("group top " + Groups.Top); };
             down.Click += (s, e) => { Groups.PageDown(); Say("group top " + Groups.Top); };
+            // Quantity mode: a click on a tile adds one, the circle buttons of a chosen tile add or take one.
+            QtyList = new CheckBoxListEx
+            {
+                Location = new Point(10, 320), Size = new Size(650, 80), ItemStyle = CheckBoxCustomStyle.Default,
+                ItemWidth = 150, ItemHeight = 64, ItemRadius = 6, ItemBorderColor = Color.Silver, ItemBackColor = Color.White,
+                SelectedBorderColor = Color.FromArgb(108, 139, 211), SelectedBackColor = Color.AliceBlue, SelectedForeColor = Color.Black,
+                DisplayMember = "Name", ValueMember = "Id", Name = "qtyList",
+                DataSource = SampleData.Menu().Where(d => d.ParentId == 3 || d.ParentId == 2).ToList(),
+                RichItems = new List<RichLabelItem>
+                {
+                    new RichLabelItem { LabelType = RichLabelType.Text, IsDefaultContent = true, DisplayMember = "Name", OffsetX = 6, OffsetY = 6 },
+                    new RichLabelItem { LabelType = RichLabelType.NumericTip, IsDefaultContent = true, DisplayMember = "Count", Dock = ContentItemDockStyle.Top_Right, Width = 18, Height = 18, OffsetX = -4, OffsetY = 4, BackColor = Color.OrangeRed, ForeColor = Color.White, BorderWidth = 0 },
+                    new RichLabelItem { LabelType = RichLabelType.CircleSubtract, IsHotArea = true, Dock = ContentItemDockStyle.Bottom_Left, Width = 18, Height = 18, OffsetX = 6, OffsetY = -4, BorderColor = Color.Gray },
+                    new RichLabelItem { LabelType = RichLabelType.CircleAdd, IsHotArea = true, Dock = ContentItemDockStyle.Bottom_Right, Width = 18, Height = 18, OffsetX = -6, OffsetY = -4, BorderColor = Color.Gray },
+                    new RichLabelItem { LabelType = RichLabelType.BottomLine, BorderColor = Color.FromArgb(108, 139, 211), BorderWidth = 2, OffsetY = -2 },
+                }
+            };
+            QtyList.Create();
+            QtyList.ItemClick = (s, e) => Say("quantities: " + string.Join(", ", QtyList.Items.Select(i => ((Dish)i.Data).Name + " " + ((Dish)i.Data).Count)));
+            page.Controls.Add(QtyList);
             page.Controls.Add(GroupView);
             page.Controls.Add(up);
             page.Controls.Add(down);
