@@ -257,6 +257,48 @@ namespace Till.Tests.P004
             }
         }
 
+        // In quantity mode (a NumericTip item) a click on the tile adds one, a click on the
+        // tile's "-" circle takes one; the quantity is the checked state.
+        [Fact]
+        public void RichCheckBoxInQuantityModeCountsClicks()
+        {
+            var data = new List<QtyItem> { new QtyItem { Name = "tea" } };
+            var list = new Microsoft.WinControls.Default.CheckBoxList.CheckBoxListEx
+            {
+                Size = new Size(300, 80), ItemStyle = Microsoft.WinControls.Default.CheckBoxList.CheckBoxCustomStyle.Default,
+                ItemWidth = 150, ItemHeight = 60, DisplayMember = "Name", DataSource = data,
+                RichItems = new List<RichLabelItem>
+                {
+                    new RichLabelItem { LabelType = RichLabelType.NumericTip, IsDefaultContent = true, DisplayMember = "Count", Dock = ContentItemDockStyle.Top_Right, Width = 18, Height = 18 },
+                    new RichLabelItem { LabelType = RichLabelType.CircleSubtract, IsHotArea = true, Dock = ContentItemDockStyle.Bottom_Left, Width = 18, Height = 18 },
+                }
+            };
+            using (Form form = Host())
+            {
+                form.Controls.Add(list);
+                list.Create();
+                var box = list.Items[0];
+                MethodInfo click = typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                click.Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 75, 20, 0) });
+                click.Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 75, 20, 0) });
+                Assert.Equal(2, data[0].Count);
+                Assert.True(box.GetCheckedStatus());
+                box.Refresh();
+                Application.DoEvents();
+                Point minus = new Point(5, box.Height - 10);
+                click.Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, minus.X, minus.Y, 0) });
+                Assert.Equal(1, data[0].Count);
+                box.ClearCheckedStatus();
+                Assert.False(box.GetCheckedStatus());
+            }
+        }
+
+        public class QtyItem
+        {
+            public string Name { get; set; }
+            public int Count { get; set; }
+        }
+
         class CheckBoxHolder { }
     }
 }
