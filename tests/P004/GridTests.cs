@@ -299,6 +299,45 @@ namespace Till.Tests.P004
             public int Count { get; set; }
         }
 
+        [Fact]
+        public void ListViewModeLaysItemsOutInRowsOfTheColumnCount()
+        {
+            using (Form form = Host())
+            {
+                var grid = new DataGridViewEx { Size = new Size(400, 200), ViewMode = GridViewMode.ListView, AllowUserToAddRows = false };
+                for (int i = 0; i < 3; i++)
+                    grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "C" + i, DataPropertyName = "C" + i });
+                form.Controls.Add(grid);
+                var lines = Enumerable.Range(0, 7).Select(i => new Line { Name = "l" + i }).ToList();
+                grid.SetListViewSource(lines, 3);
+                Assert.Equal(3, grid.Rows.Count);
+                var last = (GridListViewItemData)grid.Rows[2].DataBoundItem;
+                Assert.Same(lines[6], last.C0);
+                Assert.Null(last.C1);
+            }
+        }
+
+        [Fact]
+        public void MultiSelectListWritesTheCheckedItemsJoined()
+        {
+            var select = new WinSelect { Size = new Size(200, 24), ReadOnly = false, SelectMode = SelectMode.Multi };
+            using (Form form = Host())
+            {
+                form.Controls.Add(select);
+                var list = new FrmDropDownListMutil { EditControl = select, DisplayMember = "Name", ValueMember = "Price" };
+                List<Line> items = Sample();
+                list.SetData(items);
+                var box = list.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<CheckedListBox>().Single();
+                box.SetItemChecked(1, true);
+                box.SetItemChecked(2, true);
+                list.ProcessKey(Keys.Enter);
+                Assert.Equal("fish,tea", select.Text);
+                Assert.Equal("32,8", select.Value);
+                Assert.Equal(new[] { items[1], items[2] }, (List<object>)select.Tag);
+                list.Close();
+            }
+        }
+
         class CheckBoxHolder { }
     }
 }
