@@ -336,6 +336,18 @@ namespace Till.Tests.P004
             Assert.Equal(1, clicks);
         }
 
+        [Fact]
+        public void ToolsParseShortcutsAndLoadOneChildPerType()
+        {
+            Assert.Equal((int)(Keys.Control | Keys.S), AppTool.GetShortKeysValue("Ctrl+S"));
+            Assert.Equal((int)Keys.D5, AppTool.GetShortKeyValue("D5"));
+            var container = new Panel();
+            var first = UITool.LoadChildControl<TextBoxUC>(container, typeof(TextBoxUC));
+            Assert.Same(first, UITool.LoadChildControl<TextBoxUC>(container, typeof(TextBoxUC)));
+            Assert.Equal(DockStyle.Fill, first.Dock);
+            Assert.Single(container.Controls);
+        }
+
         class DelayTarget
         {
             private bool m_flag;

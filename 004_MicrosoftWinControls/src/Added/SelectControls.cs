@@ -267,6 +267,7 @@ namespace Microsoft.WinControls.Default.SelectControl
 
         protected override ListBox CreateList() { return new CheckedListBox(); }
 
+        /// <summary>A click only checks or unchecks the item; Enter confirms the checked ones.</summary>
         protected override void OnItemClick() { }
 
         public List<object> GetCheckedItems()
