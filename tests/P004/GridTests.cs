@@ -338,6 +338,22 @@ namespace Till.Tests.P004
             }
         }
 
+        [Fact]
+        public void AddedAndRemovedItemsShowInTheBoundGrid()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                grid.SetBindSource(Sample());
+                grid.AddItem(new Line { Name = "soup" });
+                Assert.Equal(4, grid.Rows.Count);
+                Assert.Equal("soup", grid.Rows[3].Cells["colName"].FormattedValue);
+                grid.RemoveItem(0);
+                Assert.Equal(new[] { "fish", "tea", "soup" }, Names(grid));
+            }
+        }
+
         class CheckBoxHolder { }
     }
 }

@@ -62,12 +62,13 @@ namespace Microsoft.WinControls.Common
             if (target == null) return null;
             if (target is Control && ((Control)target).IsDisposed) return null;
             args = args ?? new object[0];
-            MethodInfo m = target.GetType().GetMethods(All)
-                .Where(x => x.Name == method)
-                .FirstOrDefault(x => x.GetParameters().Length == args.Length
+            // Private methods of base classes are found too, by walking the type chain.
+            var methods = new List<MethodInfo>();
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+                methods.AddRange(t.GetMethods(All | BindingFlags.DeclaredOnly).Where(x => x.Name == method));
+            MethodInfo m = methods.FirstOrDefault(x => x.GetParameters().Length == args.Length
                     && x.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok))
-                ?? target.GetType().GetMethods(All).FirstOrDefault(x => x.Name == method
-                    && x.GetParameters().Length > args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+                ?? methods.FirstOrDefault(x => x.GetParameters().Length > args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
             if (m == null) throw new MissingMethodException(target.GetType().FullName, method);
             object[] full = args;
             if (m.GetParameters().Length > args.Length)
