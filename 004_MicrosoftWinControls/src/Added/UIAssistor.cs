@@ -103,14 +103,15 @@ namespace Microsoft.WinControls.Common
             on.Invoke(control, new object[] { e });
         }
 
-        /// <summary>The screen position just under the anchor, moved up or left where the pop-up would leave the screen.</summary>
+        /// <summary>The screen position just under the anchor, moved up or left where the pop-up (if given) would leave the screen.</summary>
         public static Point GetPopupFormPosition(Control anchor, Form popup)
         {
             Point p = anchor.PointToScreen(new Point(0, anchor.Height));
             Rectangle screen = Screen.FromControl(anchor).WorkingArea;
-            if (p.Y + popup.Height > screen.Bottom)
-                p.Y = anchor.PointToScreen(Point.Empty).Y - popup.Height;
-            if (p.X + popup.Width > screen.Right) p.X = screen.Right - popup.Width;
+            Size size = popup == null ? Size.Empty : popup.Size;
+            if (p.Y + size.Height > screen.Bottom)
+                p.Y = anchor.PointToScreen(Point.Empty).Y - size.Height;
+            if (p.X + size.Width > screen.Right) p.X = screen.Right - size.Width;
             if (p.X < screen.Left) p.X = screen.Left;
             if (p.Y < screen.Top) p.Y = screen.Top;
             return p;
