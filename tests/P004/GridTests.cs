@@ -151,6 +151,17 @@ namespace Till.Tests.P004
                 Assert.Equal(grid.DisableBackColor, grid.Rows[2].Cells[0].Style.BackColor);
                 grid.SetCellEnable(2, 0, true);
                 Assert.True(grid.Rows[2].Cells[0].GetEnable());
+
+                // Rows are disabled by primary key, and disabled rows leave the checked list.
+                grid.PrimaryKeyField = "Name";
+                grid.CheckColumnName = "Selected";
+                foreach (DataGridViewRow row in grid.Rows) ((Line)row.DataBoundItem).Selected = true;
+                grid.SetRowEnable(1, false);
+                Assert.False(grid.GetRowEnable(1));
+                Assert.Equal(4, grid.GetCheckedList<Line>(false, false).Count);
+                Assert.Equal(5, grid.GetCheckedList<Line>(true, false).Count);
+                grid.SetRowEnable(1, true);
+                Assert.True(grid.GetRowEnable(1));
             }
         }
 
