@@ -271,6 +271,7 @@ namespace WinControlsExample
                 var line = (OrderLine)cell.OwningRow.DataBoundItem;
                 if (button.Name == "add") line.Count++;
                 if (button.Name == "sub" && line.Count > 1) line.Count--;
+                if (button.Name == "remove") Grid.RemoveItem(cell.RowIndex);
                 Grid.Refresh();
                 Say(button.Name + ": " + line.Name + " x" + line.Count);
             };
