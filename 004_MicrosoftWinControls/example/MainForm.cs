@@ -181,7 +181,7 @@ namespace WinControlsExample
             CheckList.AfterChecked += (s, e) => Say("picked: " + CheckList.GetText());
             page.Controls.Add(CheckList);
 
-            GroupView = new Panel { Location = new Point(240, 110), Size = new Size(420, 200), BorderStyle = BorderStyle.FixedSingle };
+            GroupView = new Panel { Location = new Point(240, 110), Size = new Size(420, 130), BorderStyle = BorderStyle.FixedSingle };
             Groups = new GroupSelectEx { Location = new Point(0, 0), Width = 400 };
             Groups.GetGroupConfigHandler = data => new GroupConfig
             {

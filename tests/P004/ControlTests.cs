@@ -252,6 +252,8 @@ namespace Till.Tests.P004
                 groups.PageDown();
                 Assert.True(groups.Top < 0);
                 Assert.True(groups.IsCanPageUp());
+                groups.PageUp();
+                Assert.InRange(groups.Top, -3, 0);
             }
         }
 
