@@ -48,6 +48,7 @@ namespace WinControlsExample
         public CheckBoxListEx CheckList;
         public GroupSelectEx Groups;
         public Panel GroupView;
+        public CheckBoxListEx QtyList;
         public DataGridViewEx Grid;
         public List<OrderLine> Orders = OrderLine.Sample();
         public WinSelect DishSelect;
@@ -180,7 +181,7 @@ namespace WinControlsExample
             CheckList.AfterChecked += (s, e) => Say("picked: " + CheckList.GetText());
             page.Controls.Add(CheckList);
 
-            GroupView = new Panel { Location = new Point(240, 110), Size = new Size(420, 200), BorderStyle = BorderStyle.FixedSingle };
+            GroupView = new Panel { Location = new Point(240, 110), Size = new Size(420, 130), BorderStyle = BorderStyle.FixedSingle };
             Groups = new GroupSelectEx { Location = new Point(0, 0), Width = 400 };
             Groups.GetGroupConfigHandler = data => new GroupConfig
             {
@@ -194,6 +195,26 @@ namespace WinControlsExample
             var down = new Button { Text = "下页", Location = new Point(670, 140), Name = "btnPageDown" };
             up.Click += (s, e) => { Groups.PageUp(); Say("group top " + Groups.Top); };
             down.Click += (s, e) => { Groups.PageDown(); Say("group top " + Groups.Top); };
+            // Quantity mode: a click on a tile adds one, the circle buttons of a chosen tile add or take one.
+            QtyList = new CheckBoxListEx
+            {
+                Location = new Point(10, 320), Size = new Size(650, 80), ItemStyle = CheckBoxCustomStyle.Default,
+                ItemWidth = 150, ItemHeight = 64, ItemRadius = 6, ItemBorderColor = Color.Silver, ItemBackColor = Color.White,
+                SelectedBorderColor = Color.FromArgb(108, 139, 211), SelectedBackColor = Color.AliceBlue, SelectedForeColor = Color.Black,
+                DisplayMember = "Name", ValueMember = "Id", Name = "qtyList",
+                DataSource = SampleData.Menu().Where(d => d.ParentId == 3 || d.ParentId == 2).ToList(),
+                RichItems = new List<RichLabelItem>
+                {
+                    new RichLabelItem { LabelType = RichLabelType.Text, IsDefaultContent = true, DisplayMember = "Name", OffsetX = 6, OffsetY = 6 },
+                    new RichLabelItem { LabelType = RichLabelType.NumericTip, IsDefaultContent = true, DisplayMember = "Count", Dock = ContentItemDockStyle.Top_Right, Width = 18, Height = 18, OffsetX = -4, OffsetY = 4, BackColor = Color.OrangeRed, ForeColor = Color.White, BorderWidth = 0 },
+                    new RichLabelItem { LabelType = RichLabelType.CircleSubtract, IsHotArea = true, Dock = ContentItemDockStyle.Bottom_Left, Width = 18, Height = 18, OffsetX = 6, OffsetY = -4, BorderColor = Color.Gray },
+                    new RichLabelItem { LabelType = RichLabelType.CircleAdd, IsHotArea = true, Dock = ContentItemDockStyle.Bottom_Right, Width = 18, Height = 18, OffsetX = -6, OffsetY = -4, BorderColor = Color.Gray },
+                    new RichLabelItem { LabelType = RichLabelType.BottomLine, BorderColor = Color.FromArgb(108, 139, 211), BorderWidth = 2, OffsetY = -2 },
+                }
+            };
+            QtyList.Create();
+            QtyList.ItemClick = (s, e) => Say("quantities: " + string.Join(", ", QtyList.Items.Select(i => ((Dish)i.Data).Name + " " + ((Dish)i.Data).Count)));
+            page.Controls.Add(QtyList);
             page.Controls.Add(GroupView);
             page.Controls.Add(up);
             page.Controls.Add(down);
@@ -207,7 +228,7 @@ namespace WinControlsExample
             {
                 Location = new Point(10, 40), Size = new Size(700, 300), AutoGenerateColumns = false, RowHeadersVisible = false, AllowUserToAddRows = false,
                 ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing, ColumnHeadersHeight = 48,
-                ColumnHeaderRowCount = 2, MinRowHeight = 28, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                ColumnHeaderRowCount = 2, MinRowHeight = 36, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 TreeConfig = new ListTreeViewConfig
                 {
                     ParentPropertyName = "Parent", ChildListName = "Children", StatusPropertyName = "Status",
@@ -238,10 +259,21 @@ namespace WinControlsExample
                 Grid.SetBindSource(category == "全部" ? Orders : Orders.Where(o => o.Category == category).ToList());
                 Say("filter: " + category + ", rows " + Grid.Rows.Count);
             };
+            colCount.SetNumericSpinner(new NumericSpinnerData { Radius = 8, OffsetX = 6 });
+            colCount.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            colPrice.SetFooter(new CellFooterData
+            {
+                DisplayMember = "Price", DecimalPlaces = 2, Align = DataGridViewContentAlignment.BottomRight,
+                GetContentHandler = (row, value, footer, e) => "小计 " + ((OrderLine)row).Price * ((OrderLine)row).Count
+            });
             Grid.AfterButtonClick = (cell, button, before) =>
             {
                 var line = (OrderLine)cell.OwningRow.DataBoundItem;
-                Say(button.Name + ": " + line.Name);
+                if (button.Name == "add") line.Count++;
+                if (button.Name == "sub" && line.Count > 1) line.Count--;
+                if (button.Name == "remove") Grid.RemoveItem(cell.RowIndex);
+                Grid.Refresh();
+                Say(button.Name + ": " + line.Name + " x" + line.Count);
             };
             Grid.GetCellItemContentHandler = (g, column, cell, item, data, value, dflt, lines, bounds) => item.Text;
             Grid.AfterEc = (s, e) => Say("rows " + Grid.Rows.Count);

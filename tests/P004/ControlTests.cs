@@ -252,6 +252,8 @@ namespace Till.Tests.P004
                 groups.PageDown();
                 Assert.True(groups.Top < 0);
                 Assert.True(groups.IsCanPageUp());
+                groups.PageUp();
+                Assert.InRange(groups.Top, -3, 0);
             }
         }
 
@@ -334,6 +336,18 @@ namespace Till.Tests.P004
             button.Click += (s, e) => clicks++;
             UIAssistor.CallEvent(button, EventArgs.Empty, "EventClick", null);
             Assert.Equal(1, clicks);
+        }
+
+        [Fact]
+        public void ToolsParseShortcutsAndLoadOneChildPerType()
+        {
+            Assert.Equal((int)(Keys.Control | Keys.S), AppTool.GetShortKeysValue("Ctrl+S"));
+            Assert.Equal((int)Keys.D5, AppTool.GetShortKeyValue("D5"));
+            var container = new Panel();
+            var first = UITool.LoadChildControl<TextBoxUC>(container, typeof(TextBoxUC));
+            Assert.Same(first, UITool.LoadChildControl<TextBoxUC>(container, typeof(TextBoxUC)));
+            Assert.Equal(DockStyle.Fill, first.Dock);
+            Assert.Single(container.Controls);
         }
 
         class DelayTarget
