@@ -60,19 +60,19 @@ namespace QuariRel
                 }
                 Application.SetCompatibleTextRenderingDefault(false);
 
-                // Under Mono, Application.Exit called after nested dialogs (FrmMain, FrmWaitWx) posts
-                // its quit to a window already destroyed, and this loop would wait for ever: it ends
-                // here once the start form is gone.
-                var context = new ApplicationContext(new FrmInit());
+                // Under Mono, Application.Exit called from inside nested dialogs (FrmMain, FrmWaitWx)
+                // posts its quit to a window already destroyed, and the loops wait for ever: once the
+                // start form is gone the run is over, and the program ends here.
+                var init = new FrmInit();
                 Application.Idle += (s, e) =>
                 {
-                    if (context.MainForm != null && context.MainForm.IsDisposed)
+                    if (init.IsDisposed)
                     {
-                        context.MainForm = null;
-                        context.ExitThread();
+                        RelMutex();
+                        Environment.Exit(0);
                     }
                 };
-                Application.Run(context);
+                Application.Run(init);
             }
             catch (Exception exx) {
                 MessageBox.Show("Main:"+exx.Message);

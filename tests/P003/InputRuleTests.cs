@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text;
 using QuariRel;
 using Xunit;
@@ -10,14 +9,9 @@ namespace Till.Tests.P003
     /// <summary>Where a run takes its merchant data and its server from.</summary>
     public class InputRuleTests
     {
-        [DllImport("libdl.so.2")]
-        private static extern IntPtr dlopen(string file, int mode);
-
-        // xUnit runs a shadow copy of QuariRel.exe, away from the LibBarcodePay stand-ins; loaded
-        // once from the test folder, they are found by name.
         static InputRuleTests()
         {
-            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libLibBarcodePay2.so"), 2);
+            Relay.LoadNativeStandIns();
         }
 
         // The encrypted TXT wins over args[0], and it goes through LibBarcodePay2.

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -19,6 +20,19 @@ namespace Till.Tests.P003
     {
         public const string Ip = "127.0.0.1";
         private static readonly object startLock = new object();
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
+        /// <summary>
+        /// xUnit runs a shadow copy of QuariRel.exe, away from the LibBarcodePay stand-ins; loaded
+        /// once from the test folder, they are found by name.
+        /// </summary>
+        public static void LoadNativeStandIns()
+        {
+            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libLibBarcodePay.so"), 2);
+            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libLibBarcodePay2.so"), 2);
+        }
 
         public static string RepoDir()
         {
