@@ -297,5 +297,31 @@ namespace Till.Tests.P003
             Assert.Equal("0", Relay.Result(dir, "wxpay_tradeflag"));
             Assert.Equal("", Relay.Result(dir, "refund_id"));
         }
+
+        // pay_scan_qrcode (1): the customer is shown the order's QR code while FrmWaitWx polls;
+        // paying the order at the relay ends the run as paid.
+        [Fact]
+        public void ScanQrCodeIsPaidWhenTheCustomerPays()
+        {
+            var dir = Relay.NewDir("interface_type", "1", "sell_way", "A", "flow_no", Flow());
+            bool shown = false;
+            RunInit(dir, Relay.Args(""), f =>
+            {
+                if (f is FrmCusScanBarcode)
+                {
+                    shown = f.Controls.OfType<PictureBox>().Single().Image.Width == 196;
+                }
+                else if (f is FrmWaitWx && shown)
+                {
+                    Relay.PayAtRelay(FrmMain.payinfo.out_trade_no);
+                }
+            });
+
+            var no = Relay.Result(dir, "out_trade_no");
+            Assert.True(shown);
+            Assert.Equal("1", Relay.Result(dir, "wxpay_tradeflag"));
+            Assert.Equal(Relay.Orders()[no]["code_url"], Relay.Result(dir, "code_url"));
+            Assert.Equal(Relay.Orders()[no]["transaction_id"], Relay.Result(dir, "transaction_id"));
+        }
     }
 }
