@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using QuariRel;
 using Xunit;
@@ -44,6 +45,18 @@ namespace Till.Tests.P003
         /// </summary>
         private static void RunInit(string dir, string args, Action<Form> cashier = null, DialogResult answer = DialogResult.OK)
         {
+            // The workers of FrmWaitWx report back through the thread's context, as in the program.
+            // Mono's context posts through one control made on the first thread that used it
+            // (another test's, here); for this run it is one of this thread.
+            var previous = SynchronizationContext.Current;
+            var poster = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+            var previousPoster = poster.GetValue(null);
+            var threadPoster = new Control();
+            threadPoster.Handle.ToString();
+            var quitTarget = new Form();
+            quitTarget.Handle.ToString();
+            poster.SetValue(null, threadPoster);
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             GParam.argsStr = args;
             FrmMain._isCancel = true;
             FrmMain._transaction_id = FrmMain._refund_id = FrmMain._code_url = string.Empty;
@@ -52,11 +65,22 @@ namespace Till.Tests.P003
             GParam.ResultIniFullName = Path.Combine(dir, GParam.ResultIniName);
             GParam.InputTXTFullName = Path.Combine(dir, GParam.InputTXTName);
             GParam.LastQueryOrderIniFname = Path.Combine(dir, GParam.LastQueryOrderIni);
-            var timer = new Timer { Interval = 300 };
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
             var deadline = DateTime.Now.AddSeconds(60);
             bool late = false;
             timer.Tick += (s, e) =>
             {
+                // Under Mono, Application.Exit from inside nested dialogs leaves their loops
+                // waiting; once the start form is gone, each loop left is ended (Program.Main ends
+                // the process instead).
+                if (init.IsDisposed)
+                {
+                    var thread = typeof(Application).GetNestedType("MWFThread", BindingFlags.NonPublic);
+                    var current = thread.GetProperty("Current", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+                    thread.GetProperty("Context", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(current, new ApplicationContext(quitTarget));
+                    typeof(Application).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostQuitMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { 0 });
+                    return;
+                }
                 if (DateTime.Now > deadline && !late)
                 {
                     late = true;
@@ -80,19 +104,6 @@ namespace Till.Tests.P003
                     }
                 }
             };
-            // Under Mono, Application.Exit from inside nested dialogs leaves their loops waiting;
-            // once the start form is gone, each loop left is ended (Program.Main ends the process).
-            EventHandler idle = (s, e) =>
-            {
-                if (init.IsDisposed)
-                {
-                    var thread = typeof(Application).GetNestedType("MWFThread", BindingFlags.NonPublic);
-                    var current = thread.GetProperty("Current", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
-                    thread.GetProperty("Context", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(current, null);
-                    typeof(Application).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostQuitMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { 0 });
-                }
-            };
-            Application.Idle += idle;
             timer.Start();
             try
             {
@@ -100,8 +111,11 @@ namespace Till.Tests.P003
             }
             finally
             {
-                Application.Idle -= idle;
                 timer.Dispose();
+                SynchronizationContext.SetSynchronizationContext(previous);
+                poster.SetValue(null, previousPoster);
+                threadPoster.Dispose();
+                quitTarget.Dispose();
             }
             Assert.False(late, "the run did not end within 60 s");
         }
