@@ -62,12 +62,13 @@ namespace Microsoft.WinControls.Common
             if (target == null) return null;
             if (target is Control && ((Control)target).IsDisposed) return null;
             args = args ?? new object[0];
-            MethodInfo m = target.GetType().GetMethods(All)
-                .Where(x => x.Name == method)
-                .FirstOrDefault(x => x.GetParameters().Length == args.Length
+            // Private methods of base classes are found too, by walking the type chain.
+            var methods = new List<MethodInfo>();
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+                methods.AddRange(t.GetMethods(All | BindingFlags.DeclaredOnly).Where(x => x.Name == method));
+            MethodInfo m = methods.FirstOrDefault(x => x.GetParameters().Length == args.Length
                     && x.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok))
-                ?? target.GetType().GetMethods(All).FirstOrDefault(x => x.Name == method
-                    && x.GetParameters().Length > args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+                ?? methods.FirstOrDefault(x => x.GetParameters().Length > args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
             if (m == null) throw new MissingMethodException(target.GetType().FullName, method);
             object[] full = args;
             if (m.GetParameters().Length > args.Length)
@@ -102,14 +103,15 @@ namespace Microsoft.WinControls.Common
             on.Invoke(control, new object[] { e });
         }
 
-        /// <summary>The screen position just under the anchor, moved up or left where the pop-up would leave the screen.</summary>
+        /// <summary>The screen position just under the anchor, moved up or left where the pop-up (if given) would leave the screen.</summary>
         public static Point GetPopupFormPosition(Control anchor, Form popup)
         {
             Point p = anchor.PointToScreen(new Point(0, anchor.Height));
             Rectangle screen = Screen.FromControl(anchor).WorkingArea;
-            if (p.Y + popup.Height > screen.Bottom)
-                p.Y = anchor.PointToScreen(Point.Empty).Y - popup.Height;
-            if (p.X + popup.Width > screen.Right) p.X = screen.Right - popup.Width;
+            Size size = popup == null ? Size.Empty : popup.Size;
+            if (p.Y + size.Height > screen.Bottom)
+                p.Y = anchor.PointToScreen(Point.Empty).Y - size.Height;
+            if (p.X + size.Width > screen.Right) p.X = screen.Right - size.Width;
             if (p.X < screen.Left) p.X = screen.Left;
             if (p.Y < screen.Top) p.Y = screen.Top;
             return p;
