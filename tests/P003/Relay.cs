@@ -20,6 +20,39 @@ namespace Till.Tests.P003
     {
         public const string Ip = "127.0.0.1";
         private static readonly object startLock = new object();
+        /// <summary>This test run's program folders; those of runs that have ended are removed.</summary>
+        private static readonly string runRoot = Path.Combine(Path.GetTempPath(), "p003-run-" + Process.GetCurrentProcess().Id);
+
+        static Relay()
+        {
+            foreach (var old in Directory.GetDirectories(Path.GetTempPath(), "p003-run-*"))
+            {
+                int pid;
+                if (int.TryParse(Path.GetFileName(old).Substring("p003-run-".Length), out pid) && !Alive(pid))
+                {
+                    try
+                    {
+                        Directory.Delete(old, true);
+                    }
+                    catch (IOException)
+                    {
+                    }
+                }
+            }
+        }
+
+        private static bool Alive(int pid)
+        {
+            try
+            {
+                Process.GetProcessById(pid);
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+        }
 
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string file, int mode);
@@ -107,7 +140,7 @@ namespace Till.Tests.P003
         public static string NewDir(params string[] keyValues)
         {
             Ensure();
-            var dir = Path.Combine(Path.GetTempPath(), "p003-" + Guid.NewGuid().ToString("N"));
+            var dir = Path.Combine(runRoot, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             foreach (var f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
