@@ -125,10 +125,11 @@ namespace Till.Tests.P007
         }
 
         [Fact]
-        public void BankCard_PaysTheRest_AndTheTicketListsTheTenders_ADeclineLeavesItUnpaid()
+        public void HalfByBankCard_ThenTheRestByScannedCode_Settles_AndTheTicketListsBoth_ADeclineLeavesItUnpaid()
         {
             SeedOrder("W4", 6000);
             SeedOrder("W5", 6000);
+            _p.Seed(new { wallets = new[] { new { authCode = "134567890123450004", channel = "wechat", balance = 100000L } } });
             Environment.SetEnvironmentVariable("KZ_BANK_DECLINE", "余额不足");
             Cashier declined = null;
             declined = new Cashier()
@@ -139,25 +140,34 @@ namespace Till.Tests.P007
             string no = Pay(declined, "W5", 6000, "MW5");
             Environment.SetEnvironmentVariable("KZ_BANK_DECLINE", null);
 
-            Cashier c = new Cashier()
+            Cashier card = null;
+            card = new Cashier()
+                .On("PayForm", f => Cashier.Click(f, "btBanck"))
+                .On("BanckPay", f => Cashier.Enter(f, "tbAmount", "30"))
+                .On("PayForm", f => f.Close(), () => card.Messages.Count > 0);
+            string part = Pay(card, "W4", 6000, "MW4");
+            string due = null;
+            Cashier scan = new Cashier()
                 .On("PayForm", f =>
                 {
-                    Cashier.Field<ListBox>(f, "listBox1").SelectedIndex = 0;
-                    Cashier.Call(f, "listBox1_Click", null, EventArgs.Empty);
+                    due = Due(f);
+                    Cashier.Click(f, "btnJalvino");
                 })
-                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "30"))
-                .On("PayForm", f => Cashier.Click(f, "btBanck"))
-                .On("BanckPay", f => Cashier.Click(f, "btnOk"));
-            string ret = Pay(c, "W4", 6000, "MW4");
+                .On("ScanPay", f => Cashier.Enter(f, "tbAmount", "134567890123450004"));
+            string ret = Pay(scan, "W4", 6000, "MW4");
 
             Assert.Equal(new[] { "余额不足" }, declined.Messages);
             Assert.StartsWith("\\", no);
+            Assert.Equal(new[] { "已支付30.00元,还需支付30.00元" }, card.Messages);
+            Assert.StartsWith("\\", part);
+            Assert.Equal("30.00", due);
             Assert.StartsWith("200\\", ret);
-            Assert.Contains("?1\\1\\3000\\账户余额\\6222020000000001\\7\\3000\\银联卡", ret);
-            string ticket = File.ReadAllText(Path.Combine(_p.PrintDir, "Ticket.txt"));
-            Assert.Contains("W4", ticket.Split(new[] { "会员支付凭证" }, StringSplitOptions.None).Last());
+            Assert.Contains("6222020000000001\\7\\3000\\银联卡", ret);
+            Assert.Contains("134567890123450004\\5\\3000\\微信", ret);
+            string ticket = File.ReadAllText(Path.Combine(_p.PrintDir, "Ticket.txt")).Split(new[] { "会员支付凭证" }, StringSplitOptions.None).Last();
+            Assert.Contains("W4", ticket);
             Assert.Contains("银联卡", ticket);
-            Assert.Contains("账户余额", ticket);
+            Assert.Contains("微信", ticket);
             lock (_p.Server.Store)
                 Assert.DoesNotContain(_p.Server.Store.payments, x => x.fOrderNum == "W5");
         }
