@@ -33,11 +33,8 @@ namespace GarroZo.KzPay
                 MessageBox.Show("使用金额不能大于账户余额");
                 return;
             }
-            if (yuan > unpaid)
-            {
-                MessageBox.Show("使用金额不能大于待付金额");
+            if (!WithinDue(yuan))
                 return;
-            }
             payFee = Cents(yuan).ToString();
             Close();
         }

@@ -29,11 +29,8 @@ namespace GarroZo.KzPay
             decimal yuan;
             if (!ReadAmount(out yuan))
                 return;
-            if (yuan > unpaid)
-            {
-                MessageBox.Show("刷卡金额不能大于待付金额");
+            if (!WithinDue(yuan))
                 return;
-            }
             long fee = Cents(yuan);
             StringBuilder reply = new StringBuilder(1024);
             try

@@ -36,11 +36,8 @@ namespace GarroZo.KzPay
                 MessageBox.Show("积分不足");
                 return;
             }
-            if (yuan > unpaid)
-            {
-                MessageBox.Show("抵扣金额不能大于待付金额");
+            if (!WithinDue(yuan))
                 return;
-            }
             payFee = Cents(yuan).ToString();
             Close();
         }

@@ -64,6 +64,15 @@ namespace GarroZo.KzPay
             return true;
         }
 
+        /// <summary>Whether the amount is at most what is still due; false after telling the cashier.</summary>
+        protected bool WithinDue(decimal yuan)
+        {
+            if (yuan <= unpaid)
+                return true;
+            MessageBox.Show(lbInput.Text + "不能大于待付金额");
+            return false;
+        }
+
         protected static long Cents(decimal yuan)
         {
             return (long)decimal.Round(yuan * 100);
