@@ -28,13 +28,7 @@ namespace Till.Tests.P007
 
         private static string Pay(Cashier cashier, string order, long fee, string cusCode)
         {
-            PaymentMethod pm = new PaymentMethod();
-            pm.CreatePaymentMethod();
-            pm.AddOrder("Op", "E01", cusCode, "Li", "", fee, fee, order, "", "S7", "A1", "", "T" + order, "1");
-            string ret;
-            using (cashier)
-                pm.StartPay(out ret);
-            return ret;
+            return cashier.Pay("S7", "A1", "Li", order, fee, cusCode);
         }
 
         [Fact]
@@ -85,18 +79,18 @@ namespace Till.Tests.P007
                 .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "20"))
                 .On("PayForm", f =>
                 {
-                    due.Add(Cashier.Field<Label>(f, "lbUnPay").Text);
+                    due.Add(Cashier.Due(f));
                     Cashier.Field<ListBox>(f, "listBox2").SelectedIndex = 0;
                     Cashier.Call(f, "listBox2_Click", null, EventArgs.Empty);
                 })
                 .On("IntegrationPay", f => Cashier.Enter(f, "tbAmount", "10"))
                 .On("PayForm", f =>
                 {
-                    due.Add(Cashier.Field<Label>(f, "lbUnPay").Text);
+                    due.Add(Cashier.Due(f));
                     DataGridView grid = Cashier.Field<DataGridView>(f, "dgvPayInfo");
                     grid.Rows[0].Selected = true;
                     Cashier.Call(f, "DeletePayInfoRow");
-                    due.Add(Cashier.Field<Label>(f, "lbUnPay").Text);
+                    due.Add(Cashier.Due(f));
                     due.Add(grid.Rows.Count.ToString());
                     f.Close();
                 });
@@ -115,7 +109,7 @@ namespace Till.Tests.P007
                 .On("PayForm", f => Cashier.Click(f, "btML"))
                 .On("PayForm", f =>
                 {
-                    due = Cashier.Field<Label>(f, "lbUnPay").Text;
+                    due = Cashier.Due(f);
                     Cashier.Click(f, "btnCash");
                 })
                 .On("OtherPay", f => Cashier.Enter(f, "tbAmount", "88"));
@@ -205,7 +199,7 @@ namespace Till.Tests.P007
                     Cashier.Field<TabControl>(f, "tabControl1").SelectedIndex = 0;
                     Cashier.Find(f, "tbCouponNum").Text = "CP10";
                     Cashier.Click(f, "btnCoupon");
-                    due = Cashier.Field<Label>(f, "lbUnPay").Text;
+                    due = Cashier.Due(f);
                     Cashier.Click(f, "btnCash");
                 })
                 .On("OtherPay", f => Cashier.Enter(f, "tbAmount", "50"));

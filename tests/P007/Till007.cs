@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using GarroZo.Command;
 using Newtonsoft.Json;
 using PlatformStub;
 using Xunit;
@@ -161,7 +162,28 @@ namespace Till.Tests.P007
             System.Threading.SynchronizationContext.SetSynchronizationContext(_before);
         }
 
+        /// <summary>
+        /// Plays the till: adds the order (task "T" + order) and opens the pay window with this
+        /// cashier in it; the string the till gets back.
+        /// </summary>
+        public string Pay(string shop, string desk, string cusName, string order, long fee, string cusCode, string model = "1")
+        {
+            PaymentMethod pm = new PaymentMethod();
+            pm.CreatePaymentMethod();
+            pm.AddOrder("Op", "E01", cusCode, cusName, "", fee, fee, order, "", shop, desk, "", "T" + order, model);
+            string ret;
+            using (this)
+                pm.StartPay(out ret);
+            return ret;
+        }
+
         // Helpers on the cashier's windows.
+        /// <summary>The amount still due that the pay window shows.</summary>
+        public static string Due(Form f)
+        {
+            return Field<Label>(f, "lbUnPay").Text;
+        }
+
         public static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);

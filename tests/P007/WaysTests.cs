@@ -46,18 +46,7 @@ namespace Till.Tests.P007
 
         private static string Pay(Cashier cashier, string order, long fee, string cusCode, string model = "1")
         {
-            PaymentMethod pm = new PaymentMethod();
-            pm.CreatePaymentMethod();
-            pm.AddOrder("Op", "E01", cusCode, "", "", fee, fee, order, "", "S11", "B1", "", "T" + order, model);
-            string ret;
-            using (cashier)
-                pm.StartPay(out ret);
-            return ret;
-        }
-
-        private static string Due(Form f)
-        {
-            return Cashier.Field<Label>(f, "lbUnPay").Text;
+            return cashier.Pay("S11", "B1", "", order, fee, cusCode, model);
         }
 
         [Fact]
@@ -71,9 +60,9 @@ namespace Till.Tests.P007
                 .On("zhekouPay", f => Cashier.Enter(f, "tbDiscount", "9"), () => true)
                 .On("PayForm", f =>
                 {
-                    due.Add(Due(f));
+                    due.Add(Cashier.Due(f));
                     Cashier.Click(f, "button1");
-                    due.Add(Due(f));
+                    due.Add(Cashier.Due(f));
                     f.Close();
                 });
             Pay(c, "W1", 10000, "MW1");
@@ -90,9 +79,9 @@ namespace Till.Tests.P007
             Cashier c = new Cashier().On("PayForm", f =>
             {
                 Cashier.Click(f, "zhengchangpay");
-                due.Add(Due(f));
+                due.Add(Cashier.Due(f));
                 Cashier.Click(f, "zhengchangpay");
-                due.Add(Due(f));
+                due.Add(Cashier.Due(f));
                 f.Close();
             });
             Pay(c, "W2", 8850, "MW2");
@@ -113,7 +102,7 @@ namespace Till.Tests.P007
                 .On("ScanPay", f => f.Close(), () => c.Messages.Count > 0)
                 .On("PayForm", f =>
                 {
-                    due.Add(Due(f));
+                    due.Add(Cashier.Due(f));
                     due.Add(Cashier.Field<List<PaySubInfoList>>(f, "_fPaySubInfoList").Count.ToString());
                     f.Close();
                 });
@@ -150,7 +139,7 @@ namespace Till.Tests.P007
             Cashier scan = new Cashier()
                 .On("PayForm", f =>
                 {
-                    due = Due(f);
+                    due = Cashier.Due(f);
                     Cashier.Click(f, "btnJalvino");
                 })
                 .On("ScanPay", f => Cashier.Enter(f, "tbAmount", "134567890123450004"));
@@ -212,7 +201,7 @@ namespace Till.Tests.P007
                 .On("CustomPay", f => Cashier.Enter(f, "tbAmount", "20"))
                 .On("PayForm", f =>
                 {
-                    due = Due(f);
+                    due = Cashier.Due(f);
                     Cashier.Click(f, "btOther");
                 })
                 .On("CustomPay", f => Cashier.Enter(f, "tbAmount", "30"));
