@@ -534,13 +534,14 @@ BEGIN
    ORDER BY d.int_id;
 END$$
 
--- Commission: earned on referred members' spending, less withdrawals (t_fin_sendcash, 40_misc).
+-- Commission: earned on referred members' spending, less withdrawals (t_fin_sendcash: asked, paid,
+-- or failed and kept for its retry).
 DROP PROCEDURE IF EXISTS pr_wxsf_member_Commission_situation$$
 CREATE PROCEDURE pr_wxsf_member_Commission_situation(p_memberno VARCHAR(30))
 BEGIN
   SELECT f_wx_get_parameter_soh('recash_open', '') AS ReCashOpen,
          (SELECT COALESCE(SUM(num_commission), 0) FROM t_m_commission WHERE vch_memberno = p_memberno)
-         - (SELECT COALESCE(SUM(amount), 0) FROM t_fin_sendcash WHERE memberno = p_memberno AND state IN ('0', '1')) AS ReCashAmt,
+         - (SELECT COALESCE(SUM(amount), 0) FROM t_fin_sendcash WHERE memberno = p_memberno) AS ReCashAmt,
          CAST(COALESCE(NULLIF(f_wx_get_parameter_soh('recash_limit', ''), ''), '0') AS DECIMAL(12,2)) AS ReCashLimit,
          CAST(COALESCE(NULLIF(f_wx_get_parameter_soh('recash_max', ''), ''), '0') AS DECIMAL(12,2)) AS ReCashMax;
 END$$

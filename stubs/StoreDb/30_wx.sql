@@ -96,7 +96,8 @@ BEGIN
   SELECT CAST(p_code AS CHAR), p_message;
 END$$
 
--- A withdrawal asked (state '0') or retried after a failure; refused above what is available.
+-- A withdrawal asked (state '0') or retried after a failure; refused above what is available. A
+-- failed trade keeps its amount until it is retried, so only its own retry can take it.
 DROP PROCEDURE IF EXISTS pr_wct_get_subcash_amount$$
 CREATE PROCEDURE pr_wct_get_subcash_amount(p_tradeid VARCHAR(40), p_appid VARCHAR(64), p_openid VARCHAR(64), p_amount DECIMAL(12,2),
   p_memberno VARCHAR(30), p_membername VARCHAR(40), p_sxid VARCHAR(64), p_state VARCHAR(1), p_errmsg VARCHAR(200))
@@ -105,7 +106,7 @@ BEGIN
   DECLARE v_free DECIMAL(12,2);
   SELECT state INTO v_state FROM t_fin_sendcash WHERE tradeid = p_tradeid;
   SET v_free = (SELECT COALESCE(SUM(num_commission), 0) FROM t_m_commission WHERE vch_memberno = p_memberno)
-             - (SELECT COALESCE(SUM(amount), 0) FROM t_fin_sendcash WHERE memberno = p_memberno AND state IN ('0', '1') AND tradeid <> p_tradeid);
+             - (SELECT COALESCE(SUM(amount), 0) FROM t_fin_sendcash WHERE memberno = p_memberno AND tradeid <> p_tradeid);
   IF v_state IN ('0', '1') THEN SELECT 'N', IF(v_state = '1', 'trade already paid', 'trade already asked');
   ELSEIF COALESCE(p_amount, 0) <= 0 THEN SELECT 'N', 'nothing to withdraw';
   ELSEIF p_amount > v_free THEN SELECT 'N', CONCAT('only ', v_free, ' can be withdrawn');

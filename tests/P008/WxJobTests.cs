@@ -82,11 +82,14 @@ namespace Till.Tests.P008
             Assert.Equal("balance not enough", refused.Msg);
             Assert.Equal("2", TradeState(member.memberNo, tradeid));
 
+            // The failed trade keeps its amount for the retry: no new trade can take it.
             Store.WeChat.Balance = 100000;
+            Assert.Equal(0m, Store.Api("IMemberClientService", "GetCommissionSituation", member.memberNo).Data<CommissionSituation>().ReCashAmt);
+            Assert.False(Store.Api(R, "SendCash", Store.Unique("TR"), "wxapp1", "op1", "", member.memberNo, "", false).State);
             var retried = Store.Api(R, "SendCash", tradeid, "wxapp1", "op1", "", member.memberNo, "", true);
             Assert.True(retried.State, retried.Msg);
             Assert.Equal(2000L, Store.WeChat.Transfers[tradeid].Item2);
-            Assert.Equal("1", TradeState(member.memberNo, tradeid));
+            Assert.Equal(tradeid, Store.Api(R, "QueryTradeInfos", member.memberNo, 1, 10, "1").Data<List<CashTrade>>().Single().tradeid);
         }
 
         [Fact]
