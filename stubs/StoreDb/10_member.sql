@@ -301,7 +301,8 @@ BEGIN
 END$$
 
 -- Recharge, step 2: stores the new balances (encrypted by the caller), once per flow number,
--- and only while the balance is still the one the caller read (pre_amount).
+-- and only while the balance is still the one the caller read (pre_amount); a recharge offer
+-- (MarketingPlanNo) issues its coupons.
 DROP PROCEDURE IF EXISTS pr_wxsf_member_charge_proc_mid_wct$$
 CREATE PROCEDURE pr_wxsf_member_charge_proc_mid_wct(p_flow_no VARCHAR(64), p_card_id VARCHAR(30), p_oper_type VARCHAR(2),
   p_card_amount VARCHAR(128), p_card_receiptamount VARCHAR(128), p_num_amount DECIMAL(12,2), p_num_receiptamount DECIMAL(12,2),
@@ -325,6 +326,7 @@ BEGIN
       SELECT p_card_id, '1', v_amt, v_receipt, v_amt - v_receipt, num_balance, p_flow_no, COALESCE(p_vch_salebranchno, ''), v_paymode,
              IF(COALESCE(p_MarketingPlanNo, '') = '', TRIM(CONCAT('recharge ', COALESCE(p_tableno, ''))), CONCAT('offer ', p_MarketingPlanNo))
         FROM t_m_member WHERE vch_memberno = p_card_id;
+    IF COALESCE(p_MarketingPlanNo, '') <> '' THEN CALL pr_m_offer_coupons(p_card_id, p_MarketingPlanNo); END IF;
     UPDATE t_m_charge_mid SET is_proc = '1' WHERE flow_no = p_flow_no;
     SELECT 'Y', 'recharged';
   END IF;

@@ -34,6 +34,24 @@ BEGIN
   END WHILE;
 END$$
 
+-- Issues a recharge offer's coupons (t_m_deposit_present_ticket): int_num of each, from today for
+-- int_days; rows with a dish coupon number give dish coupons, the others cash coupons.
+DROP PROCEDURE IF EXISTS pr_m_offer_coupons$$
+CREATE PROCEDURE pr_m_offer_coupons(p_memberno VARCHAR(30), p_depositno VARCHAR(20))
+BEGIN
+  DECLARE i INT DEFAULT 1;
+  WHILE i <= (SELECT COALESCE(MAX(int_num), 0) FROM t_m_deposit_present_ticket WHERE ch_depositno = p_depositno) DO
+    INSERT INTO t_m_ticket (ch_ticketno, vch_memberno, vch_ticketname, num_amt, num_limit, dt_begin, dt_end, vch_origin)
+      SELECT CONCAT('T', LPAD(f_next_no('ticket'), 9, '0')), p_memberno, vch_ticketname, num_amt, num_limit, CURDATE(),
+             DATE_ADD(CURDATE(), INTERVAL int_days DAY), CONCAT('offer ', p_depositno)
+        FROM t_m_deposit_present_ticket WHERE ch_depositno = p_depositno AND ch_dishfavno = '' AND int_num >= i;
+    INSERT INTO t_m_dishfav (vch_memberno, ch_dishfavno, dt_begin, dt_end, vch_mess)
+      SELECT p_memberno, ch_dishfavno, CURDATE(), DATE_ADD(CURDATE(), INTERVAL int_days DAY), CONCAT('offer ', p_depositno)
+        FROM t_m_deposit_present_ticket WHERE ch_depositno = p_depositno AND ch_dishfavno <> '' AND int_num >= i;
+    SET i = i + 1;
+  END WHILE;
+END$$
+
 DROP PROCEDURE IF EXISTS pr_wct_m_send_ticket$$
 CREATE PROCEDURE pr_wct_m_send_ticket(p_memberno VARCHAR(30), p_as_hqflag VARCHAR(1), p_vch_ticketname VARCHAR(40), p_begin VARCHAR(10),
   p_end VARCHAR(10), p_num INT, p_ticket_amt DECIMAL(12,2), p_num_amt DECIMAL(12,2), p_ls_mess VARCHAR(300), p_ch_time VARCHAR(1),

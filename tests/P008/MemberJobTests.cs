@@ -92,8 +92,18 @@ namespace Till.Tests.P008
             Assert.Contains(Store.Api(M, "GetDepositPresent", member.memberNo, "0101", 0m).Data<List<MemberDepositPresent>>(), p => p.ch_depositno == plan);
             var present = decimal.Parse(Store.Api(M, "GetPresent", member.memberNo, 100m).Data.ToString());
             Assert.Equal(20m, present);
+            // The offer's coupons: two cash coupons and a dish coupon, listed before and issued with the recharge.
+            var favno = Store.Unique("F");
+            Store.Sql("INSERT INTO t_m_dishfav_define (ch_dishfavno, vch_dishfavname, ch_dishno) VALUES (@f, 'Free tea', '2001')", ("@f", favno));
+            Store.Sql("INSERT INTO t_m_deposit_present_ticket (ch_depositno, vch_ticketname, num_amt, num_limit, int_num, int_days) VALUES (@p, 'Five off', 5, 20, 2, 30)", ("@p", plan));
+            Store.Sql("INSERT INTO t_m_deposit_present_ticket (ch_depositno, ch_deposittype, ch_dishfavno, int_num, int_days) VALUES (@p, '2', @f, 1, 7)", ("@p", plan), ("@f", favno));
+            Assert.Equal(2, Store.Api(M, "GetAllTiketsPreView", plan, "").Data<List<TicketAll>>().Count);
             Assert.True(Store.Api(M, "RechargeOrPay", "0101", "", "", 100m, present, Store.Unique("WXF"), "", plan, 0, "5", "0", member.memberNo).State);
             Assert.Equal(120m, Balance(member.memberNo));
+            var coupons = Store.Api(M, "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>();
+            Assert.Equal(new[] { (5m, 20m, DateTime.Today.AddDays(30).ToString("yyyy-MM-dd")), (5m, 20m, DateTime.Today.AddDays(30).ToString("yyyy-MM-dd")) },
+                coupons.Select(t => (t.ticket_amt, t.num_amt, t.dt_end)));
+            Assert.Equal(DateTime.Today.AddDays(7).ToString("yyyy-MM-dd"), Store.Api(M, "GetDishFavTikets", member.memberNo, "2001", "0101").Data<List<DishFavTicket>>().Single(t => t.ch_dishfavno == favno).dt_end);
         }
 
         [Fact]
