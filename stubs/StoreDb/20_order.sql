@@ -188,12 +188,16 @@ BEGIN
   SELECT p_payno_out, 'ok';
 END$$
 
--- Clears the cart preview of a bill.
+-- Clears what a bill holds outside the bill itself: the cart preview, the lines of a confirm that
+-- did not finish, and the notes not yet confirmed.
 DROP PROCEDURE IF EXISTS pr_wct_orderdish_delete$$
 CREATE PROCEDURE pr_wct_orderdish_delete(p_billno VARCHAR(40), p_tableno VARCHAR(20))
 BEGIN
-  DELETE FROM t_orderdish_tmp WHERE ch_billno = p_billno AND ch_kind = '0';
-  SELECT 'Y', CONCAT(ROW_COUNT(), ' line(s) cleared');
+  DECLARE v_lines INT;
+  DELETE FROM t_orderdish_tmp WHERE ch_billno = p_billno;
+  SET v_lines = ROW_COUNT();
+  DELETE FROM t_orderdish_memo WHERE ch_billno = p_billno AND ch_confirmed = '0';
+  SELECT 'Y', CONCAT(v_lines, ' line(s) cleared');
 END$$
 
 DROP PROCEDURE IF EXISTS pr_wct_orderdish_memo_delete$$
@@ -282,6 +286,11 @@ BEGIN
       FROM t_orderdish_tmp WHERE ch_billno = p_billno AND ch_kind = '1'
     ON DUPLICATE KEY UPDATE num_num = VALUES(num_num), num_price = VALUES(num_price);
   DELETE FROM t_orderdish_tmp WHERE ch_billno = p_billno AND ch_kind = '1';
+  -- A note written by both the cart preview and the confirm counts once: the confirm's copy stays.
+  DELETE m FROM t_orderdish_memo m JOIN t_orderdish_memo k ON k.ch_billno = m.ch_billno AND k.int_id = m.int_id
+      AND k.int_pm_id = m.int_pm_id AND k.ch_type = m.ch_type AND k.ch_no = m.ch_no AND k.vch_print_memo = m.vch_print_memo
+      AND k.ch_confirmed = '0' AND k.int_flowid > m.int_flowid
+   WHERE m.ch_billno = p_billno AND m.ch_confirmed = '0';
   UPDATE t_orderdish_memo SET ch_confirmed = '1' WHERE ch_billno = p_billno;
   UPDATE t_table SET ch_state = IF(ch_state = '0', '1', ch_state), ch_billno = p_billno,
          int_people = IF(COALESCE(p_people, 0) > 0, p_people, int_people), dt_open = COALESCE(dt_open, NOW())
@@ -416,7 +425,8 @@ BEGIN
   END IF;
 END$$
 
--- Checkout, step 1: the payment of a bill (cost = the bill's gross amount settled).
+-- Checkout, step 1: the payment of a bill (cost = the bill's gross amount settled). The payment
+-- that finished the bill passes unchanged, for step 3 to answer a retry of it.
 DROP PROCEDURE IF EXISTS pr_wct_checkout$$
 CREATE PROCEDURE pr_wct_checkout(p_billno VARCHAR(40), p_payno VARCHAR(40), p_tableno VARCHAR(20), p_kind VARCHAR(2), p_cost DECIMAL(12,2),
   p_present DECIMAL(12,2), p_discount DECIMAL(12,2), p_hqflag VARCHAR(1), p_memberno VARCHAR(30), p_vch_openid VARCHAR(64),
@@ -427,6 +437,7 @@ BEGIN
   DECLARE v_state VARCHAR(1);
   SELECT ch_state INTO v_state FROM t_order WHERE ch_billno = p_billno;
   IF v_state IS NULL THEN SELECT 'N', 'bill not found';
+  ELSEIF v_state = '3' AND EXISTS (SELECT 1 FROM t_order WHERE ch_billno = p_billno AND ch_payno = p_payno) THEN SELECT 'Y', 'paid by this payment';
   ELSEIF v_state = '3' THEN SELECT 'N', 'bill already finished';
   ELSEIF NOT EXISTS (SELECT 1 FROM t_orderdish WHERE ch_billno = p_billno) THEN SELECT 'N', 'bill has no dish';
   ELSEIF EXISTS (SELECT 1 FROM t_pay WHERE ch_payno = p_payno AND ch_state = '1') THEN SELECT 'N', 'pay number already used';
@@ -440,7 +451,7 @@ BEGIN
   END IF;
 END$$
 
--- Checkout, step 2: one line per way of paying.
+-- Checkout, step 2: one line per way of paying; on a finished payment, a line it already holds.
 DROP PROCEDURE IF EXISTS pr_wct_checkout_detail$$
 CREATE PROCEDURE pr_wct_checkout_detail(p_payno VARCHAR(40), p_paymodeno VARCHAR(4), p_payamount DECIMAL(12,2), p_change DECIMAL(12,2),
   p_voucherno VARCHAR(40), p_cardno VARCHAR(30), p_card_remain DECIMAL(12,2), p_card_point DECIMAL(12,2), p_hqflag VARCHAR(1),
@@ -448,7 +459,11 @@ CREATE PROCEDURE pr_wct_checkout_detail(p_payno VARCHAR(40), p_paymodeno VARCHAR
   p_num_buyprice DECIMAL(12,2), p_vch_tel VARCHAR(20), p_billno VARCHAR(40), p_branchno VARCHAR(20), p_wx_sub_openid VARCHAR(64),
   p_num_point_change DECIMAL(12,2))
 BEGIN
-  IF NOT EXISTS (SELECT 1 FROM t_pay WHERE ch_payno = p_payno AND ch_state = '0') THEN SELECT 'N', 'payment not started';
+  IF EXISTS (SELECT 1 FROM t_pay WHERE ch_payno = p_payno AND ch_state = '1') THEN
+    IF EXISTS (SELECT 1 FROM t_pay_detail WHERE ch_payno = p_payno AND ch_paymodeno = COALESCE(p_paymodeno, '')
+                 AND num_payamount = COALESCE(p_payamount, 0)) THEN SELECT 'Y', 'already recorded';
+    ELSE SELECT 'N', 'payment already finished'; END IF;
+  ELSEIF NOT EXISTS (SELECT 1 FROM t_pay WHERE ch_payno = p_payno AND ch_state = '0') THEN SELECT 'N', 'payment not started';
   ELSEIF COALESCE(p_payamount, 0) < 0 THEN SELECT 'N', 'negative amount';
   ELSE
     INSERT INTO t_pay_detail (ch_payno, ch_paymodeno, num_payamount, num_change, num_payrealamount, vch_voucherno, vch_cardno, num_card_remain,

@@ -29,20 +29,23 @@ namespace Till.Tests.P008
                 suitflag = "N", dishflag = "N", seatflag = "N", weigh = "N", special = "", change_dish = "", suitno = "", operdate = DateTime.Now, discount = 100,
             }));
 
+        /// <summary>A note on the first dish line.</summary>
+        internal static string Note(string billno, string table, string text) =>
+            JsonConvert.SerializeObject(new[] { new cybr_u_orderdish_memo { billno = billno, tableno = table, id = 1, int_pm_id = 1, type = "1", no = "M1", print_memo = text, num = 1, price = 0, qtyflag = "N", hand = "N", weigh = "N" } });
+
         /// <summary>Opens a bill on a new table with fried rice (18) and noodles (12).</summary>
         internal static (string table, string billno) OpenBill()
         {
             var table = NewTable();
             var billno = (string)Store.Api(O, "GetBillNo", table, "1").Data;
-            var memo = JsonConvert.SerializeObject(new[] { new cybr_u_orderdish_memo { billno = billno, tableno = table, id = 1, int_pm_id = 1, type = "1", no = "M1", print_memo = "less salt", num = 1, price = 0, qtyflag = "N", hand = "N", weigh = "N" } });
-            var confirmed = Store.Api(O, "Confirm", Dishes(billno, table, ("1001", 1, 18), ("1002", 1, 12)), memo, 2, "001", Store.Unique("uid"));
+            var confirmed = Store.Api(O, "Confirm", Dishes(billno, table, ("1001", 1, 18), ("1002", 1, 12)), Note(billno, table, "less salt"), 2, "001", Store.Unique("uid"));
             Assert.True(confirmed.State, confirmed.Msg);
             return (table, billno);
         }
 
-        internal static APIResult CheckOutSum(string iface, string billno, string payno, string table, string kind, decimal cost, string memberno = "", string ticketno = "", decimal ticketamt = 0)
+        internal static APIResult CheckOutSum(string iface, string billno, string payno, string table, string kind, decimal cost, string memberno = "", string ticketno = "", decimal ticketamt = 0, bool retry = false)
         {
-            var args = new List<object> { billno, payno, table, kind, cost, 0m, 0m, memberno, "", "", "", "1", 0m, 0m, 1, 0m, ticketno, ticketamt, cost, false };
+            var args = new List<object> { billno, payno, table, kind, cost, 0m, 0m, memberno, "", "", "", "1", 0m, 0m, 1, 0m, ticketno, ticketamt, cost, retry };
             if (iface == W) args.Add("1");
             args.AddRange(new object[] { "", "", 0m, "", "", "", 0m, "", "", 0m, 0m, "", null });
             return Store.Api(iface, "CheckOutSum", args.ToArray());
@@ -82,6 +85,49 @@ namespace Till.Tests.P008
             Assert.False(paid.State);
             Assert.Equal("bill not found", paid.Msg);
             Assert.Equal("bill not found", Store.Sql("SELECT vch_memo FROM t_bill_abn WHERE ch_billno = @b", ("@b", billno)));
+        }
+
+        [Fact]
+        public void ARetriedCheckoutOfAPaidBillAnswersAsItsCheckoutDid()
+        {
+            var (table, billno) = OpenBill();
+            var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
+            var paid = CheckOutSum(O, billno, payno, table, "1", 30m);
+            Assert.True(paid.State, paid.Msg);
+            var retried = CheckOutSum(O, billno, payno, table, "1", 30m, retry: true);
+            Assert.True(retried.State, retried.Msg);
+            Assert.Equal(paid.Data, retried.Data);
+            Assert.Equal(0L, Store.Sql("SELECT COUNT(*) FROM t_bill_abn WHERE ch_billno = @b", ("@b", billno)));
+            Assert.Equal(1L, Store.Sql("SELECT COUNT(*) FROM t_pay_detail WHERE ch_payno = @p", ("@p", payno)));
+            Assert.Equal("bill already finished", CheckOutSum(O, billno, payno, table, "1", 30m).Msg);
+        }
+
+        private static string TakeawayNotes(string billno) =>
+            Store.Api(W, "ReturnOrder", billno, "1", "WM", new MemberInfo()).Data<List<ReturnOrderDetailInfo>>().Single().dishmemo;
+
+        [Fact]
+        public void ATakeawayNoteSentWithThePreviewAndWithConfirmShowsOnce()
+        {
+            var billno = (string)Store.Api(W, "GetBillNo", "2").Data;
+            var payno = (string)Store.Api(W, "GetPayNo", "2").Data;
+            var (dishes, note) = (Dishes(billno, "WM", ("2001", 1, 8)), Note(billno, "WM", "extra hot"));
+            var preview = Store.Api(W, "RequestOfflineDataV2", dishes, note, "{}", 2);
+            Assert.True(preview.State, preview.Msg);
+            Assert.True(Store.Api(W, "Confirm", dishes, note, "1 Road", "Bob", "137", DateTime.Today, payno, "", "", "", "").State);
+            Assert.Equal("extra hot", TakeawayNotes(billno));
+        }
+
+        [Fact]
+        public void ARefusedTakeawayConfirmTakesBackWhatItWrote()
+        {
+            var billno = (string)Store.Api(W, "GetBillNo", "2").Data;
+            var payno = (string)Store.Api(W, "GetPayNo", "2").Data;
+            var args = new object[] { Dishes(billno, "WM", ("2001", 1, 8)), Note(billno, "WM", "extra hot"), "1 Road", "Bob", "137", DateTime.Today, payno, "", "", "", "" };
+            Assert.True(Store.Api(W, "Confirm", args).State);
+            var again = Store.Api(W, "Confirm", args);
+            Assert.Equal((false, "takeaway order already confirmed"), (again.State, again.Msg));
+            Assert.Equal(0L, Store.Sql("SELECT COUNT(*) FROM t_orderdish_tmp WHERE ch_billno = @b", ("@b", billno)));
+            Assert.Equal("extra hot", TakeawayNotes(billno));
         }
 
         [Fact]
@@ -200,7 +246,7 @@ namespace Till.Tests.P008
         {
             var member = MemberJobTests.NewMember();
             var rule = Store.Unique("R");
-            Store.Sql("INSERT INTO t_sale_ticket_rule (ch_depositno, num_min_amount, vch_ticketname, num_ticket_amt, int_num, dt_begin, dt_end) VALUES (@r, 25, 'Come back', 5, 2, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 1 DAY)", ("@r", rule));
+            Store.Sql("INSERT INTO t_sale_ticket_rule (ch_depositno, num_min_amount, vch_ticketname, num_ticket_amt, int_num, dt_begin, dt_end) VALUES (@r, 25, @r, 5, 2, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 1 DAY)", ("@r", rule));
             var (table, billno) = OpenBill();
             var payno = (string)Store.Api(O, "GetPayNo", "1").Data;
             Assert.True(CheckOutSum(O, billno, payno, table, "1", 30m, member.memberNo).State);
@@ -208,7 +254,7 @@ namespace Till.Tests.P008
             var given = Store.Api(O, "SaleSendTicket", member.memberNo, billno, table, payno, "0101", 30m);
             Assert.True(given.State, given.Msg);
             Store.Api(O, "SaleSendTicket", member.memberNo, billno, table, payno, "0101", 30m);
-            Assert.Equal(2, Store.Api("IMemberClientService", "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>().Count(t => t.vch_ticketname == "Come back"));
+            Assert.Equal(2, Store.Api("IMemberClientService", "GetAllTikets", member.memberNo, 1, 10).Data<List<TicketAll>>().Count(t => t.vch_ticketname == rule));
         }
 
         /// <summary>Confirms a bill in a domain of its own whose config turns IsDebug on, and hands back the log.</summary>
