@@ -235,8 +235,8 @@ CREATE TABLE t_print_queue (
   ch_hqflag VARCHAR(1) NOT NULL DEFAULT '', ch_printed VARCHAR(1) NOT NULL DEFAULT '0',
   dt_operdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP);
 
--- Plainest seed: one company, the two member types, a coupon type, a dish coupon, a recharge
--- offer, a plus plan and the parameters GetConfig / GetHQConfig read.
+-- Plainest seed: one company, the store config row, the parameters GetConfig / GetHQConfig and
+-- the withdrawals read, the two member types and the two coupon types (cash, dish).
 INSERT INTO t_company VALUES ('0001', 'Demo Restaurant', '1 Main Street', '000-0000000', 'Manager');
 INSERT INTO t_wct_config (vch_boothid, paymode, fastmode, shopmode, qucantip, isempcheck) VALUES ('', '1', '0', '1', '', 0);
 INSERT INTO t_wx_parameter (vch_parameter, vch_value, vch_explain) VALUES
