@@ -11,8 +11,9 @@ server undoes. The outcome of a micropay follows from the first two digits of it
   13  USERPAYING, NOTPAY at the 1st query 17  return_code FAIL "read time out", paid at the 1st query
   other codes fail with AUTH_CODE_INVALID.
 
-A unified order (QR code) stays NOTPAY until POST /stub/pay {"out_trade_no": ...} pays it, as the
-customer scanning the code would. GET /stub/orders lists the orders. Bound to 127.0.0.1.
+A unified order (QR code) is USERPAYING, the customer still paying, until POST /stub/pay
+{"out_trade_no": ...} pays it, as the customer scanning the code would, or it is reversed.
+GET /stub/orders lists the orders. Bound to 127.0.0.1.
 Usage: python3 relay.py [port]
 """
 import json
@@ -149,7 +150,7 @@ def answer(endpoint, req):
         if m["total_fee"] <= 0:
             return fail("PARAM_ERROR", "total_fee必须大于0")
         url = "weixin://wxpay/bizpayurl?pr=" + new_id()[:12]
-        orders[order_no] = {"out_trade_no": order_no, "total_fee": m["total_fee"], "state": "NOTPAY",
+        orders[order_no] = {"out_trade_no": order_no, "total_fee": m["total_fee"], "state": "USERPAYING",
                             "queries": 0, "paid_at": None, "closed_at": None, "refunds": [],
                             "code_url": url, "notify_url": req.get("notify_url")}
         return ok(code_url=url, prepay_id="wx" + new_id())

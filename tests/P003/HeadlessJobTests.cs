@@ -73,7 +73,7 @@ namespace Till.Tests.P003
 
             var dir = Relay.NewDir("interface_type", "3", "code_url", url, "sell_way", "A");
             Relay.Run(dir, Relay.Args(no));
-            Assert.Equal("NOTPAY", Relay.Result(dir, "trade_state"));
+            Assert.Equal("USERPAYING", Relay.Result(dir, "trade_state"));
             Assert.Equal("0", Relay.Result(dir, "wxpay_tradeflag"));
             Assert.True(File.Exists(Path.Combine(dir, "wx_qrcode", no + ".jpg")));
 
