@@ -166,6 +166,29 @@ namespace Till.Tests.P003
             frm.Dispose();
         }
 
+        // The cashier's pad on FrmMain: no key lies under the close picture, which cancels the sale.
+        [Fact]
+        public void NoPadKeyLiesUnderTheClosePicture()
+        {
+            FrmMain.payinfo = new WxPayInfo();
+            using (var frm = new FrmMain())
+            {
+                var picture = Get<PictureBox>(frm, "pictureBox1").Bounds;
+                var pad = Get<NumKeyBoard>(frm, "numKeyBoard1");
+                var keys = pad.Controls[0].Controls.Cast<Control>().Select(c => c.Controls[0]).ToList();
+                Assert.Equal(13, keys.Count);
+                foreach (var key in keys)
+                {
+                    var bounds = key.Bounds;
+                    for (var c = key.Parent; c != frm; c = c.Parent)
+                    {
+                        bounds.Offset(c.Location);
+                    }
+                    Assert.False(bounds.IntersectsWith(picture), key.Text + " at " + bounds + " lies under the close picture at " + picture);
+                }
+            }
+        }
+
         // pay_sell (0), sale: an empty code is refused and the window stays open; a scanned code
         // is paid once the customer confirms (USERPAYING: the pending order is kept meanwhile).
         [Fact]
@@ -313,7 +336,7 @@ namespace Till.Tests.P003
         }
 
         // pay_scan_qrcode (1): the customer is shown the order's QR code while FrmWaitWx polls;
-        // paying the order at the relay ends the run as paid.
+        // the customer, still paying at the first query, pays later, which ends the run as paid.
         [Fact]
         public void ScanQrCodeIsPaidWhenTheCustomerPays()
         {
@@ -325,7 +348,8 @@ namespace Till.Tests.P003
                 {
                     shown = f.Controls.OfType<PictureBox>().Single().Image.Width == 196;
                 }
-                else if (f is FrmWaitWx && shown)
+                else if (f is FrmWaitWx && shown
+                    && Convert.ToInt32(Relay.Orders()[FrmMain.payinfo.out_trade_no]["queries"]) >= 1)
                 {
                     Relay.PayAtRelay(FrmMain.payinfo.out_trade_no);
                 }
