@@ -27,16 +27,17 @@ namespace QuariRel
             }
             this.Controls.Add(tblKeys);
 
-            // 1 2 3 del / 4 5 6 enter / 7 8 9 enter / 0 0 . enter
+            // 1 2 3 del / 4 5 6 - / 7 8 9 - / 0 . enter -: FrmMain's close picture lies over the
+            // free cells, so no key is under it.
             string[] digits = { "1", "2", "3", "4", "5", "6", "7", "8", "9" };
             for (int i = 0; i < digits.Length; i++)
             {
                 AddKey("k" + digits[i], digits[i], digits[i], i % 3, i / 3, 1, 1, Color.White, Color.Black);
             }
-            AddKey("k0", "0", "0", 0, 3, 2, 1, Color.White, Color.Black);
-            AddKey("kdot", ".", ".", 2, 3, 1, 1, Color.White, Color.Black);
+            AddKey("k0", "0", "0", 0, 3, 1, 1, Color.White, Color.Black);
+            AddKey("kdot", ".", ".", 1, 3, 1, 1, Color.White, Color.Black);
             AddKey("kdelete", "删除", "delete", 3, 0, 1, 1, Color.Silver, Color.White);
-            AddKey("kenter", "确定", "enter", 3, 1, 1, 3, Color.Green, Color.White);
+            AddKey("kenter", "确定", "enter", 2, 3, 1, 1, Color.Green, Color.White);
         }
 
         private void AddKey(string name, string text, string code, int col, int row, int colSpan, int rowSpan, Color back, Color fore)
