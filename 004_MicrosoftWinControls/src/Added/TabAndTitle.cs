@@ -13,7 +13,6 @@ namespace Microsoft.WinControls.Default.TabHeader
         public string Name { get; set; }
         public string Text { get; set; }
         public Control LinkCtrl { get; set; }
-        public object Tag { get; set; }
     }
 
     public enum ItemFillMode { Fill, Fixed }
@@ -119,16 +118,29 @@ namespace Microsoft.WinControls.Default.TitleBars
             set { base.Text = value; Invalidate(); }
         }
 
-        /// <summary>Marks the bar as the current tab (drawn white and bold) or a background tab.</summary>
+        /// <summary>Marks the bar as the current tab (drawn white) or a background tab.</summary>
         public void SetStatus(bool isCurrent)
         {
             m_isCurrent = isCurrent;
-            Invalidate();
+            // The current bar is set last, after the bars are restacked: which of them are covered has changed.
+            if (isCurrent && Parent != null) Parent.Invalidate(true);
+            else Invalidate();
         }
 
         bool IsCloseVisible { get { return Data == null || Data.IsCanClose; } }
 
-        Rectangle CloseBounds { get { return new Rectangle(Width - CloseButtonWidth - 6, (Height - 9) / 2, 9, 9); } }
+        /// <summary>True when a sibling in front of this bar (a lower child index) covers its column x.</summary>
+        bool IsCovered(int x)
+        {
+            for (int i = 0; Parent != null && i < Parent.Controls.GetChildIndex(this); i++)
+            {
+                Control c = Parent.Controls[i];
+                if (c.Visible && c.Left <= Left + x && c.Right > Left + x) return true;
+            }
+            return false;
+        }
+
+        Rectangle CloseBounds { get { return new Rectangle(Width - CloseButtonWidth, (Height - 9) / 2, 9, 9); } }
 
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -139,13 +151,15 @@ namespace Microsoft.WinControls.Default.TitleBars
             Color back = m_isCurrent ? Color.White : m_isMouseIn ? Color.FromArgb(235, 240, 250) : Color.FromArgb(215, 222, 235);
             using (var b = new SolidBrush(back)) g.FillPolygon(b, shape);
             g.DrawLines(Pens.Silver, shape);
-            using (Font f = new Font(Font, m_isCurrent ? FontStyle.Bold : FontStyle.Regular))
             using (var b = new SolidBrush(ForeColor))
             using (var sf = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap })
             {
-                if (Data != null && Data.Icon != null) g.DrawImage(Data.Icon, slant, (Height - 16) / 2, 16, 16);
-                int textLeft = slant + (Data != null && Data.Icon != null ? 16 : 0);
-                g.DrawString(Text, f, b, new RectangleF(textLeft, 0, Width - textLeft - CloseButtonWidth - 4, Height), sf);
+                // TitleControl makes a bar its text's width (in Font) plus 28, and a neighbour in front
+                // covers 15 px of its end: the text starts clear of a covered left end, and ends
+                // where a covered right end begins.
+                int icon = Data != null && Data.Icon != null ? 16 : 0, left = !IsCovered(0) ? slant : IsCovered(Width - 1) ? 28 - 15 : 15;
+                if (icon > 0) g.DrawImage(Data.Icon, left, (Height - 16) / 2, 16, 16);
+                g.DrawString(Text, Font, b, new RectangleF(left + icon, 0, Width - 28 - icon, Height), sf);
             }
             if (IsCloseVisible && (m_isCurrent || m_isMouseIn))
             {
