@@ -120,7 +120,7 @@ namespace WinControlsExample
             page.Controls.Add(Amount);
             page.Controls.Add(KeyIcon);
 
-            BarCode = new PictureBox { Location = new Point(450, 60), Size = new Size(200, 80), BorderStyle = BorderStyle.FixedSingle, Name = "barcode" };
+            BarCode = new PictureBox { Location = new Point(450, 60), BorderStyle = BorderStyle.FixedSingle, ClientSize = new Size(200, 80), Name = "barcode" };
             var bmp = new Bitmap(200, 80);
             using (Graphics g = Graphics.FromImage(bmp))
             {
@@ -213,7 +213,8 @@ namespace WinControlsExample
                 }
             };
             QtyList.Create();
-            QtyList.ItemClick = (s, e) => Say("quantities: " + string.Join(", ", QtyList.Items.Select(i => ((Dish)i.Data).Name + " " + ((Dish)i.Data).Count)));
+            // Click comes before CheckBoxEx.OnMouseClick changes the count: tell it once the click is done.
+            QtyList.ItemClick = (s, e) => BeginInvoke((Action)(() => Say("quantities: " + string.Join(", ", QtyList.Items.Select(i => ((Dish)i.Data).Name + " " + ((Dish)i.Data).Count)))));
             page.Controls.Add(QtyList);
             page.Controls.Add(GroupView);
             page.Controls.Add(up);
