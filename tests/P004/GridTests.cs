@@ -109,8 +109,12 @@ namespace Till.Tests.P004
                     .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
                 var popup = (FrmColumnFilter)column.HeaderCell.Tag;
                 Assert.True(popup.Visible);
-                Assert.Equal(new object[] { "hot", "drink" }, popup.Items);
-                popup.Select(1);
+                var list = (ListBox)popup.Controls.Find("contentPanel", false)[0].Controls[0];
+                Assert.Equal(new object[] { "hot", "drink" }, list.Items.Cast<object>());
+                Rectangle item = list.GetItemRectangle(1);
+                var click = new MouseEventArgs(MouseButtons.Left, 1, item.X + 5, item.Y + item.Height / 2, 0);
+                foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { click });
                 Assert.Equal("drink", popup.ReturnObject);
                 Assert.False(popup.Visible);
                 Assert.Equal(new[] { "tea" }, Names(grid));

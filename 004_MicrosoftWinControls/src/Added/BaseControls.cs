@@ -101,12 +101,8 @@ namespace Microsoft.WinControls.Base
 
     /// <summary>The border of a group title.</summary>
     [Serializable]
-    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class BorderParameters
     {
-        public int Width { get; set; }
-        public Color Color { get; set; } = Color.Empty;
-        public int Radius { get; set; }
     }
 
     public enum BlockTitleIconType { None, Block }

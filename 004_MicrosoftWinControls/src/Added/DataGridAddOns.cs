@@ -208,7 +208,9 @@ namespace Microsoft.WinControls.Default.DataGrid
             m_list.Format += (s, e) => e.Value = GetItemText(e.ListItem);
             m_list.MouseClick += (s, e) => { if (m_list.IndexFromPoint(e.Location) >= 0) Confirm(); };
             m_list.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Confirm(); };
-            contentPanel.Padding = new Padding(1);
+            // No inset at the top and bottom: the grid makes the pop-up LineHeight × the values high,
+            // and a row shown in part scrolls up when pressed, so the click misses it.
+            contentPanel.Padding = new Padding(1, 0, 1, 0);
             contentPanel.Controls.Add(m_list);
         }
 
@@ -236,19 +238,9 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
         }
 
-        /// <summary>The values listed now.</summary>
-        public List<object> Items { get { return m_list.Items.Cast<object>().ToList(); } }
-
         string GetItemText(object item)
         {
             return m_config == null || string.IsNullOrEmpty(m_config.DisplayMember) ? Convert.ToString(item) : item.GetValue<string>(m_config.DisplayMember);
-        }
-
-        /// <summary>Picks the value at the index as the filter and confirms it.</summary>
-        public void Select(int index)
-        {
-            m_list.SelectedIndex = index;
-            Confirm();
         }
 
         void Confirm()

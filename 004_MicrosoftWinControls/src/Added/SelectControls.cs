@@ -296,8 +296,6 @@ namespace Microsoft.WinControls.Default.SelectControl.Config
     [Serializable]
     public class SelectTreePresentConfigData
     {
-        public bool IsShowCheckBoxes { get; set; }
-        public bool IsExpandAll { get; set; }
     }
 }
 
