@@ -8,8 +8,6 @@ namespace JalviNo.Dinner.MobileShop.NetworkMiddleware.Model
     /// </summary>
     public class Cybr_bt_project
     {
-        public string ProjectNo { get; set; }
-        public string ProjectName { get; set; }
     }
 
     /// <summary>
@@ -17,7 +15,6 @@ namespace JalviNo.Dinner.MobileShop.NetworkMiddleware.Model
     /// </summary>
     public class Cybr_bt_project_detail
     {
-        public string ProjectNo { get; set; }
     }
 
     /// <summary>
@@ -94,7 +91,5 @@ namespace JalviNo.Dinner.MobileShop.NetworkMiddleware.Model
     /// </summary>
     public class DishSeriesModel
     {
-        public string SeriesNo { get; set; }
-        public string SeriesName { get; set; }
     }
 }
