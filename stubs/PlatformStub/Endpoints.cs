@@ -273,7 +273,7 @@ namespace PlatformStub
                 return S(body, "fRequery") == "1" ? Settled(order, 0) : Fail("订单已支付,请勿重复支付");
             var tenders = (body["fPaySubInfoList"] as JArray ?? new JArray()).ToObject<List<Tender>>().Where(t => t.payFlag != "1").ToList();
             long due = Store.OrderMoney(order) - Store.Settled(order), sum = tenders.Sum(t => t.fFee), change = 0;
-            if (sum < due && tenders.Count == 0) return Fail("支付金额不足,还需支付" + Yuan(due - sum) + "元");
+            if (sum < due) return Fail("支付金额不足,还需支付" + Yuan(due - sum) + "元");
             if (sum > due)
             {
                 change = sum - due;
@@ -397,13 +397,6 @@ namespace PlatformStub
                 });
             }
             if (member != null && string.IsNullOrEmpty(order.fCusCode)) order.fCusCode = member.fCusCode;
-            long rest = Store.OrderMoney(order) - Store.Settled(order);
-            if (rest > 0)
-            {
-                // A short settlement is kept as a part payment; the order stays open for the rest.
-                Changed();
-                return Fail("已支付" + Yuan(s.tenders.Sum(t => t.fFee)) + "元,还需支付" + Yuan(rest) + "元");
-            }
             order.status = "1";
             order.settlementNo = s.settlementNo;
             order.modifyTime = DateTime.Now.ToString("yyyyMMddHHmmss");

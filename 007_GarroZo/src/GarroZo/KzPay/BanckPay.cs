@@ -8,10 +8,8 @@ using GarroZo.Model;
 namespace GarroZo.KzPay
 {
     /// <summary>
-    /// Bank card: the bank terminal (BankPay.CARDPAY) is asked to take the amount entered (what is
-    /// still due, or a part of it); on its approval the order is settled with the card as a
-    /// union-pay tender (type "7"). The platform keeps a part as paid, and the pay window lists it
-    /// when it is opened again.
+    /// Bank card: the bank terminal (BankPay.CARDPAY) is asked to take what is still due; on its
+    /// approval the order is settled with the card as a union-pay tender (type "7").
     /// Request "00|amount in cents|order number"; reply "response code|card number|message",
     /// "00" approved.
     /// </summary>
@@ -21,17 +19,13 @@ namespace GarroZo.KzPay
             : base("银行卡支付", order, list, unpaidYuan, "刷卡金额")
         {
             tbAmount.Text = unpaid.ToString("0.00");
+            tbAmount.ReadOnly = true;
             lbHint.Text = "请在银行卡终端上刷卡";
         }
 
         protected override void Confirm()
         {
-            decimal yuan;
-            if (!ReadAmount(out yuan))
-                return;
-            if (!WithinDue(yuan))
-                return;
-            long fee = Cents(yuan);
+            long fee = Cents(unpaid);
             StringBuilder reply = new StringBuilder(1024);
             try
             {
@@ -48,9 +42,7 @@ namespace GarroZo.KzPay
                 MessageBox.Show(parts.Length > 2 ? parts[2] : "刷卡失败");
                 return;
             }
-            // The card has been charged: the window closes whatever the platform answers.
-            if (!Settle(new PaySubInfoList { fCardCode = parts.Length > 1 ? parts[1] : "7", fPayType = "7", fPayName = "银联卡", fFee = fee, fIsOtherPay = true }))
-                Close();
+            Settle(new PaySubInfoList { fCardCode = parts.Length > 1 ? parts[1] : "7", fPayType = "7", fPayName = "银联卡", fFee = fee, fIsOtherPay = true });
         }
     }
 }
