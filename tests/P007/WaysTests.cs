@@ -114,51 +114,60 @@ namespace Till.Tests.P007
         }
 
         [Fact]
-        public void HalfByBankCard_ThenTheRestByScannedCode_Settles_AndTheTicketListsBoth_ADeclineLeavesItUnpaid()
+        public void BankCard_ChargesWhatIsStillDueAfterStoredValue_AndTheTicketListsBoth_ADeclineLeavesItUnpaid()
         {
-            SeedOrder("W4", 6000);
+            SeedOrder("W4", 9000);
             SeedOrder("W5", 6000);
-            _p.Seed(new { wallets = new[] { new { authCode = "134567890123450004", channel = "wechat", balance = 100000L } } });
             Environment.SetEnvironmentVariable("KZ_BANK_DECLINE", "余额不足");
+            string dueAfterDecline = null;
             Cashier declined = null;
             declined = new Cashier()
                 .On("PayForm", f => Cashier.Click(f, "btBanck"))
                 .On("BanckPay", f => Cashier.Click(f, "btnOk"))
                 .On("BanckPay", f => f.Close(), () => declined.Messages.Count > 0)
-                .On("PayForm", f => f.Close());
+                .On("PayForm", f =>
+                {
+                    dueAfterDecline = Cashier.Due(f);
+                    f.Close();
+                });
             string no = Pay(declined, "W5", 6000, "MW5");
             Environment.SetEnvironmentVariable("KZ_BANK_DECLINE", null);
 
-            Cashier card = null;
-            card = new Cashier()
-                .On("PayForm", f => Cashier.Click(f, "btBanck"))
-                .On("BanckPay", f => Cashier.Enter(f, "tbAmount", "30"))
-                .On("PayForm", f => f.Close(), () => card.Messages.Count > 0);
-            string part = Pay(card, "W4", 6000, "MW4");
-            string due = null;
-            Cashier scan = new Cashier()
+            string cardAmount = null;
+            Cashier c = new Cashier()
                 .On("PayForm", f =>
                 {
-                    due = Cashier.Due(f);
-                    Cashier.Click(f, "btnJalvino");
+                    Cashier.Field<ListBox>(f, "listBox1").SelectedIndex = 0;
+                    Cashier.Call(f, "listBox1_Click", null, EventArgs.Empty);
                 })
-                .On("ScanPay", f => Cashier.Enter(f, "tbAmount", "134567890123450004"));
-            string ret = Pay(scan, "W4", 6000, "MW4");
+                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "30"))
+                .On("PayForm", f => Cashier.Click(f, "btBanck"))
+                .On("BanckPay", f =>
+                {
+                    TextBox box = (TextBox)Cashier.Find(f, "tbAmount");
+                    cardAmount = box.Text + (box.ReadOnly ? "" : " editable");
+                    Cashier.Click(f, "btnOk");
+                });
+            string ret = Pay(c, "W4", 9000, "MW4");
 
             Assert.Equal(new[] { "余额不足" }, declined.Messages);
+            Assert.Equal("60.00", dueAfterDecline);
             Assert.StartsWith("\\", no);
-            Assert.Equal(new[] { "已支付30.00元,还需支付30.00元" }, card.Messages);
-            Assert.StartsWith("\\", part);
-            Assert.Equal("30.00", due);
-            Assert.StartsWith("200\\", ret);
-            Assert.Contains("6222020000000001\\7\\3000\\银联卡", ret);
-            Assert.Contains("134567890123450004\\5\\3000\\微信", ret);
-            string ticket = File.ReadAllText(Path.Combine(_p.PrintDir, "Ticket.txt")).Split(new[] { "会员支付凭证" }, StringSplitOptions.None).Last();
-            Assert.Contains("W4", ticket);
+            Assert.Empty(c.Messages);
+            Assert.Equal("60.00", cardAmount);
+            Assert.StartsWith("200\\支付成功", ret);
+            Assert.Contains("?1\\1\\3000\\账户余额\\6222020000000001\\7\\6000\\银联卡", ret);
+            string ticket = File.ReadAllText(Path.Combine(_p.PrintDir, "Ticket.txt"));
+            Assert.Contains("W4", ticket.Split(new[] { "会员支付凭证" }, StringSplitOptions.None).Last());
             Assert.Contains("银联卡", ticket);
-            Assert.Contains("微信", ticket);
+            Assert.Contains("账户余额", ticket);
             lock (_p.Server.Store)
+            {
                 Assert.DoesNotContain(_p.Server.Store.payments, x => x.fOrderNum == "W5");
+                var paid = _p.Server.Store.payments.Where(x => x.fOrderNum == "W4").ToList();
+                Assert.Single(paid.Select(x => x.fOrderNumber).Distinct());
+                Assert.Equal(new[] { "1:3000", "7:6000" }, paid.Select(x => x.fPayType + ":" + x.fFee));
+            }
         }
 
         [Fact]
