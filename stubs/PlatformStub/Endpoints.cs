@@ -36,6 +36,7 @@ namespace PlatformStub
                 case "checkfEmployeeCode": return CheckEmployee(body);
                 case "queryPackageAndCusInfoByPOS": return QueryPackageCard(body);
                 case "packageRefundByOrderNum": return PackageRefund(body);
+                case "QueryCusPackageInfoByCode": return QueryCusPackageInfoByCode(body);
                 default: return Fail("接口不存在:" + key, "404");
             }
         }

@@ -112,11 +112,27 @@ namespace PlatformStub
                 ["fShopUserName"] = card.fShopUserName ?? "", ["fTicketName"] = card.fTicketName ?? "", ["fPackageType"] = card.fPackageType,
                 ["fPrice"] = card.fPrice, ["fIntegral"] = card.fIntegral, ["fOldee"] = card.fOldee, ["fee"] = card.fee,
                 ["fMainId"] = card.fMainId ?? "", ["fOrderNum"] = card.fOrderNum ?? "", ["fPackageCode"] = card.fPackageCode ?? "",
-                ["fCancelType"] = card.fCancelType, ["fUseType"] = "1", ["makertingCount"] = card.rewards.Count,
+                ["fCancelType"] = card.fCancelType, ["fUseType"] = "1", ["makertingCount"] = (card.rewards.Count + 9) / 10,
                 ["marketingRewordDetail"] = JArray.FromObject(card.rewards.Skip((page - 1) * 10).Take(10)),
+                ["multipleCardProjectList"] = JArray.FromObject(card.projects),
                 ["cardInfoBean"] = new JObject { ["fCardCode"] = card.fCardCode, ["fDarkCode"] = card.fDarkCode ?? "", ["fCusCode"] = card.fCusCode ?? "" },
             };
             return Ok(new JObject { ["posPackageBean"] = bean });
+        }
+
+        /// <summary>QueryCusPackageInfoByCode: the package of a card by its code (fMcardCode) or dark code (fCardCode).</summary>
+        string QueryCusPackageInfoByCode(JObject body)
+        {
+            var card = FindCard(S(body, "fMcardCode")) ?? FindCard(S(body, "fCardCode"));
+            if (card == null) return Fail("未找到套餐卡");
+            return Ok(new JObject
+            {
+                ["packageInfo"] = new JObject
+                {
+                    ["fCardCode"] = card.fCardCode, ["fCusCode"] = card.fCusCode ?? "", ["fPackageCode"] = card.fPackageCode ?? "", ["fTicketName"] = card.fTicketName ?? "",
+                    ["fee"] = card.fee, ["fOldee"] = card.fOldee, ["fStartTime"] = card.fStartTime, ["fEndTime"] = card.fEndTime, ["fState"] = card.state,
+                },
+            });
         }
 
         /// <summary>packageRefundByOrderNum: takes a package card back, paying out the money and taking back the points given at sale.</summary>

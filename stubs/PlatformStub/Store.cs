@@ -184,7 +184,20 @@ namespace PlatformStub
         public string fCancelType = "1";
         /// <summary>"0" in use, "1" taken back.</summary>
         public string state = "0";
+        /// <summary>Valid from / to (yyyyMMdd), empty for no limit.</summary>
+        public string fStartTime = "";
+        public string fEndTime = "";
         public List<Reward> rewards = new List<Reward>();
+        /// <summary>The package's projects, listed by the package plan.</summary>
+        public List<Project> projects = new List<Project>();
+    }
+
+    public class Project
+    {
+        public string fGoodName;
+        public string fShowValue;
+        public string fShowTime;
+        public string fState;
     }
 
     public class Reward
