@@ -1,10 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ClosedXML.Excel;
 using GarroZo.Command;
-using GarroZo.MelnoRo;
 using Xunit;
 
 namespace Till.Tests.P007
@@ -21,7 +21,7 @@ namespace Till.Tests.P007
         }
 
         [Fact]
-        public void Main_RechargeCheckPrintsAndExports_PackageCardIsTakenBack()
+        public void Main_ButtonsLieInTheWindow_RechargeCheckPrintsAndExports_PackageCardIsTakenBack_WithItsPlanAndRewards()
         {
             _p.Seed(new
             {
@@ -35,26 +35,37 @@ namespace Till.Tests.P007
                 packageCards = new[]
                 {
                     new { fCardCode = "PC10", fDarkCode = "D10", fCusCode = "M1001", fPackageCode = "P10", fTicketName = "Ten lunches", fShopCode = "S10",
-                          fShopUserCode = "E01", fShopUserName = "Han", fMainId = "PM10", fOrderNum = "PO10", fPrice = 20000L, fIntegral = 200L, fOldee = 25000L, fee = 15000L }
+                          fShopUserCode = "E01", fShopUserName = "Han", fMainId = "PM10", fOrderNum = "PO10", fPrice = 20000L, fIntegral = 200L, fOldee = 25000L, fee = 15000L,
+                          projects = new[] { new { fGoodName = "Set lunch" }, new { fGoodName = "Soup" } },
+                          rewards = Enumerable.Range(1, 12).Select(i => new { fExecLogId = i.ToString(), fRewardType = i == 11 ? "12" : i.ToString(), fRewardValue = "100" }) }
                 }
             });
             string xlsx = Path.Combine(_p.PrintDir, "check.xlsx");
-            string statement = null, plan = null;
+            string statement = null, plan = null, phone = null, pages = null, types = null;
+            var outside = new List<string>();
             Cashier c = new Cashier()
                 .On("MainForm", f =>
                 {
+                    foreach (string name in new[] { "btnRecharge", "btnPackageSale", "btnPackageQuery", "btnRePackage", "btCheckMoney" })
+                    {
+                        Control b = Cashier.Find(f, name);
+                        if (!f.ClientRectangle.Contains(f.RectangleToClient(b.RectangleToScreen(b.ClientRectangle))))
+                            outside.Add(name);
+                    }
                     Cashier.Click(f, "btCheckMoney");
-                    Control check = ((MainForm)f).Current;
+                    Control check = Cashier.Find(f, "UCCheckMoney");
                     Cashier.Field<DateTimePicker>(check, "dtEnd").Value = DateTime.Now.AddMinutes(5);
                     Cashier.Call(check, "btnSearch_Click", null, EventArgs.Empty);
                     statement = string.Join("\n", Cashier.Field<Panel>(check, "plMain").Controls.Cast<Control>().Select(x => x.Text));
                     Cashier.Call(check, "btnPrint_Click", null, EventArgs.Empty);
                     Cashier.Call(check, "btnExport_Click", null, EventArgs.Empty);
 
+                    Cashier.Click(f, "btnBack");
                     Cashier.Click(f, "btnRePackage");
-                    Control back = ((MainForm)f).Current;
+                    Control back = Cashier.Find(f, "UCWDCardBack");
                     Cashier.Find(back, "tbCard").Text = "PC10";
                     Cashier.Call(back, "btnReadCard_Click", null, EventArgs.Empty);
+                    phone = Cashier.Find(back, "label2").Text + " " + Cashier.Find(back, "tbNum").Text;
                     Control box = Cashier.Find(back, "groupBox1");
                     box.Controls.OfType<Button>().First(b => b.Text == "套餐详情").PerformClick();
                     box.Controls.OfType<Button>().First(b => b.Text == "营销明细").PerformClick();
@@ -70,13 +81,19 @@ namespace Till.Tests.P007
                 })
                 .On("WDCardBackPlan", f =>
                 {
-                    plan = f.Text;
+                    plan = f.Text + ": " + string.Join(", ", ((DataGridView)Cashier.Find(f, "dgvPlan")).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
                     f.Close();
                 })
-                .On("UCMarketingDetail", f => f.Close());
+                .On("UCMarketingDetail", f =>
+                {
+                    types = string.Join(",", Cashier.Field<DataGridView>(f, "dataInvincibleCardPlanDetail").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[3].Value));
+                    pages = Cashier.Field<Label>(f, "lbSumCount").Text;
+                    f.Close();
+                });
             using (c)
                 new PaymentMethod().ChangeConfig("Han", "E01", "S10", "", "");
 
+            Assert.Empty(outside);
             Assert.Equal(new string[0], c.Messages.Where(m => m != "确认打印"));
             Assert.Equal(4, c.Done);
             Assert.Contains("45.00", statement);
@@ -86,9 +103,43 @@ namespace Till.Tests.P007
                 Assert.Equal("收银对账单", book.Worksheet(1).Cell(1, 1).GetString());
                 Assert.Equal("Shop 10", book.Worksheet(1).Cell(2, 2).GetString());
             }
-            Assert.Contains("Ten lunches", plan);
+            Assert.Equal("套餐方案 Ten lunches: Set lunch, Soup", plan);
+            Assert.Equal("手机号 13900001001", phone);
+            Assert.Equal("积分,优惠券,金额,项目券,红包,营业员奖励,随机红包奖励,套餐奖励,促销员商品提成,会员商品提成", types);
+            Assert.Equal("共2页", pages);
             lock (_p.Server.Store)
                 Assert.Equal("1", _p.Server.Store.packageCards.First(x => x.fCardCode == "PC10").state);
+        }
+
+        [Fact]
+        public void Main_PackageQuery_ShowsTheCardsPackage_AnUnknownCodeShowsTheRefusal()
+        {
+            _p.Seed(new
+            {
+                packageCards = new[] { new { fCardCode = "PC11", fDarkCode = "D11", fTicketName = "Ten dinners", fShopCode = "S10", fee = 12000L, fStartTime = "20260101", fEndTime = "20271231" } }
+            });
+            string row = null;
+            Cashier c = new Cashier()
+                .On("MainForm", f =>
+                {
+                    Cashier.Click(f, "btnPackageQuery");
+                    Cashier.Find(f, "tbCode").Text = "X404";
+                    Cashier.Click(f, "btnQuery");
+                    Cashier.Find(f, "tbCode").Text = "PC11";
+                    Cashier.Click(f, "btnQuery");
+                    f.Close();
+                })
+                .On("QueryCusPackageDetail", f =>
+                {
+                    DataGridViewRow r = Cashier.Field<DataGridView>(f, "dataInvincibleCardPlanDetail").Rows[0];
+                    row = string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(x => x.Value));
+                    f.Close();
+                });
+            using (c)
+                new PaymentMethod().ChangeConfig("Han", "E01", "S10", "", "");
+
+            Assert.Equal(new[] { "未找到套餐卡" }, c.Messages);
+            Assert.Equal("Ten dinners|120.00|2026-01-01至2027-12-31", row);
         }
     }
 }
