@@ -86,8 +86,10 @@ namespace Till.Tests.P007
                 })
                 .On("UCMarketingDetail", f =>
                 {
-                    types = string.Join(",", Cashier.Field<DataGridView>(f, "dataInvincibleCardPlanDetail").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[3].Value));
-                    pages = Cashier.Field<Label>(f, "lbSumCount").Text;
+                    DataGridView grid = Cashier.Field<DataGridView>(f, "dataInvincibleCardPlanDetail");
+                    types = string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[3].Value));
+                    Cashier.Call(f, "lbNext_Click", null, EventArgs.Empty);
+                    pages = Cashier.Field<Label>(f, "lbSumCount").Text + " " + grid.Rows[grid.Rows.Count - 1].Cells[1].Value;
                     f.Close();
                 });
             using (c)
@@ -106,7 +108,7 @@ namespace Till.Tests.P007
             Assert.Equal("套餐方案 Ten lunches: Set lunch, Soup", plan);
             Assert.Equal("手机号 13900001001", phone);
             Assert.Equal("积分,优惠券,金额,项目券,红包,营业员奖励,随机红包奖励,套餐奖励,促销员商品提成,会员商品提成", types);
-            Assert.Equal("共2页", pages);
+            Assert.Equal("共2页 12", pages);
             lock (_p.Server.Store)
                 Assert.Equal("1", _p.Server.Store.packageCards.First(x => x.fCardCode == "PC10").state);
         }

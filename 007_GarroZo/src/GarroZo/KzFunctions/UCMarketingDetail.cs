@@ -209,8 +209,7 @@ namespace GarroZo.KzFunctions
         /// </summary>
         public int index = 1;
         /// <summary>
-        /// Total pages, possibly fractional. The handlers here only read it and nothing in this
-        /// class assigns it, so Next and End move past page 1 only if the owner sets it.
+        /// Total pages, possibly fractional; Load takes it from the server's makertingCount.
         /// </summary>
         public double count = 0;
         /// <summary>
@@ -328,8 +327,8 @@ namespace GarroZo.KzFunctions
                         dataInvincibleCardPlanDetail.Rows[i].Cells[4].Value = (Convert.ToDouble(list.fRewardValue) / 100.0) + "倍";
                     }
                 }
-                // The page total shown is the server's makertingCount, not count. The label is
-                // hidden by default.
+                // The page total is the server's makertingCount. The label is hidden by default.
+                count = _ret.basePlatformResponseData.baseMapResponse.posPackageBean.makertingCount;
                 lbSumCount.Text = "共" + _ret.basePlatformResponseData.baseMapResponse.posPackageBean.makertingCount + "页";
             }
             else
