@@ -33,7 +33,7 @@ namespace EVMETOR.XSK.Setup
                     File.AppendAllText(file, DateTime.Now.ToString("HH:mm:ss.fff ") + msg + Environment.NewLine, Encoding.UTF8);
                 }
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 // A log that cannot be written never stops the install.
             }
