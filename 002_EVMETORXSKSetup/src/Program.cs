@@ -8,7 +8,8 @@ namespace EVMETOR.XSK.Setup
     {
         /// <summary>
         /// No argument installs. "-u {ProductGuid}", the UninstallString the install writes,
-        /// reads the product back from the registry and uninstalls it.
+        /// reads the product back from the registry and uninstalls it, or tells the user it is
+        /// not installed.
         /// </summary>
         [STAThread]
         static void Main(string[] args)
@@ -18,7 +19,16 @@ namespace EVMETOR.XSK.Setup
             bool isUnInstall = args.Length > 1 && args[0] == "-u";
             if (isUnInstall)
             {
-                Uninstall.GetUnInstallParm(args[1]);
+                try
+                {
+                    Uninstall.GetUnInstallParm(args[1]);
+                }
+                catch (Exception ex)
+                {
+                    // A product that is not installed: its message is for the user.
+                    MessageBox.Show(ex.Message, SetupConfig.AppName);
+                    return;
+                }
             }
             Application.Run(new FrmInstall(isUnInstall));
         }
