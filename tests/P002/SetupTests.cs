@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using EVMETOR.XSK.Setup;
-using EVMETOR.XSK.Setup.InsHelper;
 using Ionic.Zip;
 using Xunit;
 
@@ -70,10 +69,15 @@ namespace Till.Tests.P002
             psi.EnvironmentVariables["XDG_DESKTOP_DIR"] = _desktop;
             using (Process setup = Process.Start(psi))
             {
-                string output = setup.StandardOutput.ReadToEnd();
-                Assert.True(setup.WaitForExit(120000), "setup did not finish");
+                var output = setup.StandardOutput.ReadToEndAsync();
+                bool finished = setup.WaitForExit(120000);
+                if (!finished)
+                {
+                    setup.Kill();
+                }
+                Assert.True(finished, "setup did not finish");
                 Assert.Equal(0, setup.ExitCode);
-                return output.Split('\n').Where(l => l.Contains("=")).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1).TrimEnd('\r'));
+                return output.Result.Split('\n').Where(l => l.Contains("=")).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1).TrimEnd('\r'));
             }
         }
 
@@ -142,19 +146,43 @@ namespace Till.Tests.P002
         [Fact]
         public void UninstallOfAnUnknownProductIsRefused()
         {
-            SetupConfig.Location = "/kept";
-            var refused = Assert.Throws<Exception>(() => Uninstall.GetUnInstallParm("{00000000-0000-0000-0000-000000000000}"));
-            Assert.Equal("卸载参数错误！", refused.Message);
-            Assert.Equal("/kept", SetupConfig.Location);
+            var installed = Run(_media, "install", "rdbAuto", "False", _location);
+            string uninstallExe = installed["UninstallString"].Split(' ')[0];
+
+            var reg = Run(Path.GetDirectoryName(uninstallExe), "-u", "{00000000-0000-0000-0000-000000000000}");
+
+            Assert.Equal("卸载参数错误！", reg["Message"]);
+            Assert.False(reg.ContainsKey("Finish"));
+            Assert.Equal(installed["ProductID"], reg["ProductID"]);
+            Assert.True(File.Exists(Path.Combine(_location, "Client", "EVMETOR.Client.exe")));
+            Assert.Single(Links(_desktop));
+        }
+
+        /// <summary>
+        /// The day's log file is a folder here, so writing it is refused as on install media the
+        /// user can't write (and that also holds for root).
+        /// </summary>
+        [Fact]
+        public void InstallGoesOnWhenTheLogCannotBeWritten()
+        {
+            Directory.CreateDirectory(Path.Combine(_media, "Log", "setup" + DateTime.Now.ToString("yyyyMMdd") + ".log"));
+
+            var reg = Run(_media, "install", "rdbBack", "False", _location);
+
+            Assert.Equal("安装完成", reg["Finish"]);
+            Assert.True(File.Exists(Path.Combine(_location, "Client", "EVMETOR.Client.exe")));
+            Assert.Equal(_location, reg["InstallLocation"]);
+            Assert.Single(Links(_desktop));
         }
 
         [Fact]
-        public void InstallErrorRollsBack()
+        public void InstallErrorShowsItAndRollsBack()
         {
-            File.Delete(Path.Combine(_media, "Data3.cab"));
+            File.WriteAllText(Path.Combine(_media, "Data2.cab"), "damaged");
 
-            var reg = Run(_media, "install", "rdbAuto", "True", _location, "rollback");
+            var reg = Run(_media, "install", "rdbMain", "False", _location);
 
+            Assert.False(string.IsNullOrEmpty(reg["Message"]));
             Assert.Equal("关闭", reg["Finish"]);
             Assert.Equal("", reg["ProductID"]);
             Assert.False(Directory.Exists(_location));

@@ -1,5 +1,5 @@
 using System;
-using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EVMETOR.XSK.Setup;
@@ -12,8 +12,9 @@ namespace Till.Tests.P002
     /// payload, since Setup finds the payload next to the started exe. It runs Setup's
     /// Program.Main with the same arguments ("-u {guid}" or none) and clicks the wizard through
     /// like a person: page one (type, 出品程序), page two (folder), then Finish, after printing
-    /// the registry values the tests check. Arguments after Main's own: type radio, MakeOut,
-    /// folder, and "rollback", which starts the rollback without the error's message box.
+    /// the registry values the tests check (or, when Main ends without the wizard, after it). A
+    /// message box is printed and closed with its OK. Arguments after Main's own: type radio,
+    /// MakeOut, folder.
     /// </summary>
     static class SetupDriver
     {
@@ -26,6 +27,7 @@ namespace Till.Tests.P002
             Application.Idle += StartTimer;
             string[] mainArgs = args[0] == "-u" ? new[] { args[0], args[1] } : new string[0];
             typeof(FrmInstall).Assembly.EntryPoint.Invoke(null, new object[] { mainArgs });
+            PrintValues();
         }
 
         static void StartTimer(object sender, EventArgs e)
@@ -43,24 +45,25 @@ namespace Till.Tests.P002
 
         static void Drive(object sender, EventArgs e)
         {
-            if (Application.OpenForms.Count == 0 || !Application.OpenForms[0].Visible)
+            // Mono's message box form keeps its text in msgbox_text.
+            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            if (box != null)
+            {
+                Console.WriteLine("Message=" + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                box.Controls.OfType<Button>().Single().PerformClick();
+                return;
+            }
+            Form form = Application.OpenForms.OfType<FrmInstall>().FirstOrDefault();
+            if (form == null || !form.Visible)
             {
                 return;
             }
-            Form form = Application.OpenForms[0];
             if (_step == 0 && _args[0] == "install")
             {
                 Get<RadioButton>(form, _args[1]).Checked = true;
                 Get<CheckBox>(form, "chkCP").Checked = bool.Parse(_args[2]);
                 Get<Button>(form, "btnNextOne").PerformClick();
                 Get<TextBox>(form, "txtPath").Text = _args[3];
-                if (_args.Length > 4)
-                {
-                    var install = Get<BackgroundWorker>(form, "bgwInstall");
-                    install.RunWorkerCompleted -= (RunWorkerCompletedEventHandler)Delegate.CreateDelegate(
-                        typeof(RunWorkerCompletedEventHandler), form, "bgwInstall_RunWorkerCompleted");
-                    install.RunWorkerCompleted += (s, a) => Get<BackgroundWorker>(form, "bgwRollback").RunWorkerAsync();
-                }
                 Get<Button>(form, "btnNextTwo").PerformClick();
             }
             _step++;
@@ -69,18 +72,23 @@ namespace Till.Tests.P002
             {
                 ((Timer)sender).Stop();
                 Console.WriteLine("Finish=" + finish.Text);
-                string uninstall = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + SetupConfig.ProductGuid;
-                foreach (string name in new[] { "ClientType", "InstallLocation", "UninstallString", "ProductID" })
-                {
-                    Console.WriteLine(name + "=" + Registry.GetValue(uninstall, name, null));
-                }
-                foreach (string name in new[] { "ClientPath", "MakeOut" })
-                {
-                    Console.WriteLine(name + "=" + Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\evmetor\isscyms\3.5\setup", name, null));
-                }
-                Console.Out.Flush();
+                PrintValues();
                 finish.PerformClick();
             }
+        }
+
+        static void PrintValues()
+        {
+            string uninstall = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + SetupConfig.ProductGuid;
+            foreach (string name in new[] { "ClientType", "InstallLocation", "UninstallString", "ProductID" })
+            {
+                Console.WriteLine(name + "=" + Registry.GetValue(uninstall, name, null));
+            }
+            foreach (string name in new[] { "ClientPath", "MakeOut" })
+            {
+                Console.WriteLine(name + "=" + Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\evmetor\isscyms\3.5\setup", name, null));
+            }
+            Console.Out.Flush();
         }
     }
 }
