@@ -40,6 +40,7 @@ namespace EVMETOR.XSK.Setup
         string _errMsg = string.Empty;
         private bool _isDecompressCompleted = false;
         private bool _allMstSetupCleared;
+        private bool _uninstallStopped;
 
         public FrmInstall(bool isUnInstall)
         {           
@@ -201,7 +202,7 @@ namespace EVMETOR.XSK.Setup
         /// </summary>
         private void btnFinish_Click(object sender, EventArgs e)
         {
-            if (_isUnInstall)
+            if (_isUnInstall && !_uninstallStopped)
             {
                 DeleteUninstallDir();
                 Environment.Exit(0);
@@ -738,6 +739,14 @@ namespace EVMETOR.XSK.Setup
                 catch (Exception exbak)
                 {
                     SILogger.WriteLog("自动备份数据库出现错误:" + exbak.Message);
+                    // Asked on the UI thread, as this runs on the rollback worker. No keeps the
+                    // folder, its database and the uninstaller for another try.
+                    if (Directory.Exists(dataBasePath) && (DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show(this, "数据库自动备份失败，继续卸载将删除安装目录及数据库文件，是否继续？", SetupConfig.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Warning))) != DialogResult.Yes)
+                    {
+                        _uninstallStopped = true;
+                        bgwRollback.ReportProgress(85, "卸载进度: 数据库备份失败，已停止卸载...");
+                        return;
+                    }
                 }
                 // CloseProgram kills the client processes and the database service before any
                 // files are deleted, so open files do not block the folder removal.
@@ -886,7 +895,7 @@ namespace EVMETOR.XSK.Setup
             }
             // "正在回滚" is set only on the install-failure path. Its presence tells a rollback after
             // a failed install apart from a normal uninstall.
-            if (btnFinish.Text != "正在回滚")
+            if (btnFinish.Text != "正在回滚" && !_uninstallStopped)
             {
                 btnFinish.Text = "卸载完成";
             }
