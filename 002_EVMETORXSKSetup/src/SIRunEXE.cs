@@ -56,6 +56,8 @@ namespace EVMETOR.XSK.Setup
             try
             {
                 Process process = Process.Start(startInfo);
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 // The command goes to cmd through its standard input. The "exit" that follows ends
                 // cmd; without it, WaitForExit would block.
                 process.StandardInput.WriteLine(cmdStr);
