@@ -55,9 +55,10 @@ namespace EVMETOR.XSK.Setup
                 if (i < 2)//如果失败尝试一次
                 {
                     InstallService(stateSaver, filePath, serviceName, i);
+                    return;
                 }
-                // The original exception is rethrown after the retry, whatever the retry's
-                // outcome.
+                // The original exception is rethrown only when no retry is made; a failed
+                // retry throws its own exception.
                 throw e;
             }
         }
@@ -104,6 +105,7 @@ namespace EVMETOR.XSK.Setup
                 if (i < 2)//如果失败尝试一次
                 {
                     InstallService(stateSaver, filePath, serviceName, i);
+                    return;
                 }
                 throw e;
             }
