@@ -225,12 +225,12 @@ namespace QuariRel
             InitializeComponent();
             GLog.WLog("FrmMain");
             // Manual placement overrides the designer's CenterScreen, so the Left and Top below
-            // take effect. They centre the form on the working area, rounded by "N0": a 985-pixel
+            // take effect. They centre the form on the working area, rounded by "F0": a 985-pixel
             // gap gives 492.5, shown as 493.
             this.StartPosition = FormStartPosition.Manual;
             //窗口居中
-            this.Left = int.Parse(((decimal)(Screen.PrimaryScreen.WorkingArea.Width - this.Width) / 2).ToString("N0"));
-            this.Top = int.Parse(((decimal)(Screen.PrimaryScreen.WorkingArea.Height - this.Height) / 2).ToString("N0"));
+            this.Left = int.Parse(((decimal)(Screen.PrimaryScreen.WorkingArea.Width - this.Width) / 2).ToString("F0"));
+            this.Top = int.Parse(((decimal)(Screen.PrimaryScreen.WorkingArea.Height - this.Height) / 2).ToString("F0"));
         }
 
         private void FrmMain_Load(object sender, EventArgs e)
@@ -936,6 +936,12 @@ namespace QuariRel
                 if (string.IsNullOrEmpty(ssb.ToString()))
                 {
                     MU.ShowOK_top("参数为空。(MakeModel)");
+                    tmp.appid = "";
+                    tmp.mch_id = "";
+                    tmp.sub_mch_id = "";
+                    tmp.key = "";
+                    tmp.out_trade_no = "";
+                    tmp.total_fee = 0;
                     return tmp;
                 }
             }
