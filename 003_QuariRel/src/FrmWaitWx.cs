@@ -892,7 +892,7 @@ namespace QuariRel
                             }
                         }
                         this.LabelReturnMsg = "支付失败:  " + retinfo.err_code_des + " (" + retinfo.err_code + ")";
-                        if (retinfo.err_code.ToUpper() == "AUTHCODEEXPIRE")
+                        if (!string.IsNullOrEmpty(retinfo.err_code) && retinfo.err_code.ToUpper() == "AUTHCODEEXPIRE")
                         {
                             //条码错误，可重新输入
                             this.LabelReturnMsg = "支付失败:条码错误，请重新输入！(" + retinfo.err_code_des + ")";
@@ -965,6 +965,7 @@ namespace QuariRel
         private void PayExpProc1()
         {
             //查询微信支付结果
+            this.WriteLastQueryOrderIni("");
             lblMsg.Visible = true;
             lblMsg.Text = "创建交易时出现网络异常，请查看客户手机是否已付款。" + Environment.NewLine + "正在查询交易状态，请稍候";
             // This changes the label shown on each tick to the query count.
