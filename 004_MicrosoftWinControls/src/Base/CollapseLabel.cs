@@ -134,6 +134,7 @@ namespace Microsoft.WinControls.Base {
                 // The line is drawn at Height - 1 so it stays on the last pixel row inside the
                 // bitmap.
                 graphics.DrawLine(pen, 0, this.Height - 1, this.Width, this.Height - 1);
+                pen.Dispose();
             }
 
             Bitmap titleIcon = this.GetTitleIcon();
@@ -151,9 +152,13 @@ namespace Microsoft.WinControls.Base {
 
             // 使用图标之后，文字区域向后让一个图标的宽度
             int num3 = titleIcon != null ? p.X + titleIcon.Width : p.X;    
-            int num4 = p.Y + this.OffsetY;
+            int num4 = p.Y;
             SolidBrush brush = new SolidBrush(this.ForeColor);    // 文字绘制画刷
             graphics.DrawString(this.Text, this.Font, brush, num3, num4);
+            brush.Dispose();
+            if (titleIcon != null) {
+                titleIcon.Dispose();
+            }
 
             Bitmap collapseIcon = GetCollapseIcon();
             if (collapseIcon != null)
@@ -165,9 +170,12 @@ namespace Microsoft.WinControls.Base {
                 int num6 = p.Y + (int)(size.Height - collapseIcon.Height) / 2; // 折叠图标和文字垂直居中
 
                 graphics.DrawImage(collapseIcon, num5 + CollapseIconOffsetX, num6 + CollapseIconOffsetY);
+                collapseIcon.Dispose();
             }
 
             _esrc.Graphics.DrawImage(bitmap, 0, 0);
+            graphics.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
