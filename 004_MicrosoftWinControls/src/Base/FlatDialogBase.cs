@@ -273,6 +273,8 @@ namespace Microsoft.WinControls.Base {
             Color bkColor = m_borderColor;
             SolidBrush brush = new SolidBrush(bkColor);
             g.FillPath(brush, path);
+            brush.Dispose();
+            path.Dispose();
 
             Color borderColor = Color.FromArgb(50, 50, 50);
             float[] dashValues = { 1, 1 };
@@ -300,6 +302,8 @@ namespace Microsoft.WinControls.Base {
                 Pen pen = new Pen(pathColor);
                 pen.DashPattern = dashValues;
                 g.DrawPath(pen, path0);
+                pen.Dispose();
+                path0.Dispose();
             }
 
             #endregion
