@@ -40,6 +40,7 @@ namespace Microsoft.WinControls.Common
             {
                 if (!_item.Visible) continue;
 
+                _icc_drawn_bounds = Rectangle.Empty;
                 _g.TextRenderingHint = _item.Quality;
 
                 // -9999 marks an unset margin and counts as 0 here. Any other value, negative ones
@@ -83,9 +84,8 @@ namespace Microsoft.WinControls.Common
                     case RichLabelType.CircleAdd:
                     case RichLabelType.CircleSubtract:
                         // The add, subtract and clear icons are drawn, and made clickable, only
-                        // when _checked is true. For unchecked rows _icc_drawn_bounds keeps the
-                        // previous item's value, which still feeds the row height and the Auto
-                        // advance below.
+                        // when _checked is true. For unchecked rows _icc_drawn_bounds stays empty,
+                        // so it adds nothing to the row height or the Auto advance below.
                         if (_checked)
                         {
                             string _text = _item.LabelType == RichLabelType.CircleAdd ? "+" : "-";
@@ -701,9 +701,9 @@ namespace Microsoft.WinControls.Common
             #region 底部-中
             else if (_item.Dock == ContentItemDockStyle.Bottom_Center)
             {
-                // Bottom_Center centers on _tw, the text width, not on _width. Callers that pass 0
-                // get the element's left edge at the container's horizontal center.
-                int _cx = (_icc.Width - _tw) / 2;
+                // Bottom_Center centers on _tw, the text width, when it is set, and on _width
+                // otherwise.
+                int _cx = (_icc.Width - (_tw > 0 ? _tw : _width)) / 2;
                 if (_cx < 0) _cx = 0;
                 int posX = _icc.Left + _cx + _item.OffsetX;
                 int posY = _icc.Bottom - _height + _item.OffsetY;
@@ -782,7 +782,7 @@ namespace Microsoft.WinControls.Common
                 _text = GetText_List(_g, _item, _data, _defaultText, _defaultLineCount, _args);
 
             //最大字符数过滤
-            if (_item.MaxLength > 0 && _text.Length > _item.MaxLength)
+            if (_item.MaxLength > 0 && _text != null && _text.Length > _item.MaxLength)
                 _text = _text.Substring(0, _item.MaxLength) + "…";
 
             return _text;
