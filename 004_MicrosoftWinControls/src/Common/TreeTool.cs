@@ -450,7 +450,7 @@ namespace Microsoft.WinControls.Common
 			for (int i = 1; i < nodes.Count; i++)
 			{
 				TreeNode node = (TreeNode)nodes[i];
-				string imagePath = Entity.GetProperty(node.Tag, _imageCollapsedColName).ToString();
+				string imagePath = string.Concat(Entity.GetProperty(node.Tag, _imageCollapsedColName));
 				if (File.Exists(imagePath))
 				{
 					imageList.Images.Add(Image.FromFile(imagePath));
@@ -459,7 +459,7 @@ namespace Microsoft.WinControls.Common
 					node.Name = imageIndex.ToString();
 					imageIndex++;
 				}
-				imagePath = Entity.GetProperty(node.Tag, _imageExpandedColName).ToString();
+				imagePath = string.Concat(Entity.GetProperty(node.Tag, _imageExpandedColName));
 				if (File.Exists(imagePath))
 				{
 					imageList.Images.Add(Image.FromFile(imagePath));
@@ -480,7 +480,7 @@ namespace Microsoft.WinControls.Common
 			for (int i = 0; i < nodes.Count; i++)
 			{
 				TreeNode node = (TreeNode)nodes[i];
-				string imagePath = Entity.GetProperty(node.Tag, _imageCollapsedColName).ToString();
+				string imagePath = string.Concat(Entity.GetProperty(node.Tag, _imageCollapsedColName));
 				if (File.Exists(imagePath))
 				{
 					imageList.Images.Add(Image.FromFile(imagePath));
@@ -489,7 +489,7 @@ namespace Microsoft.WinControls.Common
 					node.Name = imageIndex.ToString();
 					imageIndex++;
 				}
-				imagePath = Entity.GetProperty(node.Tag, _imageExpandedColName).ToString();
+				imagePath = string.Concat(Entity.GetProperty(node.Tag, _imageExpandedColName));
 				if (File.Exists(imagePath))
 				{
 					imageList.Images.Add(Image.FromFile(imagePath));
@@ -1075,7 +1075,7 @@ namespace Microsoft.WinControls.Common
 			int level = 0;
 			if (_parentNode != null)
 			{
-				level = GetNodeDeep(_parentNode) + 1;
+				level = _parentNode.Level + 1;
 			}
 			int length = level < lengths.Length ? int.Parse(lengths[level]) : 0;
 			if (_isAddParent && _parentNode != null && _parentNode.Tag != null)
@@ -1283,7 +1283,7 @@ namespace Microsoft.WinControls.Common
 							return node;
 						}
 					}
-					else if (nodeValue.ToString().Equals(_value))
+					else if (nodeValue != null && nodeValue.ToString().Equals(_value))
 					{
 						return node;
 					}
