@@ -166,14 +166,14 @@ namespace Microsoft.WinControls.Common
             string cellTypeValue;
             // Each line that starts with <add key="KEY" after trimming is replaced by a line with
             // the new value; every other line is copied unchanged. If the key is missing, nothing
-            // is added. The value is written without XML escaping.
+            // is added. The value is XML-escaped before it is written.
             while (cellSr.Peek() > 0)
             {
                 cellTypeValue = cellSr.ReadLine();
                 string cellTemp = string.Format("<add key=\"{0}\"", _key);
                 if (cellTypeValue.Trim().IndexOf(cellTemp) == 0)
                 {
-                    cellAllValue += string.Format("\t\t<add key=\"{0}\" value=\"{1}\"/>", _key, _value) + "\r\n";
+                    cellAllValue += string.Format("\t\t<add key=\"{0}\" value=\"{1}\"/>", _key, System.Security.SecurityElement.Escape(_value)) + "\r\n";
                 }
                 else
                 {
