@@ -93,7 +93,7 @@ namespace Microsoft.WinControls.Default.CheckBoxList
                 // a null member becomes an empty string.
                 if (Data != null && !string.IsNullOrEmpty(DisplayMember))
                 {
-                    string str = Entity.GetValue<string>(this, DisplayMember);
+                    string str = Entity.GetValue<string>(Data, DisplayMember);
                     base.Text = str ?? "";
                 }
                 return base.Text;
@@ -266,11 +266,12 @@ namespace Microsoft.WinControls.Default.CheckBoxList
         public List<RichLabelItem> Items
         {
             get { return m_items; }
-            // Numeric mode is only ever switched on here. Assigning a list without NumericTip
-            // items later does not switch it off again.
+            // Numeric mode is set here from the assigned list, so a list without NumericTip
+            // items switches it off again.
             set
             {
                 m_items = value;
+                m_isNumericMode = false;
                 if (m_items != null)
                 {
                     foreach (RichLabelItem item in m_items)
@@ -449,11 +450,9 @@ namespace Microsoft.WinControls.Default.CheckBoxList
                 SetQuantity(action);
                 Refresh();
             }
-            // Both AreaClick and a hit hot area are needed. The message box uses area.Config as a
-            // RichLabelItem, so a hot area whose Config is some other type would throw here.
+            // Both AreaClick and a hit hot area are needed.
             if (AreaClick != null && area != null)
             {
-                MessageBox.Show((area.Config as RichLabelItem).Name);
                 AreaClick(this, area);
             }
         }
@@ -705,9 +704,9 @@ namespace Microsoft.WinControls.Default.CheckBoxList
 
             Graphics g = e.Graphics;
             bool hasCheck = GetCheckedStatus();
-            // The left and top come from the clip rectangle, but the size comes from the whole
-            // control. A partial repaint therefore lays the items out at a shifted position.
-            var r = e.ClipRectangle;
+            // The left and top come from the client area, and the size comes from the whole
+            // control.
+            var r = ClientRectangle;
             r = new Rectangle(r.Left + Padding.Left, r.Top + Padding.Top,
                     Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom);
 
