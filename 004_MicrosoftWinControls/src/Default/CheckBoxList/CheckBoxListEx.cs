@@ -528,12 +528,16 @@ namespace Microsoft.WinControls.Default.CheckBoxList
                 m_normalBackColor = this.BackColor;
             }
             // IsProcessing stays true during the rebuild so that item state changes are not
-            // handled. It is lowered only on the path that has data; the early return for a
-            // missing source leaves it raised.
+            // handled. It is lowered again both on the path that has data and on the early
+            // return for a missing source.
             IsProcessing = true;
             // The control is hidden while its children are rebuilt to avoid repeated layout and
             // painting of half-built lists.
             this.Visible = false;
+            for (int i = this.Controls.Count - 1; i >= 0; i--)
+            {
+                this.Controls[i].Dispose();
+            }
             this.Controls.Clear();
             // A new list is created rather than cleared, so a list reference taken earlier from
             // Items keeps the old checkboxes.
@@ -544,11 +548,13 @@ namespace Microsoft.WinControls.Default.CheckBoxList
             }
             if (StatusFalseValue == null)
             {
-                StatusFalseValue = "1";
+                StatusFalseValue = "0";
             }
             if(DataSource==null|| string.IsNullOrEmpty(DisplayMember))
             {
                 CreateEmptyPromptText();
+                IsProcessing = false;
+                this.Visible = true;
                 return;
             }
             object datasource = DataSource;           
@@ -742,10 +748,15 @@ namespace Microsoft.WinControls.Default.CheckBoxList
         /// <summary>
         /// Every item is unchecked first, then items whose value appears in the comma-separated
         /// list are set to _status. With _status false the result is that everything is unchecked.
-        /// These changes run through chk_checked, so data write-back and AfterChecked still happen.
+        /// The changes that set _status run through chk_checked, so data write-back and AfterChecked
+        /// still happen; in single-selection mode the items are first cleared through ClearAllChecked.
         /// </summary>
         public void SetStauts(string _values,bool _status)
         {
+                if (IsOnlySelectOne)
+                {
+                    this.ClearAllChecked(null, !IsProcessing);
+                }
                 foreach (CheckBoxEx chk in m_items)
                 {
                     chk.Checked = false;
