@@ -444,10 +444,9 @@ namespace Microsoft.WinControls.Default.DataGrid
                     DataTable dt = _dg.DataSource as DataTable;
                     if (dt.Columns.Contains(_dg.RowStateIconFieldName))
                     {
-                        // Rows are read by the grid row index. This assumes grid rows and source
-                        // rows are in the same order, with no sorting or filtering on the grid
-                        // side.
-                        state = dt.Rows[e.RowIndex][_dg.RowStateIconFieldName].ToString();
+                        // Rows are read through the grid row's bound item, so grid-side sorting
+                        // keeps the state matched to its row.
+                        state = ((DataRowView) data)[_dg.RowStateIconFieldName].ToString();
                     }
                     break;
                 case "DataView":
@@ -586,7 +585,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 // RepairDataCellBorder then calls it after the rich content is drawn.
                 if ((_dg.GetCellBorderColorHandler != null) && !_dg.IsRepairBorder)
                 {
-                    borderColor = _dg.GetCellBorderColorHandler(cell, cell.Value, borderColor);
+                    borderColor = _dg.GetCellBorderColorHandler(cell, (cell == null) ? null : cell.Value, borderColor);
                 }
                 BorderTool.DrawArcBorder(_g, rect, borderColor, radius, borderWidth);
             }
@@ -732,7 +731,7 @@ namespace Microsoft.WinControls.Default.DataGrid
         {
             DataGridViewColumn column = _dg.Columns[e.ColumnIndex];
             ListTreeViewConfig treeConfig = _dg.TreeConfig;
-            if ((((treeConfig == null) || !string.IsNullOrEmpty(treeConfig.EcIconPropertyName)) && !string.IsNullOrEmpty(treeConfig.StatusPropertyName)) && (column.Name == treeConfig.EcIconPropertyName))
+            if ((((treeConfig != null) && !string.IsNullOrEmpty(treeConfig.EcIconPropertyName)) && !string.IsNullOrEmpty(treeConfig.StatusPropertyName)) && (column.Name == treeConfig.EcIconPropertyName))
             {
                 object childList = Entity.GetProperty(_dg.Rows[e.RowIndex].DataBoundItem, treeConfig.ChildListName);
                 // The expand/collapse icon is only shown for rows that have at least one child.
@@ -893,8 +892,8 @@ namespace Microsoft.WinControls.Default.DataGrid
                 else
                 {
                     // A check box column without an image style draws a tick mark. The comparison
-                    // uses reference equality against TrueValue.
-                    text = (e.Value == column2.TrueValue) ? "√" : "";
+                    // uses value equality against TrueValue.
+                    text = IsCheckedValue(e.Value, column2.TrueValue) ? "√" : "";
                     graphics.DrawString(text, font, brush, layoutRectangle);
                 }
             }
@@ -1148,7 +1147,7 @@ namespace Microsoft.WinControls.Default.DataGrid
             string str = (treeConfig.CollapsedValue == null) ? "" : treeConfig.CollapsedValue.ToString();
             // A row counts as collapsed when its status text matches CollapsedValue, with null
             // compared as an empty string.
-            bool collapsed = property.ToString() == str;
+            bool collapsed = ((property == null) ? "" : property.ToString()) == str;
             return IconProvider.GetEcIcon(collapsed);
         }
 
@@ -1298,6 +1297,8 @@ namespace Microsoft.WinControls.Default.DataGrid
         private static bool DrawDataCell_Rich(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
         {
             bool flag;
+            Bitmap image = null;
+            Graphics imageGraphics = null;
             try
             {
                 DataGridViewRichLabelColumnEx ex = _dg.Columns[e.ColumnIndex] as DataGridViewRichLabelColumnEx;
@@ -1307,9 +1308,8 @@ namespace Microsoft.WinControls.Default.DataGrid
                 GridListViewItemParameters listViewItemParameters = _dg.ListViewItemParameters;
                 bool enable = cell.GetEnable();
                 Rectangle cellBounds = e.CellBounds;
-                // When the cell is enabled this bitmap is never drawn into. Painting goes straight
+                // When the cell is enabled no bitmap is used. Painting goes straight
                 // to e.Graphics at the real cell bounds.
-                Bitmap image = new Bitmap(cellBounds.Width, cellBounds.Height);
                 Graphics graphics = e.Graphics;
                 // A disabled cell is rendered off-screen at origin (0,0). The mask can then be
                 // composed over it, and the result is blitted onto the grid in a single DrawImage
@@ -1318,7 +1318,8 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     cellBounds = new Rectangle(0, 0, e.CellBounds.Width, e.CellBounds.Height);
                     image = new Bitmap(cellBounds.Width, cellBounds.Height);
-                    graphics = Graphics.FromImage(image);
+                    imageGraphics = Graphics.FromImage(image);
+                    graphics = imageGraphics;
                 }
                 int width = cellBounds.Width;
                 int height = cellBounds.Height;
@@ -1414,6 +1415,17 @@ namespace Microsoft.WinControls.Default.DataGrid
             catch
             {
                 flag = true;
+            }
+            finally
+            {
+                if (imageGraphics != null)
+                {
+                    imageGraphics.Dispose();
+                }
+                if (image != null)
+                {
+                    image.Dispose();
+                }
             }
             return flag;
         }
@@ -1563,16 +1575,21 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 if (!_dg.Enabled || !_dg.GetRowEnable(rowIx))
                 {
-                    // The check state compares by reference to TrueValue, so boxed values that are
-                    // equal but separate objects show as unchecked.
-                    unChecked = (e.Value == column.TrueValue) ? ((Image) Resources.check_system_true_disable) : ((Image) Resources.check_system_false_disable);
+                    // The check state compares by value to TrueValue, and a null TrueValue stands
+                    // for true.
+                    unChecked = IsCheckedValue(e.Value, column.TrueValue) ? ((Image) Resources.check_system_true_disable) : ((Image) Resources.check_system_false_disable);
                 }
                 else
                 {
-                    unChecked = (e.Value == column.TrueValue) ? ((Image) Resources.check_system_true) : ((Image) Resources.check_system_false);
+                    unChecked = IsCheckedValue(e.Value, column.TrueValue) ? ((Image) Resources.check_system_true) : ((Image) Resources.check_system_false);
                 }
             }
             return unChecked;
+        }
+
+        private static bool IsCheckedValue(object _value, object _trueValue)
+        {
+            return object.Equals(_value, _trueValue ?? true);
         }
 
         private static void DrawBackgroundImage(Graphics _g, Rectangle _rect, Image _img)
