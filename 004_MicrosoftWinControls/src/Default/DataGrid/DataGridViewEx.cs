@@ -1315,6 +1315,7 @@ namespace Microsoft.WinControls.Default.DataGrid
             // other DataSource makes this a null dereference.
             _bindSource.SuspendBinding();
             _bindSource.DataSource = _dataSource;
+            _bindSource.ResumeBinding();
             _bindSource.ResetBindings( false );
             RefreshBinding();
             if ( _isClearCurrentCell )
@@ -1464,7 +1465,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 BindingSource _bindingSource = ( DataSource as BindingSource );
                 if ( _bindingSource != null )
                 {
-                    _bindingSource.SuspendBinding();
+                    _bindingSource.ResumeBinding();
                 }
                 if ( Rows.Count > 0 )
                 {
@@ -1580,10 +1581,10 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 ( o as DataView ).Table.Rows.Clear();
             }
-            else
+            else if ( o is IList )
             {
-                var _list = DataSource.ConvertObjectToList<object>();
-                _list.Clear();
+                // A plain list is cleared in place; ConvertObjectToList would clear only a copy.
+                ( o as IList ).Clear();
             }
             DataSource = o;
         }
@@ -2713,7 +2714,8 @@ namespace Microsoft.WinControls.Default.DataGrid
                     DataGridViewRow _row = Rows[ i ];
                     // Compared as text so a bool cell value matches a bool or string TrueValue.
                     // Each removal shifts the following rows up, hence i-- below.
-                    if ( _row.Cells[ _checkColumnName ].Value.ToString() ==
+                    if ( _row.Cells[ _checkColumnName ].Value != null &&
+                        _row.Cells[ _checkColumnName ].Value.ToString() ==
                         _checkColumn.TrueValue.ToString() )
                     {
                         _result.Add( _row.DataBoundItem );
@@ -2773,7 +2775,10 @@ namespace Microsoft.WinControls.Default.DataGrid
                 int ix = rowIndexs[ i ];
                 RemoveItem( ix, true, _sources );
             }
-            ResetDataSource( _sources );
+            if ( _sources != null )
+            {
+                ResetDataSource( _sources );
+            }
             Visible = true;
             return result;
         }
@@ -3019,7 +3024,8 @@ namespace Microsoft.WinControls.Default.DataGrid
             foreach ( DataGridViewRow _row in Rows )
             {
                 _row.DefaultCellStyle.ForeColor = _row.DefaultCellStyle.SelectionForeColor =
-                    _row.Cells[ 0 ].Value == _column.TrueValue ? Color.Red : Color.Black;
+                    _row.Cells[ CheckColumnName ].Value != null &&
+                    _row.Cells[ CheckColumnName ].Value.ToString() == Convert.ToString( _column.TrueValue ) ? Color.Red : Color.Black;
             }
             Refresh();
         }
@@ -3056,9 +3062,9 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 var _row = Rows[ i ];
                 //检测两个条件，1部分禁用，全部参与，2部分参与，跳过禁用项
-                if ( !_row.Selected && !_isIncludeDisable )
+                if ( !_row.Selected )
                 {
-                    if ( GetRowEnable( i ) )
+                    if ( _isIncludeDisable || GetRowEnable( i ) )
                     {
                         return true;
                     }
@@ -3079,9 +3085,9 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 var _row = Rows[ i ];
                 //检测两个条件，1部分禁用，全部参与，2部分参与，跳过禁用项
-                if ( _row.Selected && !_isIncludeDisable )
+                if ( _row.Selected )
                 {
-                    if ( GetRowEnable( i ) )
+                    if ( _isIncludeDisable || GetRowEnable( i ) )
                     {
                         return true;
                     }
@@ -3302,8 +3308,8 @@ namespace Microsoft.WinControls.Default.DataGrid
             foreach ( object _item in _dataList )
             {
                 string _currentValue = _item.GetComplexProperty<string>( _check.DataPropertyName );
-                string _pkValue = _item.GetComplexProperty<string>( PrimaryKeyField );
-                bool _isEnable = !m_disableDictionary.ContainsKey( _pkValue );
+                string _pkValue = string.IsNullOrEmpty( PrimaryKeyField ) ? null : _item.GetComplexProperty<string>( PrimaryKeyField );
+                bool _isEnable = _pkValue == null || !m_disableDictionary.ContainsKey( _pkValue );
                 if ( _currentValue == _check.FalseValue.ToString() )
                 {
                     if ( _isIncludeDisable || _isEnable )
@@ -3347,8 +3353,8 @@ namespace Microsoft.WinControls.Default.DataGrid
             foreach ( object _item in _dataList )
             {
                 string _currentValue = _item.GetComplexProperty<string>( _check.DataPropertyName );
-                string _pkValue = _item.GetComplexProperty<string>( PrimaryKeyField );
-                bool _isEnable = !m_disableDictionary.ContainsKey( _pkValue );
+                string _pkValue = string.IsNullOrEmpty( PrimaryKeyField ) ? null : _item.GetComplexProperty<string>( PrimaryKeyField );
+                bool _isEnable = _pkValue == null || !m_disableDictionary.ContainsKey( _pkValue );
                 if ( _currentValue == _check.TrueValue.ToString() )
                 {
                     if ( _isIncludeDisable || _isEnable )
@@ -4297,14 +4303,14 @@ namespace Microsoft.WinControls.Default.DataGrid
             switch ( _columnTypeName )
             {
                 // Check box and combo box columns store the raw Value; other columns store
-                // EditedFormattedValue. Both read CurrentCell rather than the changed cell.
+                // EditedFormattedValue. Both read the changed cell.
                 case "DataGridViewCheckBoxColumn":
                 case "DataGridViewComboBoxColumn":
-                    _tr.DataBoundItem.SetComplexProperty( _column.DataPropertyName, _grid.CurrentCell.Value );
+                    _tr.DataBoundItem.SetComplexProperty( _column.DataPropertyName, _tr.Cells[ e.ColumnIndex ].Value );
                     break;
                 default:
                     _tr.DataBoundItem.SetComplexProperty( _column.DataPropertyName,
-                                                         _grid.CurrentCell.EditedFormattedValue );
+                                                         _tr.Cells[ e.ColumnIndex ].EditedFormattedValue );
                     break;
             }
         }
@@ -4527,9 +4533,9 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 var _cell = Rows[ _ix ].Cells[ CheckColumnName ];
                 // Control toggles the clicked row; a null value becomes TrueValue. The comparison
-                // with FalseValue is by reference.
+                // with FalseValue is by text.
                 object m_currentValue = _cell.Value == null ? _checkBoxColumn.TrueValue :
-                    ( _cell.Value == _checkBoxColumn.FalseValue ? _checkBoxColumn.TrueValue : _checkBoxColumn.FalseValue );
+                    ( _cell.Value.ToString() == Convert.ToString( _checkBoxColumn.FalseValue ) ? _checkBoxColumn.TrueValue : _checkBoxColumn.FalseValue );
                 //标记为相反值   
                 Rows[ _ix ].DataBoundItem.SetProperty( CheckColumnName, m_currentValue );
             }
