@@ -56,6 +56,10 @@ namespace Microsoft.WinControls.Default.GroupSelect
         {
             this.Visible = false;
             this.Controls.Clear();
+            foreach (Group old in m_groupList)
+            {
+                old.Dispose();
+            }
             m_groupList.Clear();
             // Resetting Top returns paging to the first page, because GetNextPageTop and
             // GetPreviousPageTop measure against the current offset.
@@ -119,6 +123,10 @@ namespace Microsoft.WinControls.Default.GroupSelect
         public void ClearData()
         {
             this.Controls.Clear();
+            foreach (Group old in m_groupList)
+            {
+                old.Dispose();
+            }
             m_groupList.Clear();
             GC.Collect();
         }
