@@ -368,7 +368,7 @@ namespace Microsoft.WinControls.Default.KeyBoard
             if (string.IsNullOrEmpty(_code))
             {
                 // The row span is reset before the panel is removed from the table.
-                table.SetRowSpan(_key.Parent, 0);
+                table.SetRowSpan(_key.Parent, 1);
                 _key.Parent.Parent.Controls.Remove(_key.Parent);
                 _key.Parent.Visible = false;
             }
@@ -614,7 +614,7 @@ namespace Microsoft.WinControls.Default.KeyBoard
             {
                 // Restoring only when the label still shows the click colour keeps any colour set
                 // elsewhere in the meantime.
-                if (lb.ForeColor == KeyClickForeColor)
+                if (tag != null && lb.ForeColor == KeyClickForeColor)
                     lb.ForeColor = tag.ForeColor;
             }
 
