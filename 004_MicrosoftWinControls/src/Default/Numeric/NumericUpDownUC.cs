@@ -543,10 +543,10 @@ namespace Microsoft.WinControls.Default.Numeric
                 btn.Name = "btnSub";
                 btn.Text = "sub";
                 sender = btn;
-                // The step is always 1 here, not Increment; a step that would pass Minimum is
+                // The step is Increment; a step that would pass Minimum is
                 // ignored, not clamped.
-                if (NumericBox.Value - 1 >= NumericBox.Minimum)
-                    lastValue = NumericBox.Value - 1;
+                if (NumericBox.Value - NumericBox.Increment >= NumericBox.Minimum)
+                    lastValue = NumericBox.Value - NumericBox.Increment;
             }
             else if (e.X > this.Width - ButtonWidth)//点击右侧按钮区域
             {
@@ -554,8 +554,8 @@ namespace Microsoft.WinControls.Default.Numeric
                 btn.Name = "btnAdd";
                 btn.Text = "add";
                 sender = btn;
-                if (NumericBox.Value + 1 <= NumericBox.Maximum)
-                    lastValue = NumericBox.Value + 1;
+                if (NumericBox.Value + NumericBox.Increment <= NumericBox.Maximum)
+                    lastValue = NumericBox.Value + NumericBox.Increment;
             }
             if (sender is Button)
                 NumericBox.PreviousValue = NumericBox.Value;
