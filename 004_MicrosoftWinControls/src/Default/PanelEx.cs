@@ -460,6 +460,8 @@ namespace Microsoft.WinControls.Default
             DrawHeader(g, areas);          //绘制控件头部
 
             _esrc.Graphics.DrawImage(bmp, 0, 0);
+            g.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -697,7 +699,7 @@ namespace Microsoft.WinControls.Default
 
             Rectangle borderRect =
                 new Rectangle(ShadowWidth + LeftBorderIndent, ShadowWidth,
-                                   cellRect.Width - 2 * ShadowWidth - cellWidth,
+                                   cellRect.Width - 2 * ShadowWidth,
                                    cellRect.Height - 2 * ShadowWidth);
             areas.BorderArea = borderRect;
             areas.BorderPath = GetPath(borderRect, ArcAnchor);
