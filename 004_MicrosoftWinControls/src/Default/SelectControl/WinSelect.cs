@@ -926,6 +926,9 @@ namespace Microsoft.WinControls.Default.SelectControl
             #endregion
 
             _esrc.Graphics.DrawImage(cache, 0, 0);
+            sb.Dispose();
+            g1.Dispose();
+            cache.Dispose();
             // Marks the control as initialised 200 ms after painting, once follow-up layout calls
             // have settled.
             UIAssistor.AsyncSetObjectValue(this, "m_isInited", true, 200);
