@@ -133,8 +133,16 @@ namespace Microsoft.WinControls.Default.TabHeader
         /// </summary>
         private void tabHeaderControl_load(object sender, EventArgs e) { 
             this.Padding = new Padding(1);
+            // Bars that Add built before Load are disposed (a bar only taken out of the panel
+            // still paints, without a parent), and the current tab is selected again.
+            foreach (TabHeaderBar bar in this.m_bars) {
+                bar.Dispose();
+            }
             this.m_bars.Clear();
             this.Create();
+            if (this.m_curBar != null) {
+                this.SetCurrentItem(this.m_curBar.Data);
+            }
             this.RefreshFace();
         }
 
@@ -202,15 +210,17 @@ namespace Microsoft.WinControls.Default.TabHeader
         /// </summary>
         public void Add(TabHeaderData _tabHeaderData, bool _isAsCurrentItem)
         {
+            // The Graphics is taken first: creating the handle can raise Load, whose rebuild must
+            // not yet see the new item.
+            Graphics g = this.CreateGraphics();
             this.Items.Add(_tabHeaderData);
-            this.CreateItem(_tabHeaderData, this.CreateGraphics());//创建单项
+            this.CreateItem(_tabHeaderData, g);//创建单项
             this.ResetItems();
             if (_isAsCurrentItem)
             {
-                // With the current flag the handler gets the data item as sender, not a bar, and
-                // the tab is not marked selected here.
-                if (this.ItemClick != null)
-                    this.ItemClick(_tabHeaderData, null);
+                // With the current flag the new tab is selected and the handler gets its bar as
+                // sender.
+                this.SetCurrentItem(_tabHeaderData, true);
             }
 
         }
@@ -326,6 +336,12 @@ namespace Microsoft.WinControls.Default.TabHeader
             // width.
             if (this.m_bars.Count == this.Items.Count)
             {
+                if (this.m_bars.Count > 1)
+                {
+                    TabHeaderBar prev = this.m_bars[this.m_bars.Count - 2];
+                    prev.IsEnd = false;
+                    prev.Dock = DockStyle.Left;
+                }
                 tb.IsEnd = true;
                 tb.Dock = DockStyle.Fill;
                 tb.BringToFront();
@@ -396,10 +412,11 @@ namespace Microsoft.WinControls.Default.TabHeader
             {
                 return;
             }
-            Graphics g = this.CreateGraphics();
+            using (Graphics g = this.CreateGraphics()) {
            foreach (TabHeaderBar bar in this.m_bars) {
                 this.RefreshItem(g, bar);
                 bar.Refresh();
+            }
             }
             
         }
@@ -408,8 +425,8 @@ namespace Microsoft.WinControls.Default.TabHeader
             int textWidth = (int)_g.MeasureString(_bar.Data.Text, this.Font).Width;
             if (this.ItemFillMode == ItemFillMode.Fill) {
                 // Fill mode splits the inner width evenly; e.g. width 522 with padding 1 and 4
-                // items gives 130 px each, and zero items would divide by zero.
-                _bar.Width = (this.Width - this.Padding.Left - this.Padding.Right) / this.Items.Count;
+                // items gives 130 px each; the bar count is used when it exceeds the item count.
+                _bar.Width = (this.Width - this.Padding.Left - this.Padding.Right) / Math.Max(this.Items.Count, this.m_bars.Count);
             } else {
                 // With fixed mode a zero ItemWidth sizes the bar to its measured text.
                 _bar.Width = this.m_itemWidth == 0 ? textWidth : this.m_itemWidth;
