@@ -413,6 +413,10 @@ namespace Microsoft.WinControls.Default.TitleBars
 
             foreach (TitleData item in Items)
             {
+                if (m_controls.Exists(b => b.Data == item))
+                {
+                    continue;
+                }
                 Add(item, gs);
             }
 
@@ -428,9 +432,12 @@ namespace Microsoft.WinControls.Default.TitleBars
         {
             // The data is appended to Items before its bar exists; ResetItems then rebuilds Items
             // from the bars. ItemClick is raised with null EventArgs.
+            // The Graphics is taken first: creating the handle can raise Load, whose Create must
+            // not yet see the new data.
+            Graphics g = this.CreateGraphics();
             Items.Add(_titleData);
 
-            TitleBar bar = Add(_titleData, this.CreateGraphics());
+            TitleBar bar = Add(_titleData, g);
             SetLayer(bar, _isAsCurrentItem);
             ArrangeBars(bar, false);
             ResetItems();
@@ -593,7 +600,7 @@ namespace Microsoft.WinControls.Default.TitleBars
             Items.Remove(_curBar.Data);
 
             contextMenuBars.Items.Remove(_curBar.MenuItem);
-            this.m_lastIndex = -100;
+            this.m_lastIndex = (m_curBar != null && m_curBar != _curBar) ? GetBarIndex(m_curBar) : -100;
 
             // Closing the rightmost bar moves the selection to its left neighbour. Once the last
             // bar is closed, index becomes -1 and nothing is selected.
