@@ -565,9 +565,11 @@ namespace Microsoft.WinControls
 
         private void txtCurrentIndex_KeyDown(object sender, KeyEventArgs e)
         {
-            // Only the top-row digit keys (key values 48 to 57) pass. Backspace, Delete, arrows
-            // and keypad digits are suppressed.
-            if ((e.KeyValue >= 48 && e.KeyValue <= 57) )
+            // Only the top-row digit keys (key values 48 to 57), keypad digits, Backspace, Delete
+            // and arrows pass.
+            if ((e.KeyValue >= 48 && e.KeyValue <= 57) || (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
+                || e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete
+                || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right || e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
             {
                 e.SuppressKeyPress = false;
             }
