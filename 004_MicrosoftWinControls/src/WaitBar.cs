@@ -118,11 +118,13 @@ namespace Microsoft.WinControls
 
 
         /// <summary>
-        /// The container comes from Tag, which Hide sets. The cursor is reset even when a later
+        /// The container comes from Tag, which Hide sets. The cursor is reset only when no later
         /// Show has claimed the bar again.
         /// </summary>
         private void stopTimer_Tick(object sender, EventArgs e)
         {
+            this.stopTimer.Stop();
+
             //获得容器
             Control container = this.Tag as Control;
             if (container == null)
@@ -130,14 +132,14 @@ namespace Microsoft.WinControls
                 return;
             }
 
-            //设置鼠标光标
-            container.Cursor = Cursors.Default;
-
             //是否正在处理
             if (this.IsProcessiong)
             {
                 return;
             }
+
+            //设置鼠标光标
+            container.Cursor = Cursors.Default;
 
             //移上等待条
             for (int i = 0; i < container.Controls.Count; i++)
@@ -147,6 +149,8 @@ namespace Microsoft.WinControls
                 if (waitbar != null)
                 {
                     container.Controls.Remove(waitbar);
+                    waitbar.stopTimer.Stop();
+                    waitbar.Dispose();
                     i--;
                 }
              }
