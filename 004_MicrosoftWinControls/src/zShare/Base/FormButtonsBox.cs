@@ -35,8 +35,11 @@ namespace Microsoft.WinControls.zShare.Base {
                     ResetFace(); 
                     break;
                 case "btnClose":
-                    // This closes the parent only when that form was shown modally.
+                    // Setting DialogResult closes a modal parent; a non-modal parent is closed directly.
                     this.ParentForm.DialogResult = DialogResult.Cancel;
+                    if (!this.ParentForm.Modal) {
+                        this.ParentForm.Close();
+                    }
                     break;
             }
         }
