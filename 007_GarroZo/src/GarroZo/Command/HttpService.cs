@@ -64,7 +64,7 @@ namespace GarroZo.Command
             // ContentLength is the UTF-8 byte count, not the character count; e.g. one CJK
             // character counts as 3 bytes.
             request.ContentLength = data.Length;
-            Stream reqStream = request.GetRequestStream();
+            Stream reqStream = null;
             if (isUseCert)
             {
                 // The client certificate comes from a PKCS#12 file whose password is the
