@@ -38,7 +38,7 @@ namespace GarroZo.Command
         void StartPay(out string ret);
         [DispId(6)]
         void AddOrder(string fOperName, string fOperCode, string fCusCode, string fCusName, string fCusPhone, Int64 fFee, Int64 fFeeAll, string fOrderNum, string fThirdOrderNum, string fShopCode, string fDeskNo, string fOptFlag, string fTaskNum, string fBusinessModel);
-        [DispId(6)]
+        [DispId(11)]
         void CancelCuopon(string fOperName, string fOperCode, string fCusCode, string fCusName, string fCusPhone, string fShopCode, string fOptFlag, out string ret); 
 		[DispId(7)]
         void CancelKZPay(string shopUniqueId, string fOrderNum, string fExtOrderNumber, string fCusCode, string fTableCode, string fOptFlag, out string ret);
