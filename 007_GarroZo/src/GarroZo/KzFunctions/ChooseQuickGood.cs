@@ -398,12 +398,12 @@ namespace GarroZo.KzFunctions
                 {
                     int rowIndex = row.Index;
                     this.chooseModel = new jalvinoPayOrderInfo();
-                    this.fOrderNum = this.dataGridGoods.Rows[rowIndex].Cells[0].Value.ToString();
-                    this.fThirdOrderNum = this.dataGridGoods.Rows[rowIndex].Cells[1].Value.ToString();
+                    this.fOrderNum = Convert.ToString(this.dataGridGoods.Rows[rowIndex].Cells[0].Value);
+                    this.fThirdOrderNum = Convert.ToString(this.dataGridGoods.Rows[rowIndex].Cells[1].Value);
                     List<jalvinoPayOrderInfo> list = this.queryRet.basePlatformResponseData.baseMapResponse.list;
                     // The order is matched on both order numbers, and the first match wins. If
                     // nothing matches, chooseModel becomes null.
-                    this.chooseModel = list.Find(p => ((p.fOrderNum == this.fOrderNum) && (p.fThirdOrderNum == this.fThirdOrderNum)));
+                    this.chooseModel = list.Find(p => ((Convert.ToString((object) p.fOrderNum) == this.fOrderNum) && (Convert.ToString((object) p.fThirdOrderNum) == this.fThirdOrderNum)));
                 }
                 else
                 {
