@@ -404,6 +404,7 @@ namespace GarroZo.KzFunctions
             rec.PageNum = index;
             ret = _bs.ReadRetreatMultipleCard(rec);
             dataInvincibleCardPlanDetail.DataSource = null;
+            dataInvincibleCardPlanDetail.Rows.Clear();
             if (ret.resultCode == "200")
             {
                 int i;
