@@ -201,7 +201,7 @@ namespace GarroZo.KzFunctions
         private void btnConfirm_Click(object sender, EventArgs e)
         {
             //各种账户退费检查
-            string strReg = @"^\d*(?:\.\d{0,2})?$";
+            string strReg = @"^(?=.*\d)\d*(?:\.\d{0,2})?$";
             if (!string.IsNullOrEmpty(tbCash.Text.Trim()))
             {
                 if (!Regex.IsMatch(tbCash.Text.Trim(), strReg))
