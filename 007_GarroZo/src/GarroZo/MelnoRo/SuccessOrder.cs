@@ -64,7 +64,7 @@ namespace GarroZo.MelnoRo
             if (flag)
             {
                 DataGridViewRow selectRow = dgvGiftCard.SelectedRows[0];
-                // paidMoney keeps the full selected amount, but the entry added below is capped at
+                // paidMoney keeps the full selected amount, but a payment entry added below is capped at
                 // unpaidMoney. With 30 unpaid and 50 selected, paidMoney is 50 and PaidMoney is
                 // 30.
                 paidMoney = Convert.ToDecimal(selectRow.Cells[2].Value.ToString());
@@ -126,9 +126,9 @@ namespace GarroZo.MelnoRo
                 {
                     GarroZo.Model.DisCountInfo disinfo = new GarroZo.Model.DisCountInfo();
                     disinfo.code = selectRow.Cells[1].Value.ToString();
-                    // As in the other branches, the amount is capped by unpaidMoney.
-                    if (payMode.unpaidMoney < Convert.ToDecimal(selectRow.Cells[2].Value.ToString()))
-                        disinfo.PaidMoney = Convert.ToDouble(payMode.unpaidMoney);
+                    // A refund is capped by the refundable amount passed to the constructor.
+                    if (Convert.ToDecimal(this._money) < Convert.ToDecimal(selectRow.Cells[2].Value.ToString()))
+                        disinfo.PaidMoney = Convert.ToDouble(Convert.ToDecimal(this._money));
                     else
                         disinfo.PaidMoney = Convert.ToDouble(selectRow.Cells[2].Value.ToString());
                     disinfo.DisCountName = "银联卡退款";
