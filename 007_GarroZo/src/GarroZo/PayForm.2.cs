@@ -410,11 +410,12 @@ namespace GarroZo
                             basecr.basePlatformResponseData.baseMapResponse.posPayInfoVos.Find(p => p.payType == "4").fee = "0";
                         }
                         // The fee check uses only the first type "4" entry. When it passes, every
-                        // type "4" entry is added as its own package row.
+                        // type "4" entry with a positive fee is added as its own package row.
                         if (Convert.ToInt64(basecr.basePlatformResponseData.baseMapResponse.posPayInfoVos.Find(p => p.payType == "4").fee) > 0)
                         {
                             foreach (var item in basecr.basePlatformResponseData.baseMapResponse.posPayInfoVos.FindAll(p => p.payType == "4"))
                             {
+                                if (string.IsNullOrEmpty(item.fee) || Convert.ToInt64(item.fee) <= 0) continue;
                                 this._fPaySubInfoList.Add(new PaySubInfoList
                                 {
                                     fCardCode = item.fTicketCode,
@@ -452,9 +453,10 @@ namespace GarroZo
                             });
                             this.AddPayInfoRow(_fPaySubInfoList.LastOrDefault());
                         }
+                    }
 
-                        // Types 6, 7, 8 and 9 are checked inside the type "5" block, so they are
-                        // only listed when a type "5" entry exists.
+                    // Types 6, 7, 8 and 9 are checked on their own, so they are listed even
+                    // when no type "5" entry exists.
                         if (basecr.basePlatformResponseData.baseMapResponse.posPayInfoVos.Find(p => p.payType == "6") != null)
                         {
                             if (string.IsNullOrEmpty(basecr.basePlatformResponseData.baseMapResponse.posPayInfoVos.Find(p => p.payType == "6").fee))
@@ -544,7 +546,6 @@ namespace GarroZo
                             }
 
                         }
-                    }
                 }
             }
             else
