@@ -160,6 +160,8 @@ namespace GarroZo
             {
                 // All amounts here are in cents. A row is removed only when the grid is not empty.
                 int isDeleteIndex = _fPaySubInfoList.FindLastIndex(p => p.payFlag != "1");
+                if (isDeleteIndex < 0)
+                    return;
                 // Grid rows run newest first while _fPaySubInfoList runs oldest first, so list
                 // index k is grid row Count-k-1; with 4 entries and k = 3 this removes row 0. The
                 // grid row goes before the list entry because the row index is computed from the
