@@ -100,6 +100,11 @@ namespace GarroZo
                                cr.basePlatformResponseData.baseMapResponse.array.Add(loadOrder.basePlatformResponseData.baseMapResponse.pojo);
                             }
                         }
+                        if (cr.basePlatformResponseData.baseMapResponse.array.Find(p => p.fTicketCode == couponCode) == null)
+                        {
+                            MessageBox.Show("不可用！");
+                            return;
+                        }
                         isPay = true;
                         PaySubInfoList paySubInfoList = new PaySubInfoList();
                         // The lookups from here on assume couponCode is present in cr's array.
@@ -259,6 +264,7 @@ namespace GarroZo
                                 ComputeMoeny();
                             }
                         }
+                        ComputeMoeny();
                         // From here on cr holds this lookup's response. The list boxes at the end
                         // of the method are bound from it.
                         cr = loadOrder;
