@@ -240,7 +240,7 @@ namespace GarroZo
                     }
                     else
                     {
-                        if (Convert.ToDecimal(cr.basePlatformResponseData.baseMapResponse.array.Find(p => p.payType == "3").fee) > 0)
+                        if (string.IsNullOrEmpty(cr.basePlatformResponseData.baseMapResponse.array.Find(p => p.payType == "3").fee) || Convert.ToDecimal(cr.basePlatformResponseData.baseMapResponse.array.Find(p => p.payType == "3").fee) > 0)
                         {
                             // Points can only be converted to money when both the available points
                             // and the exchange ratio are known.
