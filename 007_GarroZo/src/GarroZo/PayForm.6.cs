@@ -136,6 +136,9 @@ namespace GarroZo
             
             
             loadOrderRetSend param2 = new loadOrderRetSend();
+            object oldTag = zhengchangpay.Tag;
+            var oldImage = zhengchangpay.BackgroundImage;
+            bool oldDetailVisible = btnDetail.Visible;
             #region 获取组合支付明细参数
 
             // Tag is set as an int here but may start as a string, so it is compared through
@@ -200,6 +203,9 @@ namespace GarroZo
             }
             else
             {
+                zhengchangpay.Tag = oldTag;
+                zhengchangpay.BackgroundImage = oldImage;
+                btnDetail.Visible = oldDetailVisible;
                 MessageBox.Show(loadOrderpos.resultMsg);
             }
         }
