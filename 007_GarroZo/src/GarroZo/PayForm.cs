@@ -71,8 +71,12 @@ namespace GarroZo
         /// <param name="e"></param>
         private void btnComfirm_Click(object sender, EventArgs e)
         {
-            // The RunWorkerAsync call throws if the worker is still busy, so a second click during
+            // A click while the worker is still busy is ignored, so a second click during
             // a running confirmation is not queued.
+            if (this.backgroundWorker1.IsBusy)
+            {
+                return;
+            }
             this.backgroundWorker1.RunWorkerAsync();
         }
 
