@@ -32,10 +32,12 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                     {
                         if (string.IsNullOrEmpty(clientVersion))
                         {
-                            // Reset to empty before reading so the appends below start from
-                            // nothing. If the procedure returns no rows, the value stays empty and
-                            // the next call queries again.
+                            // Reset to empty before reading. The rows are gathered in a local and
+                            // stored only once all are read, so a failure leaves the value empty.
+                            // If the procedure returns no rows, the value stays empty and the next
+                            // call queries again.
                             clientVersion = "";
+                            var version = "";
                             var parameters = new DynamicParameters();
                             ClientLogger.Info("call pr_wxsf_get_prod_ver");
                             using (IDataReader reader = Conn.ExecuteReader("pr_wxsf_get_prod_ver",
@@ -47,11 +49,12 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                                     // between rows, so two rows "A"/"1" and "B"/"2" give "1@A2@B".
                                     // GetString throws on a DB null and the catch reports it as a
                                     // failure.
-                                    clientVersion += reader.GetString(3);
-                                    clientVersion += "@";
-                                    clientVersion += reader.GetString(2);
+                                    version += reader.GetString(3);
+                                    version += "@";
+                                    version += reader.GetString(2);
                                 }
                                 reader.Close();
+                                clientVersion = version;
                             }
                         }
                     }
