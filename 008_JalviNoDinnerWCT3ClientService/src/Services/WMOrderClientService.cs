@@ -1441,6 +1441,13 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
             if(intducpoint>0 && intducamt > 0)
             {
                 var vgr = CheckOutDetail(payno, "Z3", intducamt, decimal.Zero, "", memberno, "", membername, cardno, card_remain, card_point, decimal.Zero, vch_tel, billno,0m, transaction,wx_sub_openid,intducpoint);
+                if (!vgr.State)
+                {
+                    transaction.Rollback();
+                    Conn.Close();
+                    CheckOutBalanceError(billno, payno, tableno, pricetotal, vgr.Msg, addRessType);
+                    return vgr;
+                }
             }
             #endregion
 
@@ -1880,6 +1887,15 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 sqllog +=string.Format( " 结果：retcode:{0}:message:{1}", retcode, retmess);
 
                 ClientLogger.Info(sqllog);
+
+                if (retcode == "N")
+                {
+                    return new APIResult()
+                    {
+                        State = false,
+                        Msg = retmess
+                    };
+                }
 
  
                 return new APIResult()
