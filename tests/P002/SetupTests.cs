@@ -143,6 +143,23 @@ namespace Till.Tests.P002
             Assert.True(File.Exists(Path.Combine(_root, "store", "XSK.Uninstall", "uninstall.bat")));
         }
 
+        /// <summary>A file where the backup folder goes makes the backup fail.</summary>
+        [Fact]
+        public void UninstallWithoutABackupAsksAndNoKeepsTheDatabase()
+        {
+            var installed = Run(_media, "install", "rdbMain", "False", _location);
+            File.WriteAllText(Path.Combine(_root, "store", "PostgreSQL_backup"), "");
+            string[] uninstallString = installed["UninstallString"].Split(' ');
+
+            var reg = Run(Path.GetDirectoryName(uninstallString[0]), uninstallString[1], uninstallString[2]);
+
+            Assert.StartsWith("数据库自动备份失败", reg["Message"]);
+            Assert.Equal("关闭", reg["Finish"]);
+            Assert.Equal(installed["ProductID"], reg["ProductID"]);
+            Assert.True(File.Exists(Path.Combine(_location, "pgsql", "bin", "postgres.txt")));
+            Assert.False(File.Exists(Path.Combine(_root, "store", "XSK.Uninstall", "uninstall.bat")));
+        }
+
         [Fact]
         public void UninstallOfAnUnknownProductIsRefused()
         {

@@ -13,8 +13,8 @@ namespace Till.Tests.P002
     /// Program.Main with the same arguments ("-u {guid}" or none) and clicks the wizard through
     /// like a person: page one (type, 出品程序), page two (folder), then Finish, after printing
     /// the registry values the tests check (or, when Main ends without the wizard, after it). A
-    /// message box is printed and closed with its OK. Arguments after Main's own: type radio,
-    /// MakeOut, folder.
+    /// message box is printed and closed with its OK, or its No where it asks. Arguments after
+    /// Main's own: type radio, MakeOut, folder.
     /// </summary>
     static class SetupDriver
     {
@@ -50,7 +50,8 @@ namespace Till.Tests.P002
             if (box != null)
             {
                 Console.WriteLine("Message=" + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                box.Controls.OfType<Button>().Single().PerformClick();
+                var buttons = box.Controls.OfType<Button>().ToList();
+                (buttons.Count == 1 ? buttons[0] : buttons.Single(b => b.Text == "No")).PerformClick();
                 return;
             }
             Form form = Application.OpenForms.OfType<FrmInstall>().FirstOrDefault();
