@@ -226,12 +226,12 @@ namespace Till.Tests.P003
             Assert.Equal(Relay.Orders()[no]["transaction_id"], Relay.Result(dir, "transaction_id"));
         }
 
-        // The reply to a micropay decides: polling (with or without the pending order saved), or a
+        // The reply to a micropay decides: polling (with the pending order saved), or a
         // message in FrmMain, which the cashier leaves with Esc.
         [Theory]
         [InlineData("131111111111111111", "0", true, "支付失败，客户在手机上关闭了付款界面(密码输入界面点击了关闭)。")]
         [InlineData("161111111111111111", "1", true, null)]
-        [InlineData("171111111111111111", "1", false, null)]
+        [InlineData("171111111111111111", "1", true, null)]
         [InlineData("141111111111111111", "0", false, "支付失败:条码错误，请重新输入！(二维码已过期，请用户在微信上刷新后再试)")]
         public void PaymentReplyDecidesTheNextStep(string code, string tradeFlag, bool savesPending, string message)
         {
