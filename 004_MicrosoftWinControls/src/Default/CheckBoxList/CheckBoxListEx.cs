@@ -1070,7 +1070,6 @@ namespace Microsoft.WinControls.Default.CheckBoxList
 
             chk.Cursor = ItemCursor;
             chk.Data = _data;
-            chk.DisplayMember = DisabledMember;
             chk.CheckedChanged += new EventHandler(chk_checked);
 
             chk.AreaClick = AreaClick;
