@@ -111,5 +111,31 @@ namespace Till.Tests.P004
             Assert.False("1 + 2".IsIncludeListChildItemFilter());
             Assert.Null(((System.Collections.Hashtable)null).GetFirst());
         }
+
+        // Items, and a root, without image paths get no image; the image list is still built.
+        [Fact]
+        public void TreeImageListsSkipNodesWithoutImagePaths()
+        {
+            var list = new List<Item> { new Item { Id = 1, Name = "hot" }, new Item { Id = 2, Name = "tea" } };
+            var tree = new System.Windows.Forms.TreeView();
+            var root = Microsoft.WinControls.Common.TreeTool.CreateTreeNode(list, "Id", "", "Name", "all", 0);
+            tree.Nodes.Add(root);
+            Assert.Empty(Microsoft.WinControls.Common.TreeTool.CreateTreeNodeImageListByList(root, "Flag", "Flag", 16, 16).Images);
+            Assert.Empty(Microsoft.WinControls.Common.TreeTool.CreateTreeNodeImageListByList(tree, "Flag", "Flag", 16, 16).Images);
+        }
+
+        // A rich label item cut to MaxLength whose bound value is null paints nothing instead of failing.
+        [Fact]
+        public void RichLabelWithMaxLengthPaintsANullValueAsEmpty()
+        {
+            var item = new Microsoft.WinControls.Common.RichLabelItem { IsDefaultContent = true, DisplayMember = "Name", MaxLength = 3 };
+            using (var bmp = new System.Drawing.Bitmap(200, 40))
+            using (var g = System.Drawing.Graphics.FromImage(bmp))
+            {
+                var result = Microsoft.WinControls.Common.RichItemTool.DrawRichLabel(g, new System.Drawing.Rectangle(0, 0, 200, 40),
+                    new List<Microsoft.WinControls.Common.RichLabelItem> { item }, new Item(), new Microsoft.WinControls.Common.RichItemGetContentHandlerConfig());
+                Assert.Equal(0, result.OffsetY);
+            }
+        }
     }
 }
