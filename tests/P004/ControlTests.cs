@@ -113,6 +113,53 @@ namespace Till.Tests.P004
             }
         }
 
+        // Left at their defaults, the status values tell an unchecked item from a checked one,
+        // and the item text stays the display member even with a disabled member set.
+        [Fact]
+        public void CheckBoxListKeepsTextAndWritesTheDefaultFalseStatus()
+        {
+            var data = new List<Node> { new Node { Id = 1, Name = "a" } };
+            var list = new CheckBoxListEx { Size = new Size(300, 60), DisplayMember = "Name", StatusMember = "Checked", DisabledMember = "Checked", DisabledValue = "x", DataSource = data };
+            using (Host(list))
+            {
+                list.Create();
+                list.Items[0].Checked = true;
+                Assert.Equal("1", data[0].Checked);
+                Assert.Equal("a", list.GetText());
+                list.Items[0].Checked = false;
+                Assert.Equal("0", data[0].Checked);
+            }
+        }
+
+        [Fact]
+        public void CheckBoxListSetStautsFalseClearsASingleSelection()
+        {
+            var data = new List<Node> { new Node { Id = 1, Name = "a" }, new Node { Id = 2, Name = "b" } };
+            var list = new CheckBoxListEx
+            {
+                Size = new Size(300, 60), IsOnlySelectOne = true, DisplayMember = "Name", ValueMember = "Id",
+                StatusMember = "Checked", StatusTrueValue = "1", StatusFalseValue = "0", DataSource = data
+            };
+            using (Host(list))
+            {
+                list.Create();
+                list.Items[0].Checked = true;
+                list.SetStauts("1", false);
+                Assert.Equal(new[] { false, false }, list.Items.Select(i => i.Checked));
+                Assert.Equal(new[] { "0", "0" }, data.Select(d => d.Checked));
+            }
+        }
+
+        // Items taken away from a quantity tile end its quantity mode, so a click counts nothing.
+        [Fact]
+        public void CheckBoxLeavesQuantityModeWithItsItems()
+        {
+            var box = new CheckBoxEx { Items = new List<RichLabelItem> { new RichLabelItem { LabelType = RichLabelType.NumericTip, DisplayMember = "Id" } }, Data = new Node() };
+            box.Items = null;
+            Raise(box, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Assert.Equal(0, ((Node)box.Data).Id);
+        }
+
         [Fact]
         public void NumericUpDownButtonsStepWithinTheLimits()
         {
