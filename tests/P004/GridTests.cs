@@ -369,6 +369,56 @@ namespace Till.Tests.P004
             }
         }
 
+        // Removing the selected rows of a grid bound through a BindingSource leaves the others
+        // in the grid.
+        [Fact]
+        public void RemovingSelectedRowsKeepsTheOtherRows()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                grid.SetBindSource(Sample());
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                Assert.Equal("fish", ((Line)Assert.Single(grid.RemoveSelectedItems())).Name);
+                Assert.Equal(new[] { "set", "tea" }, Names(grid));
+            }
+        }
+
+        // A value set in code on a cell that is not the current one is saved to that cell's item.
+        [Fact]
+        public void ACellValueSetInCodeIsSavedToItsOwnItem()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                List<Line> lines = Sample();
+                grid.SetBindSource(lines);
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.Rows[2].Cells["colCategory"].Value = "hot";
+                Assert.Equal("hot", lines[2].Category);
+                Assert.Equal("set", lines[0].Category);
+            }
+        }
+
+        [Fact]
+        public void ClearCheckedNeedsNoPrimaryKey()
+        {
+            using (Form form = Host())
+            {
+                DataGridViewEx grid = Grid(form);
+                grid.TreeConfig = new ListTreeViewConfig();
+                grid.CheckColumnName = "Selected";
+                List<Line> lines = Sample();
+                lines[1].Selected = true;
+                grid.SetBindSource(lines);
+                grid.ClearChecked();
+                Assert.False(lines[1].Selected);
+            }
+        }
+
         class CheckBoxHolder { }
     }
 }
