@@ -246,6 +246,27 @@ namespace Till.Tests.P004
             }
         }
 
+        // Tabs added before the control is shown appear once and the current one stays
+        // selected; emptying Items then still lays the bars out.
+        [Fact]
+        public void TabHeaderTabsAddedBeforeLoadShowOnce()
+        {
+            var tabs = new TabHeaderControl { Dock = DockStyle.Top, Height = 30 };
+            using (var form = new Form { Size = new Size(600, 400), ShowInTaskbar = false })
+            {
+                form.Controls.Add(tabs);
+                tabs.Add(new TabHeaderData { Text = "one" }, false);
+                tabs.Add(new TabHeaderData { Text = "two" }, false);
+                tabs.SetCurrentItem(1);
+                form.Show();
+                Application.DoEvents();
+                Assert.False(form.IsDisposed);
+                Assert.Equal(2, tabs.Bars[0].Parent.Controls.Count);
+                Assert.True(tabs.Bars[1].Status);
+                tabs.Items = new TabHeaderDataCollection();
+            }
+        }
+
         [Fact]
         public void TitleControlAddsSelectsAndClosesTabs()
         {
