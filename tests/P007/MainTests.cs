@@ -114,6 +114,28 @@ namespace Till.Tests.P007
         }
 
         [Fact]
+        public void Main_PackageReturn_ALoneDotAsCash_IsRefusedAsAnAmount()
+        {
+            _p.Seed(new { packageCards = new[] { new { fCardCode = "PC12", fDarkCode = "D12", fTicketName = "Five teas", fShopCode = "S10", fPrice = 5000L, fee = 5000L } } });
+            Exception confirm = null;
+            Cashier c = new Cashier().On("MainForm", f =>
+            {
+                Cashier.Click(f, "btnRePackage");
+                Control back = Cashier.Find(f, "UCWDCardBack");
+                Cashier.Find(back, "tbCard").Text = "PC12";
+                Cashier.Call(back, "btnReadCard_Click", null, EventArgs.Empty);
+                Cashier.Find(back, "tbCash").Text = ".";
+                confirm = Record.Exception(() => Cashier.Call(back, "btnConfirm_Click", null, EventArgs.Empty));
+                f.Close();
+            });
+            using (c)
+                new PaymentMethod().ChangeConfig("Han", "E01", "S10", "", "");
+
+            Assert.Null(confirm);
+            Assert.Equal(new[] { "金额格式为0.00" }, c.Messages);
+        }
+
+        [Fact]
         public void Main_PackageQuery_ShowsTheCardsPackage_AnUnknownCodeShowsTheRefusal()
         {
             _p.Seed(new
