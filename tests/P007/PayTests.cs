@@ -137,6 +137,28 @@ namespace Till.Tests.P007
         }
 
         [Fact]
+        public void Confirm_ClickedTwice_SettlesOnce()
+        {
+            SeedOrder("P11", 3000, 10000);
+            Exception second = null;
+            Cashier c = new Cashier()
+                .On("PayForm", UseStoredValue())
+                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "30"))
+                .On("PayForm", f =>
+                {
+                    Cashier.Click(f, "btnComfirm");
+                    second = Record.Exception(() => Cashier.Click(f, "btnComfirm"));
+                });
+            string ret = Pay(c, "P11", 3000, "MP11");
+
+            Assert.Null(second);
+            Assert.Empty(c.Messages);
+            Assert.StartsWith("200\\", ret);
+            lock (_p.Server.Store)
+                Assert.Single(_p.Server.Store.payments, x => x.fOrderNum == "P11");
+        }
+
+        [Fact]
         public void PayInfoRefused_ClosesTheWindowWithItsMessage()
         {
             SeedOrder("P5", 8850, 10000);
