@@ -159,6 +159,29 @@ namespace Till.Tests.P007
         }
 
         [Fact]
+        public void AnotherLookupDroppingTheStoredValue_PutsItBackIntoTheAmountDue()
+        {
+            SeedOrder("P12", 8850, 10000);
+            _p.Seed(new { coupons = new[] { new { fTicketCode = "CP12", fTicketName = "20 off 100", payType = "2", fee = 2000L, fLowMoney = 10000 } } });
+            string due = null;
+            Cashier c = new Cashier()
+                .On("PayForm", UseStoredValue())
+                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "20"))
+                .On("PayForm", f =>
+                {
+                    Cashier.Field<TabControl>(f, "tabControl1").SelectedIndex = 0;
+                    Cashier.Find(f, "tbCouponNum").Text = "CP12";
+                    Cashier.Click(f, "btnCoupon");
+                    due = Cashier.Due(f) + " " + Cashier.Field<DataGridView>(f, "dgvPayInfo").Rows.Count;
+                    f.Close();
+                });
+            Pay(c, "P12", 8850, "MP12");
+
+            Assert.Equal(new[] { "支付金额小于该券最低消费金额，请重新选择" }, c.Messages);
+            Assert.Equal("88.50 0", due);
+        }
+
+        [Fact]
         public void PayInfoRefused_ClosesTheWindowWithItsMessage()
         {
             SeedOrder("P5", 8850, 10000);
