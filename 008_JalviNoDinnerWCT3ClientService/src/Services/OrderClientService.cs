@@ -1362,10 +1362,17 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 }
             }
             // The points payment is written only when both the points and their amount are
-            // positive. Its result is not checked, so it cannot stop the settlement.
+            // positive. A failure stops the settlement like the other rows.
             if (intducpoint > 0 && intducamt > 0)
             {
                 APIResult ticketresult = CheckOutDetail(payno, "Z3", intducamt, 0, "", memberno, "", membername, cardno, card_remain, card_point, 0, vch_tel, billno, 0, transaction, wx_sub_openid, intducpoint);
+                if (!ticketresult.State)
+                {
+                    transaction.Rollback();
+                    Conn.Close();
+                    CheckOutBalanceError(billno, payno, tableno, checkoutamt, ticketresult.Msg);
+                    return ticketresult;
+                }
             }
 
             // Any non-zero rounding amount, negative included, is written as an XX row.
