@@ -88,6 +88,15 @@ namespace Till.Tests.P008
         }
 
         [Fact]
+        public void CheckingOutATakeawayBillThatDoesNotExistIsRefusedAndRecorded()
+        {
+            var billno = Store.Unique("NOBILL");
+            var paid = CheckOutSum(W, billno, Store.Unique("P"), "WM", "2", 8m);
+            Assert.Equal((false, "bill not found"), (paid.State, paid.Msg));
+            Assert.Equal("bill not found", Store.Sql("SELECT vch_memo FROM t_bill_abn WHERE ch_billno = @b", ("@b", billno)));
+        }
+
+        [Fact]
         public void ARetriedCheckoutOfAPaidBillAnswersAsItsCheckoutDid()
         {
             var (table, billno) = OpenBill();
