@@ -113,6 +113,53 @@ namespace Till.Tests.P004
             }
         }
 
+        // Left at their defaults, the status values tell an unchecked item from a checked one,
+        // and the item text stays the display member even with a disabled member set.
+        [Fact]
+        public void CheckBoxListKeepsTextAndWritesTheDefaultFalseStatus()
+        {
+            var data = new List<Node> { new Node { Id = 1, Name = "a" } };
+            var list = new CheckBoxListEx { Size = new Size(300, 60), DisplayMember = "Name", StatusMember = "Checked", DisabledMember = "Checked", DisabledValue = "x", DataSource = data };
+            using (Host(list))
+            {
+                list.Create();
+                list.Items[0].Checked = true;
+                Assert.Equal("1", data[0].Checked);
+                Assert.Equal("a", list.GetText());
+                list.Items[0].Checked = false;
+                Assert.Equal("0", data[0].Checked);
+            }
+        }
+
+        [Fact]
+        public void CheckBoxListSetStautsFalseClearsASingleSelection()
+        {
+            var data = new List<Node> { new Node { Id = 1, Name = "a" }, new Node { Id = 2, Name = "b" } };
+            var list = new CheckBoxListEx
+            {
+                Size = new Size(300, 60), IsOnlySelectOne = true, DisplayMember = "Name", ValueMember = "Id",
+                StatusMember = "Checked", StatusTrueValue = "1", StatusFalseValue = "0", DataSource = data
+            };
+            using (Host(list))
+            {
+                list.Create();
+                list.Items[0].Checked = true;
+                list.SetStauts("1", false);
+                Assert.Equal(new[] { false, false }, list.Items.Select(i => i.Checked));
+                Assert.Equal(new[] { "0", "0" }, data.Select(d => d.Checked));
+            }
+        }
+
+        // Items taken away from a quantity tile end its quantity mode, so a click counts nothing.
+        [Fact]
+        public void CheckBoxLeavesQuantityModeWithItsItems()
+        {
+            var box = new CheckBoxEx { Items = new List<RichLabelItem> { new RichLabelItem { LabelType = RichLabelType.NumericTip, DisplayMember = "Id" } }, Data = new Node() };
+            box.Items = null;
+            Raise(box, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Assert.Equal(0, ((Node)box.Data).Id);
+        }
+
         [Fact]
         public void NumericUpDownButtonsStepWithinTheLimits()
         {
@@ -196,6 +243,27 @@ namespace Till.Tests.P004
                 Assert.Same(bar, clicked);
                 Assert.True(second.Visible);
                 Assert.Same(bar, tabs.CurBar);
+            }
+        }
+
+        // Tabs added before the control is shown appear once and the current one stays
+        // selected; emptying Items then still lays the bars out.
+        [Fact]
+        public void TabHeaderTabsAddedBeforeLoadShowOnce()
+        {
+            var tabs = new TabHeaderControl { Dock = DockStyle.Top, Height = 30 };
+            using (var form = new Form { Size = new Size(600, 400), ShowInTaskbar = false })
+            {
+                form.Controls.Add(tabs);
+                tabs.Add(new TabHeaderData { Text = "one" }, false);
+                tabs.Add(new TabHeaderData { Text = "two" }, false);
+                tabs.SetCurrentItem(1);
+                form.Show();
+                Application.DoEvents();
+                Assert.False(form.IsDisposed);
+                Assert.Equal(2, tabs.Bars[0].Parent.Controls.Count);
+                Assert.True(tabs.Bars[1].Status);
+                tabs.Items = new TabHeaderDataCollection();
             }
         }
 

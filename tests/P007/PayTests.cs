@@ -137,6 +137,51 @@ namespace Till.Tests.P007
         }
 
         [Fact]
+        public void Confirm_ClickedTwice_SettlesOnce()
+        {
+            SeedOrder("P11", 3000, 10000);
+            Exception second = null;
+            Cashier c = new Cashier()
+                .On("PayForm", UseStoredValue())
+                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "30"))
+                .On("PayForm", f =>
+                {
+                    Cashier.Click(f, "btnComfirm");
+                    second = Record.Exception(() => Cashier.Click(f, "btnComfirm"));
+                });
+            string ret = Pay(c, "P11", 3000, "MP11");
+
+            Assert.Null(second);
+            Assert.Empty(c.Messages);
+            Assert.StartsWith("200\\", ret);
+            lock (_p.Server.Store)
+                Assert.Single(_p.Server.Store.payments, x => x.fOrderNum == "P11");
+        }
+
+        [Fact]
+        public void AnotherLookupDroppingTheStoredValue_PutsItBackIntoTheAmountDue()
+        {
+            SeedOrder("P12", 8850, 10000);
+            _p.Seed(new { coupons = new[] { new { fTicketCode = "CP12", fTicketName = "20 off 100", payType = "2", fee = 2000L, fLowMoney = 10000 } } });
+            string due = null;
+            Cashier c = new Cashier()
+                .On("PayForm", UseStoredValue())
+                .On("AccountPay", f => Cashier.Enter(f, "tbAmount", "20"))
+                .On("PayForm", f =>
+                {
+                    Cashier.Field<TabControl>(f, "tabControl1").SelectedIndex = 0;
+                    Cashier.Find(f, "tbCouponNum").Text = "CP12";
+                    Cashier.Click(f, "btnCoupon");
+                    due = Cashier.Due(f) + " " + Cashier.Field<DataGridView>(f, "dgvPayInfo").Rows.Count;
+                    f.Close();
+                });
+            Pay(c, "P12", 8850, "MP12");
+
+            Assert.Equal(new[] { "支付金额小于该券最低消费金额，请重新选择" }, c.Messages);
+            Assert.Equal("88.50 0", due);
+        }
+
+        [Fact]
         public void PayInfoRefused_ClosesTheWindowWithItsMessage()
         {
             SeedOrder("P5", 8850, 10000);
