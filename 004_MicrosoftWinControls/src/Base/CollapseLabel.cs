@@ -140,21 +140,20 @@ namespace Microsoft.WinControls.Base {
             Bitmap titleIcon = this.GetTitleIcon();
             Point p = this.GetLocation(graphics, titleIcon);
             SizeF size = graphics.MeasureString(this.Text, this.Font);
-            int num; // 图标X/Y坐标
-            int num2;
+            int iconX; // 图标X/Y坐标
+            int iconY;
             if (titleIcon != null) {
-                num = p.X;
+                iconX = p.X;
                 // Centres the icon on the text line. For example, text 16 px high and an icon 12
                 // px high give a 2 px drop.
-                num2 = p.Y + (int)(size.Height-titleIcon.Height)/2;    // 图标和文字垂直居中
-                graphics.DrawImage(titleIcon, num, num2);
+                iconY = p.Y + (int)(size.Height-titleIcon.Height)/2;    // 图标和文字垂直居中
+                graphics.DrawImage(titleIcon, iconX, iconY);
             }
 
             // 使用图标之后，文字区域向后让一个图标的宽度
-            int num3 = titleIcon != null ? p.X + titleIcon.Width : p.X;    
-            int num4 = p.Y;
+            int textX = titleIcon != null ? p.X + titleIcon.Width : p.X;    
             SolidBrush brush = new SolidBrush(this.ForeColor);    // 文字绘制画刷
-            graphics.DrawString(this.Text, this.Font, brush, num3, num4);
+            graphics.DrawString(this.Text, this.Font, brush, textX, p.Y);
             brush.Dispose();
             if (titleIcon != null) {
                 titleIcon.Dispose();
@@ -166,10 +165,10 @@ namespace Microsoft.WinControls.Base {
                 // With Right the arrow sits 2 px in from the right edge; any other position puts
                 // it 2 px from the left. CollapseIconOffsetX and CollapseIconOffsetY then shift
                 // it.
-                int num5 = this.CollapseIconPosition == CollapseIconPosition.Right ?  this.Width - collapseIcon.Width - 2 : 2;
-                int num6 = p.Y + (int)(size.Height - collapseIcon.Height) / 2; // 折叠图标和文字垂直居中
+                int collapseIconX = this.CollapseIconPosition == CollapseIconPosition.Right ?  this.Width - collapseIcon.Width - 2 : 2;
+                int collapseIconY = p.Y + (int)(size.Height - collapseIcon.Height) / 2; // 折叠图标和文字垂直居中
 
-                graphics.DrawImage(collapseIcon, num5 + CollapseIconOffsetX, num6 + CollapseIconOffsetY);
+                graphics.DrawImage(collapseIcon, collapseIconX + CollapseIconOffsetX, collapseIconY + CollapseIconOffsetY);
                 collapseIcon.Dispose();
             }
 
@@ -187,43 +186,43 @@ namespace Microsoft.WinControls.Base {
             string[] strArray = this.TextAlign.ToString().ToLower().Split(new char[] { ' ' });
 
             SizeF size = _g.MeasureString(this.Text, this.Font);
-            int num = 0;
-            int num2 = (_img == null) ? 0 : _img.Width;
+            int x = 0;
+            int iconWidth = (_img == null) ? 0 : _img.Width;
             if (strArray.First().IndexOf("left") >= 0) {
-                num = this.OffsetX;
+                x = this.OffsetX;
             }
             else if (strArray.First().IndexOf("center") >= 0) {
                 // Example: Width 200, text 120 wide, no icon gives (200 - 120) / 2 = 40, plus
                 // OffsetX.
-                num = (int)(this.Width - size.Width - num2) / 2 + this.OffsetX;
+                x = (int)(this.Width - size.Width - iconWidth) / 2 + this.OffsetX;
             }
             else {
-                num = (int)(this.Width - size.Width - num2) + this.OffsetX;
+                x = (int)(this.Width - size.Width - iconWidth) + this.OffsetX;
             }
 
             // An x left of 0 or past the right edge falls back to 0, so text wider than the label
             // starts at the left edge.
-            if ((num < 0) || (num > this.Width)) {
-                num = 0;
+            if ((x < 0) || (x > this.Width)) {
+                x = 0;
             }
 
-            int num3 = 0;
+            int y = 0;
             if (strArray.Last().IndexOf("top") >= 0) {
-                num3 = this.OffsetY;
+                y = this.OffsetY;
             }
             else if (strArray.Last().IndexOf("middle") >= 0) {
-                num3 = (int)(this.Height - size.Height) / 2 + this.OffsetY;
+                y = (int)(this.Height - size.Height) / 2 + this.OffsetY;
             }
             else {
-                num3 = (int)(this.Height - size.Height) + this.OffsetY;
+                y = (int)(this.Height - size.Height) + this.OffsetY;
             }
 
             // Only a negative y is clamped; a y past Height is kept.
-            if (num3 < 0) {
-                num3 = 0;
+            if (y < 0) {
+                y = 0;
             }
 
-            return new Point(num, num3);
+            return new Point(x, y);
         }
 
         private Bitmap GetTitleIcon() {
