@@ -9,8 +9,7 @@ namespace GarroZo.KzFunctions
 	{
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}

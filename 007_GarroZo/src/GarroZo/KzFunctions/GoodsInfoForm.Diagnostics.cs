@@ -59,49 +59,36 @@ namespace GarroZo.KzFunctions
 			bool result = false;
 			// Only key-down and system-key-down messages are checked against the shortcut table;
 			// any other message is reported as unhandled.
-			bool flag = msg.Msg == 256 || msg.Msg == 260;
-			bool result2;
-			if (flag)
+			if (msg.Msg == WM_KEYDOWN || msg.Msg == WM_SYSKEYDOWN)
 			{
 				// A matched shortcut returns true so the form does not pass the key on.
 				result = this.ProcessKey(keyData);
-				bool flag2 = !result;
-				if (flag2)
+				if (!result)
 				{
-					result2 = base.ProcessCmdKey(ref msg, keyData);
-					return result2;
+					return base.ProcessCmdKey(ref msg, keyData);
 				}
-				result2 = true;
-				return result2;
+				return true;
 			}
-			result2 = false;
-			return result2;
+			return false;
 		}
 		private bool ProcessKey(Keys keyData)
 		{
 			string text = "";
 			foreach (KeyValuePair<string, Keys> current in this.readBTNCut)
 			{
-				bool flag = keyData == current.Value;
-				if (flag)
+				if (keyData == current.Value)
 				{
 					text = current.Key;
 					break;
 				}
 			}
-			bool flag2 = text == "escfirmDic";
-			bool result;
-			if (flag2)
+			if (text == "escfirmDic")
 			{
 				// The handler ignores its arguments, so nulls are enough here.
 				this.lbClose_Click(null, null);
-				result = true;
+				return true;
 			}
-			else
-			{
-				result = false;
-			}
-			return result;
+			return false;
 		}
 		private void ChooseOperator_Load(object sender, EventArgs e)
 		{
@@ -109,11 +96,8 @@ namespace GarroZo.KzFunctions
 			KeysConverter keysConverter = new KeysConverter();
 			Keys value = (Keys)keysConverter.ConvertFrom("F3");
 			this.readBTNCut.Add("F3", value);
-			KeysConverter keysConverter2 = new KeysConverter();
 			Dictionary<string, Keys> shortCutKey = CommonMethod.GetShortCutKey("EscItem");
-			bool flag = shortCutKey.Count > 0;
-			bool flag2 = flag;
-			if (flag2)
+			if (shortCutKey.Count > 0)
 			{
 				foreach (KeyValuePair<string, Keys> current in shortCutKey)
 				{
@@ -126,18 +110,14 @@ namespace GarroZo.KzFunctions
 			// Rows are filled only when the order check returns "200"; otherwise the server's
 			// message is shown and the grid stays empty.
 			this.queryRet = this._bus.queryUnfinishPosOrder(this._order);
-			bool flag3 = this.queryRet.resultCode != "200";
-			bool flag4 = flag3;
-			if (flag4)
+			if (this.queryRet.resultCode != "200")
 			{
 				MessageBox.Show(this.queryRet.basePlatformResponseData.resultMsg);
 			}
 			else
 			{
 				// A null or empty list leaves the grid empty.
-				bool flag5 = this._vipGoodInfos != null && this._vipGoodInfos.Count > 0;
-				bool flag6 = flag5;
-				if (flag6)
+				if (this._vipGoodInfos != null && this._vipGoodInfos.Count > 0)
 				{
 					foreach (GoodsInfo current2 in this._vipGoodInfos)
 					{
