@@ -75,12 +75,12 @@ namespace GarroZo.Command
             //send http
             _log.WriteInfoFile(@"---------------------支付宝支付入参---------------------");
             // Each parameter is logged as key:value; including biz_content and sign.
-            StringBuilder str1 = new StringBuilder();
+            StringBuilder sentParams = new StringBuilder();
             foreach (KeyValuePair<string, string> para in dicParam)
             {
-                str1.Append(para.Key + ":" + para.Value + ";");
+                sentParams.Append(para.Key + ":" + para.Value + ";");
             }
-            _log.WriteInfoFile("Send:" + str1);
+            _log.WriteInfoFile("Send:" + sentParams);
 
             WebUtils webUtils = new WebUtils();
             string gatewayUrl = GlobalResource.AlipayConfig["GatewayUrl"];
@@ -126,15 +126,15 @@ namespace GarroZo.Command
                 htInfo.Add("MESSAGE", "FAIL");
             }
             //将数据写入文件            
-            StringBuilder str2 = new StringBuilder();
+            StringBuilder receivedInfo = new StringBuilder();
             // This dumps the whole of htInfo, so the log also shows any entries the caller put in
             // before the call.
             foreach (string key1 in htInfo.Keys)
             {
-                str2.Append(key1 + ":" + Convert.ToString(htInfo[key1]) + ";");
+                receivedInfo.Append(key1 + ":" + Convert.ToString(htInfo[key1]) + ";");
             }
 
-            _log.WriteInfoFile("Receive:" + str2);
+            _log.WriteInfoFile("Receive:" + receivedInfo);
             return bRet;
         }
 
@@ -230,12 +230,12 @@ namespace GarroZo.Command
             }
 
             // 将数据写入文件
-            StringBuilder str2 = new StringBuilder();
+            StringBuilder receivedInfo = new StringBuilder();
             foreach (string key1 in htInfo.Keys)
             {
-                str2.Append(key1 + ":" + Convert.ToString(htInfo[key1]) + ";");
+                receivedInfo.Append(key1 + ":" + Convert.ToString(htInfo[key1]) + ";");
             }
-            _log.WriteInfoFile("支付宝查询Receive:" + str2);
+            _log.WriteInfoFile("支付宝查询Receive:" + receivedInfo);
             return bRet;
         }
 
