@@ -73,16 +73,16 @@ namespace GarroZo.KzFunctions
 		}
 		private bool ProcessKey(Keys keyData)
 		{
-			string text = "";
+			string shortcutName = "";
 			foreach (KeyValuePair<string, Keys> current in this.readBTNCut)
 			{
 				if (keyData == current.Value)
 				{
-					text = current.Key;
+					shortcutName = current.Key;
 					break;
 				}
 			}
-			if (text == "escfirmDic")
+			if (shortcutName == "escfirmDic")
 			{
 				// The handler ignores its arguments, so nulls are enough here.
 				this.lbClose_Click(null, null);
@@ -119,21 +119,21 @@ namespace GarroZo.KzFunctions
 				// A null or empty list leaves the grid empty.
 				if (this._vipGoodInfos != null && this._vipGoodInfos.Count > 0)
 				{
-					foreach (GoodsInfo current2 in this._vipGoodInfos)
+					foreach (GoodsInfo goodsInfo in this._vipGoodInfos)
 					{
-						int num = this.dataGridGoods.Rows.Add();
+						int row = this.dataGridGoods.Rows.Add();
 						// The line number is one more than the row index, so the first row shows
 						// 1.
-						this.dataGridGoods.Rows[num].Cells[0].Value = num + 1;
-						this.dataGridGoods.Rows[num].Cells[1].Value = current2.fGoodsName;
-						this.dataGridGoods.Rows[num].Cells[2].Value = current2.fGoodsNum;
+						this.dataGridGoods.Rows[row].Cells[0].Value = row + 1;
+						this.dataGridGoods.Rows[row].Cells[1].Value = goodsInfo.fGoodsName;
+						this.dataGridGoods.Rows[row].Cells[2].Value = goodsInfo.fGoodsNum;
 						// Prices are in cents and show as yuan with two decimals, e.g. 1250
 						// becomes "12.50".
-						this.dataGridGoods.Rows[num].Cells[3].Value = (Convert.ToDouble(current2.fGoodsPrice) / 100.0).ToString("0.00");
-						this.dataGridGoods.Rows[num].Cells[4].Value = (Convert.ToDouble(current2.fVipPrice) / 100.0).ToString("0.00");
-						this.dataGridGoods.Rows[num].Cells[5].Value = current2.fGoodsCount;
-						this.dataGridGoods.Rows[num].Cells[6].Value = current2.fSizeName;
-						this.dataGridGoods.Rows[num].Cells[7].Value = current2.fPriceSignName;
+						this.dataGridGoods.Rows[row].Cells[3].Value = (Convert.ToDouble(goodsInfo.fGoodsPrice) / 100.0).ToString("0.00");
+						this.dataGridGoods.Rows[row].Cells[4].Value = (Convert.ToDouble(goodsInfo.fVipPrice) / 100.0).ToString("0.00");
+						this.dataGridGoods.Rows[row].Cells[5].Value = goodsInfo.fGoodsCount;
+						this.dataGridGoods.Rows[row].Cells[6].Value = goodsInfo.fSizeName;
+						this.dataGridGoods.Rows[row].Cells[7].Value = goodsInfo.fPriceSignName;
 					}
 				}
 			}
