@@ -43,7 +43,7 @@ namespace GarroZo.MelnoRo
             bool handled = false;
             // Only key-down and system-key-down messages are passed to ProcessKey; F1 and F2 are
             // consumed here, and every other key goes on to the base handling.
-            if ((msg.Msg == 0x100) || (msg.Msg == 260))
+            if ((msg.Msg == WM_KEYDOWN) || (msg.Msg == WM_SYSKEYDOWN))
             {
                 handled = this.ProcessKey(keyData);
                 if (!handled)
