@@ -820,8 +820,8 @@ namespace Microsoft.WinControls.Common
             // in.
             if (!string.IsNullOrEmpty(_item.DisplayMember) && !string.IsNullOrEmpty(_item.ChildDisplayMember))
             {
-                Object obj1 = Entity.GetValue<Object>(_data, _item.DisplayMember);
-                _defaultText = Entity.GetValueString(obj1, _item.ChildDisplayMember, null, false);
+                Object child = Entity.GetValue<Object>(_data, _item.DisplayMember);
+                _defaultText = Entity.GetValueString(child, _item.ChildDisplayMember, null, false);
             }
             if (_item.IsDefaultContent) //使用数据关联的默认值
             {
