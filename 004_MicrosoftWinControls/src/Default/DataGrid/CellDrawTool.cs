@@ -50,9 +50,9 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 if (column is DataGridViewCrossColumn)
                 {
-                    DataGridViewCrossColumn column2 = column as DataGridViewCrossColumn;
-                    DrawColumnHeader_CrossCell(_dg, column2, _layerIndex + 1, e);
-                    DrawColumnHeader_CrossSpanCell(_dg, column2, _layerIndex + 1, e);
+                    DataGridViewCrossColumn innerCrossColumn = column as DataGridViewCrossColumn;
+                    DrawColumnHeader_CrossCell(_dg, innerCrossColumn, _layerIndex + 1, e);
+                    DrawColumnHeader_CrossSpanCell(_dg, innerCrossColumn, _layerIndex + 1, e);
                 }
                 else if (column == _dg.Columns[e.ColumnIndex])
                 {
@@ -100,49 +100,49 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     graphics.DrawImage(_dg.HeaderBackgroundImage, rect);
                 }
-                int num7 = initX;
-                int num8 = initY - 1;
-                int num9 = (num7 + crossCellWidth) - 1;
-                int num10 = num8 + cellHeight;
-                Pen pen = new Pen(_dg.GridColor);
-                Pen pen2 = new Pen(_dg.GridColor);
+                int left = initX;
+                int top = initY - 1;
+                int right = (left + crossCellWidth) - 1;
+                int bottom = top + cellHeight;
+                Pen horizontalPen = new Pen(_dg.GridColor);
+                Pen verticalPen = new Pen(_dg.GridColor);
                 if (_dg.HeaderHorizontalBorderColor != System.Drawing.Color.Empty)
                 {
-                    pen = new Pen(_dg.HeaderHorizontalBorderColor);
+                    horizontalPen = new Pen(_dg.HeaderHorizontalBorderColor);
                 }
                 if (_dg.HeaderVerticalBorderColor != System.Drawing.Color.Empty)
                 {
-                    pen2 = new Pen(_dg.HeaderVerticalBorderColor);
+                    verticalPen = new Pen(_dg.HeaderVerticalBorderColor);
                 }
                 if (_dg.ColumnHeadersBorderStyle != DataGridViewHeaderBorderStyle.None)
                 {
-                    graphics.DrawLine(pen, num7, num8, num9, num8);
-                    graphics.DrawLine(pen2, num9, num8, num9, num10);
-                    graphics.DrawLine(pen, num7, num10, num9, num10);
+                    graphics.DrawLine(horizontalPen, left, top, right, top);
+                    graphics.DrawLine(verticalPen, right, top, right, bottom);
+                    graphics.DrawLine(horizontalPen, left, bottom, right, bottom);
                     if ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder)
                     {
                         if (GetFirstVisibleColumn(_dg, e) == e.ColumnIndex)
                         {
-                            graphics.DrawLine(pen2, num7, num8, num7, num10);
+                            graphics.DrawLine(verticalPen, left, top, left, bottom);
                         }
-                        graphics.DrawLine(pen, num7, num8 + 1, num9, num8 + 1);
+                        graphics.DrawLine(horizontalPen, left, top + 1, right, top + 1);
                     }
                 }
                 string headerText = _crossColumn.HeaderText;
-                SizeF ef = graphics.MeasureString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font);
+                SizeF textSize = graphics.MeasureString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font);
                 // Text narrower than the cell gets 5 pixels of slack so that centring does not
                 // clip it. Text wider than the cell is limited to the cell width and wraps during
                 // the height measure below.
-                int textWidth = ef.Width > (crossCellWidth - 5) ? crossCellWidth : (((int) ef.Width) + 5);
+                int textWidth = textSize.Width > (crossCellWidth - 5) ? crossCellWidth : (((int) textSize.Width) + 5);
                 int textHeight = (int) graphics.MeasureString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, textWidth).Height;
-                int textX = num7 + ((crossCellWidth - textWidth) / 2);
+                int textX = left + ((crossCellWidth - textWidth) / 2);
                 // The +2 nudges the text down, past the top border drawn at initY-1.
-                int textY = (num8 + ((cellHeight - textHeight) / 2)) + 2;
-                SolidBrush brush2 = new SolidBrush(_dg.ColumnHeadersDefaultCellStyle.ForeColor);
+                int textY = (top + ((cellHeight - textHeight) / 2)) + 2;
+                SolidBrush textBrush = new SolidBrush(_dg.ColumnHeadersDefaultCellStyle.ForeColor);
                 Rectangle rectangle = new Rectangle(textX, textY, textWidth, textHeight);
                 StringFormat format = new StringFormat();
                 format.Alignment = StringAlignment.Center;
-                graphics.DrawString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, brush2, rectangle, format);
+                graphics.DrawString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, textBrush, rectangle, format);
             }
         }
 
@@ -150,14 +150,14 @@ namespace Microsoft.WinControls.Default.DataGrid
         {
             Graphics graphics = e.Graphics;
             graphics.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
-            string str = (e.Value == null) ? "" : e.Value.ToString();
-            int num = _dg.ColumnHeadersHeight / _dg.ColumnHeaderRowCount;
+            string headerText = (e.Value == null) ? "" : e.Value.ToString();
+            int layerHeight = _dg.ColumnHeadersHeight / _dg.ColumnHeaderRowCount;
             int x = e.CellBounds.X;
             // The rectangle is anchored at the bottom of the cell and rises _hcount layers. The -1
             // and +1 overlap the border line of the layer above.
-            int y = e.CellBounds.Bottom - (_hcount * num) - 1;
+            int y = e.CellBounds.Bottom - (_hcount * layerHeight) - 1;
             int width = e.CellBounds.Width;
-            int height = (_hcount * num) + 1;
+            int height = (_hcount * layerHeight) + 1;
             DataGridViewColumn column = _dg.Columns[e.ColumnIndex];
             SolidBrush brush = new SolidBrush(_dg.ColumnHeadersDefaultCellStyle.BackColor);
             Rectangle rect = new Rectangle(x, y, width, height);
@@ -172,48 +172,47 @@ namespace Microsoft.WinControls.Default.DataGrid
                 rect = new Rectangle(x, y, width + 20, height);
                 graphics.DrawImage(_dg.HeaderBackgroundImage, rect);
             }
-            int num5 = x;
-            int num6 = y - 1;
-            int num7 = (num5 + width) - 1;
-            int num8 = num6 + height;
-            Pen pen = new Pen(_dg.GridColor);
-            Pen pen2 = new Pen(_dg.GridColor);
+            int left = x;
+            int top = y - 1;
+            int right = (left + width) - 1;
+            int bottom = top + height;
+            Pen horizontalPen = new Pen(_dg.GridColor);
+            Pen verticalPen = new Pen(_dg.GridColor);
             if (_dg.HeaderHorizontalBorderColor != System.Drawing.Color.Empty)
             {
-                pen = new Pen(_dg.HeaderHorizontalBorderColor);
+                horizontalPen = new Pen(_dg.HeaderHorizontalBorderColor);
             }
             if (_dg.HeaderVerticalBorderColor != System.Drawing.Color.Empty)
             {
-                pen2 = new Pen(_dg.HeaderVerticalBorderColor);
+                verticalPen = new Pen(_dg.HeaderVerticalBorderColor);
             }
             if (_dg.ColumnHeadersBorderStyle != DataGridViewHeaderBorderStyle.None)
             {
-                graphics.DrawLine(pen, num5, num6, num7, num6);
-                graphics.DrawLine(pen2, num7, num6, num7, num8);
-                graphics.DrawLine(pen, num5, num8, num7, num8);
+                graphics.DrawLine(horizontalPen, left, top, right, top);
+                graphics.DrawLine(verticalPen, right, top, right, bottom);
+                graphics.DrawLine(horizontalPen, left, bottom, right, bottom);
             }
             DataGridViewContentAlignment contentAlignment = (column.HeaderCell.Style.Alignment == DataGridViewContentAlignment.NotSet) ? column.DefaultCellStyle.Alignment : column.HeaderCell.Style.Alignment;
             StringFormat alignmentFormat = GetAlignmentFormat(contentAlignment);
             int textWidth = width;
-            int textHeight = (int) graphics.MeasureString(str, _dg.ColumnHeadersDefaultCellStyle.Font, textWidth).Height;
-            int num11 = num5;
-            int num12 = (num6 + ((height - textHeight) / 2)) + 2;
-            SolidBrush brush2 = new SolidBrush(_dg.ColumnHeadersDefaultCellStyle.ForeColor);
-            Rectangle layoutRectangle = new Rectangle(num11, num12, textWidth, textHeight);
-            graphics.DrawString(str, _dg.ColumnHeadersDefaultCellStyle.Font, brush2, layoutRectangle, alignmentFormat);
+            int textHeight = (int) graphics.MeasureString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, textWidth).Height;
+            int textY = (top + ((height - textHeight) / 2)) + 2;
+            SolidBrush textBrush = new SolidBrush(_dg.ColumnHeadersDefaultCellStyle.ForeColor);
+            Rectangle layoutRectangle = new Rectangle(left, textY, textWidth, textHeight);
+            graphics.DrawString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, textBrush, layoutRectangle, alignmentFormat);
         }
 
         private static void DrawColumnHeader_DefaultCell(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
         {
-            Pen pen = new Pen(_dg.CellBorderColor);
-            Pen pen2 = new Pen(_dg.CellBorderColor);
+            Pen horizontalPen = new Pen(_dg.CellBorderColor);
+            Pen verticalPen = new Pen(_dg.CellBorderColor);
             if (_dg.HeaderHorizontalBorderColor != System.Drawing.Color.Empty)
             {
-                pen = new Pen(_dg.HeaderHorizontalBorderColor);
+                horizontalPen = new Pen(_dg.HeaderHorizontalBorderColor);
             }
             if (_dg.HeaderVerticalBorderColor != System.Drawing.Color.Empty)
             {
-                pen2 = new Pen(_dg.HeaderVerticalBorderColor);
+                verticalPen = new Pen(_dg.HeaderVerticalBorderColor);
             }
             Graphics graphics = e.Graphics;
             Rectangle rect = e.ClipBounds;
@@ -223,12 +222,12 @@ namespace Microsoft.WinControls.Default.DataGrid
                 graphics.FillRectangle(brush, e.ClipBounds);
                 // The row header corner is drawn from the clip bounds, so its bottom and right
                 // lines sit at the clip rectangle's edges.
-                graphics.DrawLine(pen, 0, rect.Height, rect.Width, rect.Height);
-                graphics.DrawLine(pen2, rect.Width, 0, rect.Width, rect.Height - 1);
+                graphics.DrawLine(horizontalPen, 0, rect.Height, rect.Width, rect.Height);
+                graphics.DrawLine(verticalPen, rect.Width, 0, rect.Width, rect.Height - 1);
                 if ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder)
                 {
-                    graphics.DrawLine(pen, 0, 0, rect.Width, 0);
-                    graphics.DrawLine(pen2, 0, 0, 0, rect.Height - 1);
+                    graphics.DrawLine(horizontalPen, 0, 0, rect.Width, 0);
+                    graphics.DrawLine(verticalPen, 0, 0, 0, rect.Height - 1);
                 }
             }
             else
@@ -238,13 +237,13 @@ namespace Microsoft.WinControls.Default.DataGrid
                 int y = e.CellBounds.Y;
                 int width = e.CellBounds.Width;
                 int height = e.CellBounds.Height;
-                string str = (e.Value == null) ? "" : e.Value.ToString();
+                string headerText = (e.Value == null) ? "" : e.Value.ToString();
                 Color backColor = (column.HeaderCell.Style.BackColor == Color.Empty) ? _dg.ColumnHeadersDefaultCellStyle.BackColor : column.HeaderCell.Style.BackColor;
-                SolidBrush brush2 = new SolidBrush(backColor);
+                SolidBrush backBrush = new SolidBrush(backColor);
                 if (_dg.HeaderBackgroundImage == null)
                 {
                     rect = new Rectangle(x, y, width, height);
-                    graphics.FillRectangle(brush2, rect);
+                    graphics.FillRectangle(backBrush, rect);
                 }
                 else
                 {
@@ -253,39 +252,39 @@ namespace Microsoft.WinControls.Default.DataGrid
                     rect = new Rectangle(x, y, width + 5, height);
                     DrawBackgroundImage(graphics, rect, _dg.HeaderBackgroundImage);
                 }
-                int num8 = x;
-                int num9 = y - 1;
-                int num10 = (num8 + width) - 1;
-                int num11 = num9 + height;
+                int left = x;
+                int top = y - 1;
+                int right = (left + width) - 1;
+                int bottom = top + height;
                 if (_dg.ColumnHeadersBorderStyle != DataGridViewHeaderBorderStyle.None)
                 {
-                    graphics.DrawLine(pen, num8, num9, num10, num9);
+                    graphics.DrawLine(horizontalPen, left, top, right, top);
                     // The right line is left out on the last visible column unless an outer border
                     // is being drawn. In that case it would double the control's own border.
-                    if (IsDrawRightLine(_dg, e, rect, num8, num9, num10, num11))
+                    if (IsDrawRightLine(_dg, e, rect, left, top, right, bottom))
                     {
-                        graphics.DrawLine(pen2, num10, num9, num10, num11);
+                        graphics.DrawLine(verticalPen, right, top, right, bottom);
                     }
-                    graphics.DrawLine(pen, num8, num11, num10, num11);
+                    graphics.DrawLine(horizontalPen, left, bottom, right, bottom);
                     // When the control has no border of its own, this draws the outermost left and
                     // top lines itself.
                     if ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder)
                     {
                         if (GetFirstVisibleColumn(_dg, e) == e.ColumnIndex)
                         {
-                            graphics.DrawLine(pen2, num8, num9, num8, num11);
+                            graphics.DrawLine(verticalPen, left, top, left, bottom);
                         }
                         // The second horizontal line, one pixel down, thickens the top edge of the
                         // outer frame.
-                        graphics.DrawLine(pen, num8, num9 + 1, num10, num9 + 1);
+                        graphics.DrawLine(horizontalPen, left, top + 1, right, top + 1);
                         if (GetLastVisibleColumnIndex(_dg) == e.ColumnIndex)
                         {
-                            graphics.DrawLine(pen2, num10, num9, num10, num11);
+                            graphics.DrawLine(verticalPen, right, top, right, bottom);
                         }
                     }
                 }
                 Color foreColor = (column.HeaderCell.Style.ForeColor == Color.Empty) ? _dg.ColumnHeadersDefaultCellStyle.ForeColor : column.HeaderCell.Style.ForeColor;
-                SolidBrush brush3 = new SolidBrush(foreColor);
+                SolidBrush textBrush = new SolidBrush(foreColor);
                 StringFormat alignmentFormat = null;
                 if (e.ColumnIndex >= 0)
                 {
@@ -297,36 +296,34 @@ namespace Microsoft.WinControls.Default.DataGrid
                     alignmentFormat = new StringFormat();
                     alignmentFormat.Alignment = StringAlignment.Center;
                 }
-                int width2 = width;
-                int height2 = (int)graphics.MeasureString(str, _dg.ColumnHeadersDefaultCellStyle.Font, width2).Height;
-                int x2 = num8;
-                int y2 = (num9 + ((height - height2) / 2)) + 1;
+                int textHeight = (int)graphics.MeasureString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, width).Height;
+                int textY = (top + ((height - textHeight) / 2)) + 1;
                 // For far-aligned text on a filtered column, the text is moved left by the filter
                 // icon width so the arrow drawn below does not cover it.
-                int num16 = (alignmentFormat.Alignment == StringAlignment.Far) && (column.GetFilter() != null) ? (Resources.arrow_filterSelected.Size.Width) : 0;
+                int filterShiftX = (alignmentFormat.Alignment == StringAlignment.Far) && (column.GetFilter() != null) ? (Resources.arrow_filterSelected.Size.Width) : 0;
                 int offsetX = column.GetOffsetX();
-                rect = new Rectangle((x2 - num16) + offsetX, y2, width2, height2);
-                graphics.DrawString(str, _dg.ColumnHeadersDefaultCellStyle.Font, brush3, rect, alignmentFormat);
+                rect = new Rectangle((left - filterShiftX) + offsetX, textY, width, textHeight);
+                graphics.DrawString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font, textBrush, rect, alignmentFormat);
                 if (column.GetFilter() != null)
                 {
-                    Bitmap transparentBackgroundImage = Resources.arrow_filter;
-                    transparentBackgroundImage = GraphicsTool.GetTransparentBackgroundImage(transparentBackgroundImage);
-                    SizeF ef = graphics.MeasureString(str, _dg.ColumnHeadersDefaultCellStyle.Font);
+                    Bitmap filterArrow = Resources.arrow_filter;
+                    filterArrow = GraphicsTool.GetTransparentBackgroundImage(filterArrow);
+                    SizeF textSize = graphics.MeasureString(headerText, _dg.ColumnHeadersDefaultCellStyle.Font);
                     // By default the filter arrow goes 2 pixels after the measured text. Centre
                     // and far alignment move it to the text end or to the right edge instead.
-                    int num18 = x2 + ((int)ef.Width) + 2;
+                    int arrowX = left + ((int)textSize.Width) + 2;
                     if (alignmentFormat.Alignment == StringAlignment.Center)
                     {
-                        num18 = (x2 + ((rect.Width - ((int) ef.Width)) / 2)) + ((int) ef.Width);
+                        arrowX = (left + ((rect.Width - ((int) textSize.Width)) / 2)) + ((int) textSize.Width);
                     }
                     else if (alignmentFormat.Alignment == StringAlignment.Far)
                     {
-                        num18 = (x2 + rect.Width) - transparentBackgroundImage.Width;
+                        arrowX = (left + rect.Width) - filterArrow.Width;
                     }
                     // The arrow is centred vertically on the measured text line and then raised 2
                     // pixels.
-                    float num19 = (ef.Height - transparentBackgroundImage.Height) / 2f;
-                    graphics.DrawImage(transparentBackgroundImage, (float) num18, (y2 + num19) - 2f);
+                    float arrowOffsetY = (textSize.Height - filterArrow.Height) / 2f;
+                    graphics.DrawImage(filterArrow, (float) arrowX, (textY + arrowOffsetY) - 2f);
                 }
             }
         }
@@ -401,12 +398,12 @@ namespace Microsoft.WinControls.Default.DataGrid
 
         private static int GetCrossCellWidth(DataGridViewEx _dg, List<DataGridViewColumn> _columns)
         {
-            int num = 0;
+            int totalWidth = 0;
             foreach (DataGridViewColumn column in _columns)
             {
-                num += column.HeaderCell.Size.Width;
+                totalWidth += column.HeaderCell.Size.Width;
             }
-            return num;
+            return totalWidth;
         }
 
         public static void DrawRowHeaderCell(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
@@ -574,10 +571,10 @@ namespace Microsoft.WinControls.Default.DataGrid
             else
             {
                 int radius = _dg.ListViewItemParameters.Radius;
-                Rectangle rectangle2 = new Rectangle(rect.Left, rect.Top, rect.Width - 1, rect.Height - 1);
+                Rectangle fillRect = new Rectangle(rect.Left, rect.Top, rect.Width - 1, rect.Height - 1);
                 if (_isDrawBackground)
                 {
-                    BorderTool.FillArcArea(_g, rectangle2, color, _dg.BackgroundColor, radius);
+                    BorderTool.FillArcArea(_g, fillRect, color, _dg.BackgroundColor, radius);
                 }
                 int borderWidth = (cell == _dg.CurrentCell) ? _dg.SelectedCellBorderWidth : _dg.CellBorderWidth;
                 Color borderColor = (cell == _dg.CurrentCell) ? _dg.SelectedCellBorderColor : _dg.CellBorderColor;
@@ -598,19 +595,19 @@ namespace Microsoft.WinControls.Default.DataGrid
             {
                 int x = _rect.X;
                 int y = _rect.Y;
-                int num3 = (x + _rect.Width) - 1;
-                int num4 = (y + _rect.Height) - 1;
-                int num5 = 0;
-                int num6 = 0;
+                int right = (x + _rect.Width) - 1;
+                int bottom = (y + _rect.Height) - 1;
+                int leftIndent = 0;
+                int rightIndent = 0;
                 // The first and last columns pull their lines in by CellBorderIndent, which leaves
                 // a margin at the grid's outer edges.
                 if (e.ColumnIndex == 0)
                 {
-                    num5 = _dg.CellBorderIndent;
+                    leftIndent = _dg.CellBorderIndent;
                 }
                 if (e.ColumnIndex == (_dg.ColumnCount - 1))
                 {
-                    num6 = _dg.CellBorderIndent;
+                    rightIndent = _dg.CellBorderIndent;
                 }
                 System.Drawing.Pen pen = new System.Drawing.Pen(_dg.CellBorderColor);
                 // A custom dash pattern replaces the solid line. Setting DashPattern switches the
@@ -624,42 +621,42 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     if (IsDrawBottomLine(_dg, e))
                     {
-                        _g.DrawLine(pen, (int) (x + num5), num4, (int) (num3 - num6), num4);
+                        _g.DrawLine(pen, (int) (x + leftIndent), bottom, (int) (right - rightIndent), bottom);
                     }
                 }
                 else if (_dg.CellBorderStyle == DataGridViewCellBorderStyle.SingleVertical)
                 {
-                    if (IsDrawRightLine(_dg, e, _rect, num3 - num6, y, num3 - num6, num4))
+                    if (IsDrawRightLine(_dg, e, _rect, right - rightIndent, y, right - rightIndent, bottom))
                     {
-                        _g.DrawLine(pen, num3 - num6, y, num3 - num6, num4);
+                        _g.DrawLine(pen, right - rightIndent, y, right - rightIndent, bottom);
                     }
                 }
                 else
                 {
                     if (IsDrawBottomLine(_dg, e))
                     {
-                        _g.DrawLine(pen, (int) (x + num5), num4, (int) (num3 - num6), num4);
+                        _g.DrawLine(pen, (int) (x + leftIndent), bottom, (int) (right - rightIndent), bottom);
                     }
-                    if (IsDrawRightLine(_dg, e, _rect, x + num5, y, num3 - num6, num4))
+                    if (IsDrawRightLine(_dg, e, _rect, x + leftIndent, y, right - rightIndent, bottom))
                     {
-                        _g.DrawLine(pen, num3 - num6, y, num3 - num6, num4);
+                        _g.DrawLine(pen, right - rightIndent, y, right - rightIndent, bottom);
                     }
                 }
                 if ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder)
                 {
                     if (e.ColumnIndex == GetFirstVisibleColumn(_dg, e))
                     {
-                        _g.DrawLine(pen, x, y, x, num4);
+                        _g.DrawLine(pen, x, y, x, bottom);
                     }
                     // The top edge of the first row is only drawn when there is no header row
                     // above it to provide that line.
                     if (!_dg.ColumnHeadersVisible && (e.RowIndex == 0))
                     {
-                        _g.DrawLine(pen, x, y, num3, y);
+                        _g.DrawLine(pen, x, y, right, y);
                     }
                     if (GetLastVisibleRowIndex(_dg) == e.RowIndex)
                     {
-                        _g.DrawLine(pen, x, num4, num3, num4);
+                        _g.DrawLine(pen, x, bottom, right, bottom);
                     }
                 }
             }
@@ -712,17 +709,17 @@ namespace Microsoft.WinControls.Default.DataGrid
             Graphics graphics = e.Graphics;
             int x = e.CellBounds.X;
             int y = e.CellBounds.Y;
-            int num3 = (x + e.CellBounds.Width) - _ox - 1;
+            int right = (x + e.CellBounds.Width) - _ox - 1;
             // A positive offset moves the repaired line below the cell's own bottom edge, and a
             // negative offset moves it above.
-            int num4 = ((y + e.CellBounds.Height) + _dg.RepairBottomLineOffsetY) - 1;
+            int lineY = ((y + e.CellBounds.Height) + _dg.RepairBottomLineOffsetY) - 1;
             int space = _dg.ListViewItemParameters.Space;
             if (((_dg.ViewMode != GridViewMode.ListView) || (e.RowIndex < 0)) || ((e.ColumnIndex < 0) || (_dg.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null)))
             {
                 if ((_dg.ViewMode == GridViewMode.ListView) && (_dg.ListViewItemParameters.Radius != 0))
                 {
                     Pen pen = new Pen(_dg.RepairBottomLineColor, 1f);
-                    graphics.DrawLine(pen, (int) (x + space), num4, (int) (num3 - space), num4);
+                    graphics.DrawLine(pen, (int) (x + space), lineY, (int) (right - space), lineY);
                 }
             }
         }
@@ -795,18 +792,18 @@ namespace Microsoft.WinControls.Default.DataGrid
                     // The clickable margin is the gap between the click radius and the drawn
                     // radius, with a minimum of 1. For example, radius 8 and click radius 12 give
                     // a 4-pixel margin around each glyph.
-                    int num = numericSpinner.ClickRadius - numericSpinner.Radius;
-                    if (num < 1)
+                    int clickMargin = numericSpinner.ClickRadius - numericSpinner.Radius;
+                    if (clickMargin < 1)
                     {
-                        num = 1;
+                        clickMargin = 1;
                     }
                     List<HotArea> list = new List<HotArea>();
-                    bool flag = true;
+                    bool drawDefault = true;
                     // A handler can suppress the default glyphs. The hot areas are then left
                     // empty, so the spinner stops responding to clicks.
                     if (_dg.BeforeDrawDefaultNumericSpinner != null)
                     {
-                        flag = _dg.BeforeDrawDefaultNumericSpinner(cell, cell.OwningRow.DataBoundItem);
+                        drawDefault = _dg.BeforeDrawDefaultNumericSpinner(cell, cell.OwningRow.DataBoundItem);
                     }
                     int x = e.CellBounds.X + numericSpinner.OffsetX;
                     // The glyphs are centred vertically, then moved by OffsetY. The minus sign
@@ -815,12 +812,12 @@ namespace Microsoft.WinControls.Default.DataGrid
                     int y = e.CellBounds.Y + numericSpinner.OffsetY + ((e.CellBounds.Height - (numericSpinner.Radius * 2)) / 2);
                     Rectangle rect = new Rectangle(x, y, numericSpinner.Radius * 2, numericSpinner.Radius * 2);
                     System.Drawing.Color foreColor = numericSpinner.ForeColor;
-                    if (flag)
+                    if (drawDefault)
                     {
                         IconProvider.DrawSpinnerChar(graphics, rect, numericSpinner, "-", foreColor);
                         // Hot-area bounds are stored relative to the cell origin, not the grid, so
                         // the hit tests must use cell-local coordinates.
-                        Rectangle bounds = new Rectangle((rect.X - e.CellBounds.X) - num, (rect.Y - e.CellBounds.Y) - num, rect.Width + (2 * num), rect.Height + (2 * num));
+                        Rectangle bounds = new Rectangle((rect.X - e.CellBounds.X) - clickMargin, (rect.Y - e.CellBounds.Y) - clickMargin, rect.Width + (2 * clickMargin), rect.Height + (2 * clickMargin));
                         HotArea item = new HotArea {
                             Action = "sub",
                             Bounds = bounds
@@ -828,16 +825,16 @@ namespace Microsoft.WinControls.Default.DataGrid
                         list.Add(item);
                     }
                     x = (e.CellBounds.Right - (numericSpinner.Radius * 2)) - numericSpinner.OffsetX - 1;
-                    Rectangle rectangle2 = new Rectangle(x, y, numericSpinner.Radius * 2, numericSpinner.Radius * 2);
-                    if (flag)
+                    Rectangle plusRect = new Rectangle(x, y, numericSpinner.Radius * 2, numericSpinner.Radius * 2);
+                    if (drawDefault)
                     {
-                        IconProvider.DrawSpinnerChar(graphics, rectangle2, numericSpinner, "+", foreColor);
-                        Rectangle rectangle3 = new Rectangle((rectangle2.X - e.CellBounds.X) - num, (rectangle2.Y - e.CellBounds.Y) - num, rectangle2.Width + (2 * num), rectangle2.Height + (2 * num));
-                        HotArea area2 = new HotArea {
+                        IconProvider.DrawSpinnerChar(graphics, plusRect, numericSpinner, "+", foreColor);
+                        Rectangle plusBounds = new Rectangle((plusRect.X - e.CellBounds.X) - clickMargin, (plusRect.Y - e.CellBounds.Y) - clickMargin, plusRect.Width + (2 * clickMargin), plusRect.Height + (2 * clickMargin));
+                        HotArea plusArea = new HotArea {
                             Action = "add",
-                            Bounds = rectangle3
+                            Bounds = plusBounds
                         };
-                        list.Add(area2);
+                        list.Add(plusArea);
                     }
                     cell.SetHotAreas(list);
                 }
@@ -856,8 +853,8 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             if (_dg.GetDefaultCellContentHandler != null)
             {
-                object obj2 = _dg.GetDefaultCellContentHandler(_dg.Rows[e.RowIndex].DataBoundItem, e, text);
-                text = (obj2 == null) ? "" : obj2.ToString();
+                object content = _dg.GetDefaultCellContentHandler(_dg.Rows[e.RowIndex].DataBoundItem, e, text);
+                text = (content == null) ? "" : content.ToString();
             }
             Color color = GetCellForeColor(_dg, e.RowIndex, e.ColumnIndex, e.CellStyle);
             SolidBrush brush = new SolidBrush(color);
@@ -882,7 +879,7 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             if (_dg.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
             {
-                DataGridViewCheckBoxColumn column2 = column as DataGridViewCheckBoxColumn;
+                DataGridViewCheckBoxColumn checkColumn = column as DataGridViewCheckBoxColumn;
                 Image checkCellIcon = GetCheckCellIcon(_dg, e);
                 if (checkCellIcon != null)
                 {
@@ -893,7 +890,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     // A check box column without an image style draws a tick mark. The comparison
                     // uses value equality against TrueValue.
-                    text = IsCheckedValue(e.Value, column2.TrueValue) ? "√" : "";
+                    text = IsCheckedValue(e.Value, checkColumn.TrueValue) ? "√" : "";
                     graphics.DrawString(text, font, brush, layoutRectangle);
                 }
             }
@@ -968,21 +965,21 @@ namespace Microsoft.WinControls.Default.DataGrid
                 align = (e.CellStyle.Alignment == DataGridViewContentAlignment.NotSet) ? column.DefaultCellStyle.Alignment : e.CellStyle.Alignment;
                 if (_dg.GetDefaultCellContentHandler != null)
                 {
-                    object obj2 = _dg.GetDefaultCellContentHandler(_dg.Rows[e.RowIndex].DataBoundItem, e, valueText);
-                    if (obj2 != null)
+                    object content = _dg.GetDefaultCellContentHandler(_dg.Rows[e.RowIndex].DataBoundItem, e, valueText);
+                    if (content != null)
                     {
-                        valueText = obj2.ToString();
+                        valueText = content.ToString();
                     }
                 }
             }
             SizeF iconSize = GetIconSize(_dg, e);
             SizeF textSize = graphics.MeasureString(valueText, font);
-            int left = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
-            int num5 = 0;
-            int top = 0;
+            int ecIconX = 0;
+            int iconX = 0;
+            int textX = 0;
+            int textY = 0;
+            int ecIconY = 0;
+            int iconY = 0;
             switch (align)
             {
                 case DataGridViewContentAlignment.NotSet:
@@ -992,8 +989,8 @@ namespace Microsoft.WinControls.Default.DataGrid
                     // Left alignment puts the icon at the cell's left edge with the text right
                     // after it. Centre alignment centres icon and text together. Right alignment
                     // puts the text against the right edge and the icon 2 pixels before it.
-                    left = num2 = e.CellBounds.X;
-                    num3 = num2 + ((int) iconSize.Width);
+                    ecIconX = iconX = e.CellBounds.X;
+                    textX = iconX + ((int) iconSize.Width);
                     break;
 
                 case DataGridViewContentAlignment.TopCenter:
@@ -1001,27 +998,27 @@ namespace Microsoft.WinControls.Default.DataGrid
                 case DataGridViewContentAlignment.BottomCenter:
                     // For example, with a 100-wide cell, a 16-wide icon and 40-wide text, the text
                     // starts at X + (100-16-40)/2 = X+22 and the icon at X+6.
-                    left = num3 = e.CellBounds.X + ((((e.CellBounds.Width - ((int) iconSize.Width)) - ((int) textSize.Width)) / 2));
-                    num2 = num3 - ((int) iconSize.Width);
+                    ecIconX = textX = e.CellBounds.X + ((((e.CellBounds.Width - ((int) iconSize.Width)) - ((int) textSize.Width)) / 2));
+                    iconX = textX - ((int) iconSize.Width);
                     break;
 
                 case DataGridViewContentAlignment.TopRight:
                 case DataGridViewContentAlignment.MiddleRight:
                 case DataGridViewContentAlignment.BottomRight:
-                    left = e.CellBounds.X;
-                    num3 = ((e.CellBounds.X + e.CellBounds.Width) - ((int) textSize.Width)) - 2;
-                    num2 = (num3 - ((int) iconSize.Width)) - 2;
+                    ecIconX = e.CellBounds.X;
+                    textX = ((e.CellBounds.X + e.CellBounds.Width) - ((int) textSize.Width)) - 2;
+                    iconX = (textX - ((int) iconSize.Width)) - 2;
                     break;
             }
             // Content that is wider than the cell is pinned to the left edge instead of starting
             // before it.
-            if (num3 < e.CellBounds.X)
+            if (textX < e.CellBounds.X)
             {
-                num3 = e.CellBounds.X;
+                textX = e.CellBounds.X;
             }
-            if (num2 < e.CellBounds.X)
+            if (iconX < e.CellBounds.X)
             {
-                num2 = e.CellBounds.X;
+                iconX = e.CellBounds.X;
             }
             switch (align)
             {
@@ -1029,56 +1026,56 @@ namespace Microsoft.WinControls.Default.DataGrid
                 case DataGridViewContentAlignment.TopCenter:
                 case DataGridViewContentAlignment.TopRight:
                 {
-                    int num7 = e.CellBounds.Top;
-                    top = num7;
-                    num4 = num7;
-                    num5 = num7;
+                    int cellTop = e.CellBounds.Top;
+                    iconY = cellTop;
+                    textY = cellTop;
+                    ecIconY = cellTop;
                     break;
                 }
                 case DataGridViewContentAlignment.NotSet:
                 case DataGridViewContentAlignment.MiddleLeft:
                 case DataGridViewContentAlignment.MiddleCenter:
                 case DataGridViewContentAlignment.MiddleRight:
-                    num5 = num4 = e.CellBounds.Top + ((e.CellBounds.Height - ((int) textSize.Height)) / 2);
+                    ecIconY = textY = e.CellBounds.Top + ((e.CellBounds.Height - ((int) textSize.Height)) / 2);
                     // The icon is centred on its own height, one pixel above centre, independently
                     // of the text.
-                    top = e.CellBounds.Top + ((e.CellBounds.Height - ((int) iconSize.Height)) / 2) - 1;
+                    iconY = e.CellBounds.Top + ((e.CellBounds.Height - ((int) iconSize.Height)) / 2) - 1;
                     break;
 
                 case DataGridViewContentAlignment.BottomLeft:
                 case DataGridViewContentAlignment.BottomCenter:
                 case DataGridViewContentAlignment.BottomRight:
                 {
-                    int num6 = e.CellBounds.Top + e.CellBounds.Height - ((int) textSize.Height);
-                    top = num6;
-                    num4 = num6;
-                    num5 = num6;
+                    int bottomY = e.CellBounds.Top + e.CellBounds.Height - ((int) textSize.Height);
+                    iconY = bottomY;
+                    textY = bottomY;
+                    ecIconY = bottomY;
                     break;
                 }
             }
             // Content taller than the cell is pinned to its top edge.
-            if (num5 < e.CellBounds.Y)
+            if (ecIconY < e.CellBounds.Y)
             {
-                num5 = e.CellBounds.Y;
+                ecIconY = e.CellBounds.Y;
             }
-            if (num4 < e.CellBounds.Y)
+            if (textY < e.CellBounds.Y)
             {
-                num4 = e.CellBounds.Y;
+                textY = e.CellBounds.Y;
             }
-            if (top < e.CellBounds.Y)
+            if (iconY < e.CellBounds.Y)
             {
-                top = e.CellBounds.Y;
+                iconY = e.CellBounds.Y;
             }
-            ContentParameters parameters2 = new ContentParameters();
-            int num8 = column.GetEcIconOffsetX();
-            int num9 = column.GetEcIconOffsetY();
-            parameters2.EcIconPostion = new Point((left + num8) + 1, (num5 + num9) + 1);
+            ContentParameters parameters = new ContentParameters();
+            int ecIconOffsetX = column.GetEcIconOffsetX();
+            int ecIconOffsetY = column.GetEcIconOffsetY();
+            parameters.EcIconPostion = new Point((ecIconX + ecIconOffsetX) + 1, (ecIconY + ecIconOffsetY) + 1);
             int indent = GetIndent(_dg, e);
             int offsetX = column.GetIconOffsetX();
             int offsetY = column.GetIconOffsetY();
             // Tree indentation moves both the cell icon and the text, but not the expand icon.
-            parameters2.IconPosition = new Point((indent + num2) + offsetX + 1, (top + offsetY) + 1);
-            parameters2.IconSize = iconSize;
+            parameters.IconPosition = new Point((indent + iconX) + offsetX + 1, (iconY + offsetY) + 1);
+            parameters.IconSize = iconSize;
             if (_type == "footer")
             {
                 offsetX += footer.OffsetX;
@@ -1089,9 +1086,9 @@ namespace Microsoft.WinControls.Default.DataGrid
                 offsetX += column.GetOffsetX();
                 offsetY += column.GetOffsetY();
             }
-            parameters2.TextPosition = new Point((indent + num3) + offsetX, num4 + offsetY);
-            parameters2.TextSize = textSize;
-            return parameters2;
+            parameters.TextPosition = new Point((indent + textX) + offsetX, textY + offsetY);
+            parameters.TextSize = textSize;
+            return parameters;
         }
 
         private static int GetIndent(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
@@ -1106,19 +1103,19 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             ListTreeViewConfig treeConfig = _dg.TreeConfig;
             object dataBoundItem = _dg.Rows[e.RowIndex].DataBoundItem;
-            int num = 0;
+            int depth = 0;
             // Depth is counted by walking parent links up to the root. For example, a grandchild
             // with indent 16 gets 32 pixels. A cycle in the parent links would never end.
-            for (object obj3 = Entity.GetProperty(dataBoundItem, treeConfig.ParentPropertyName); obj3 != null; obj3 = Entity.GetProperty(obj3, treeConfig.ParentPropertyName))
+            for (object ancestor = Entity.GetProperty(dataBoundItem, treeConfig.ParentPropertyName); ancestor != null; ancestor = Entity.GetProperty(ancestor, treeConfig.ParentPropertyName))
             {
-                num++;
+                depth++;
             }
-            return (num * treeConfig.Indent);
+            return (depth * treeConfig.Indent);
         }
 
         private static SizeF GetIconSize(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
         {
-            SizeF ef2;
+            SizeF iconSize;
             if ((e.RowIndex < 0) || (e.ColumnIndex < 0))
             {
                 return new SizeF(0f, 0f);
@@ -1126,28 +1123,28 @@ namespace Microsoft.WinControls.Default.DataGrid
             Image icon = _dg.Rows[e.RowIndex].Cells[e.ColumnIndex].GetIcon();
             if (icon != null)
             {
-                ef2 = new SizeF((float) icon.Width, (float) icon.Height);
+                iconSize = new SizeF((float) icon.Width, (float) icon.Height);
             }
             else
             {
-                ef2 = new SizeF(0f, 0f);
+                iconSize = new SizeF(0f, 0f);
             }
-            return ef2;
+            return iconSize;
         }
 
         private static Image GetEcIcon(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
         {
             object dataBoundItem = _dg.Rows[e.RowIndex].DataBoundItem;
             ListTreeViewConfig treeConfig = _dg.TreeConfig;
-            object property = Entity.GetProperty(dataBoundItem, treeConfig.StatusPropertyName);
-            if (property != null)
+            object status = Entity.GetProperty(dataBoundItem, treeConfig.StatusPropertyName);
+            if (status != null)
             {
-                property = property.ToString();
+                status = status.ToString();
             }
-            string str = (treeConfig.CollapsedValue == null) ? "" : treeConfig.CollapsedValue.ToString();
+            string collapsedText = (treeConfig.CollapsedValue == null) ? "" : treeConfig.CollapsedValue.ToString();
             // A row counts as collapsed when its status text matches CollapsedValue, with null
             // compared as an empty string.
-            bool collapsed = ((property == null) ? "" : property.ToString()) == str;
+            bool collapsed = ((status == null) ? "" : status.ToString()) == collapsedText;
             return IconProvider.GetEcIcon(collapsed);
         }
 
@@ -1162,12 +1159,12 @@ namespace Microsoft.WinControls.Default.DataGrid
             StringAlignment alignment;
             // Alignment is chosen from the enum name, so the vertical part (Top, Middle or Bottom)
             // is ignored. NotSet and Left names map to Near.
-            string str = _align.ToString().ToLower();
-            if (str.IndexOf("center") >= 0)
+            string alignName = _align.ToString().ToLower();
+            if (alignName.IndexOf("center") >= 0)
             {
                 alignment = StringAlignment.Center;
             }
-            else if (str.IndexOf("right") >= 0)
+            else if (alignName.IndexOf("right") >= 0)
             {
                 alignment = StringAlignment.Far;
             }
@@ -1194,31 +1191,31 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             object dataBoundItem = _dg.Rows[e.RowIndex].DataBoundItem;
             bool rowEcStatus = _dg.GetRowEcStatus(e.RowIndex);
-            bool flag2 = Entity.GetProperty(dataBoundItem, treeConfig.ParentPropertyName) != null;
+            bool hasParent = Entity.GetProperty(dataBoundItem, treeConfig.ParentPropertyName) != null;
             object childList = Entity.GetProperty(dataBoundItem, treeConfig.ChildListName);
-            bool flag3 = (childList == null) || (ObjectExtension.GetCount(childList) == 0);
-            bool flag4 = false;
+            bool hasNoChildren = (childList == null) || (ObjectExtension.GetCount(childList) == 0);
+            bool drawLine = false;
             // A child row closes the span only if it is the last child of its parent. A root row
             // closes it when it has no children or when GetRowEcStatus is true.
-            if (flag2)
+            if (hasParent)
             {
                 object parent = Entity.GetProperty(dataBoundItem, treeConfig.ParentPropertyName);
                 if (Entity.GetLastItem(parent, treeConfig.ChildListName) == dataBoundItem)
                 {
-                    flag4 = true;
+                    drawLine = true;
                 }
             }
             else
             {
-                flag4 = rowEcStatus ? true : flag3;
+                drawLine = rowEcStatus ? true : hasNoChildren;
             }
-            return flag4;
+            return drawLine;
         }
 
         private static bool IsDrawRightLine(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e, Rectangle _rect, int _x1, int _y1, int _x2, int _y2)
         {
-            bool flag = ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder) ? true : false;
-            bool flag2 = ((_dg.BorderStyle != BorderStyle.None) && ((_rect.Right + 2) < _dg.Width)) ? true : false;
+            bool drawsOuterBorder = ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder) ? true : false;
+            bool hasSpaceOnRight = ((_dg.BorderStyle != BorderStyle.None) && ((_rect.Right + 2) < _dg.Width)) ? true : false;
             // Columns other than the last visible one always get a right line.
             if (e.ColumnIndex != GetLastVisibleColumnIndex(_dg))
             {
@@ -1226,14 +1223,14 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             if (e.ColumnIndex == GetLastVisibleColumnIndex(_dg))
             {
-                if (flag)
+                if (drawsOuterBorder)
                 {
                     return true;
                 }
                 // With a control border, the last column still gets a right line when the grid is
                 // more than 2 pixels wider than the cell, meaning empty space is visible to its
                 // right.
-                if (flag2)
+                if (hasSpaceOnRight)
                 {
                     return true;
                 }
@@ -1273,8 +1270,8 @@ namespace Microsoft.WinControls.Default.DataGrid
             // This returns the column index only when this cell is the leftmost one, which is the
             // row header if shown and column 0 otherwise. In all other cases it returns -99, which
             // never equals a real index.
-            bool flag = ((_dg.RowHeadersVisible && (e.ColumnIndex == -1)) || (!_dg.RowHeadersVisible && (e.ColumnIndex == 0))) ? true : false;
-            if (!flag)
+            bool isLeftmostCell = ((_dg.RowHeadersVisible && (e.ColumnIndex == -1)) || (!_dg.RowHeadersVisible && (e.ColumnIndex == 0))) ? true : false;
+            if (!isLeftmostCell)
             {
                 return -99;
             }
@@ -1296,15 +1293,15 @@ namespace Microsoft.WinControls.Default.DataGrid
 
         private static bool DrawDataCell_Rich(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
         {
-            bool flag;
+            bool handled;
             Bitmap image = null;
             Graphics imageGraphics = null;
             try
             {
-                DataGridViewRichLabelColumnEx ex = _dg.Columns[e.ColumnIndex] as DataGridViewRichLabelColumnEx;
+                DataGridViewRichLabelColumnEx richColumn = _dg.Columns[e.ColumnIndex] as DataGridViewRichLabelColumnEx;
                 DataGridViewRow row = _dg.Rows[e.RowIndex];
                 DataGridViewCell cell = row.Cells[e.ColumnIndex];
-                Padding cellPadding = ex.CellPadding;
+                Padding cellPadding = richColumn.CellPadding;
                 GridListViewItemParameters listViewItemParameters = _dg.ListViewItemParameters;
                 bool enable = cell.GetEnable();
                 Rectangle cellBounds = e.CellBounds;
@@ -1351,7 +1348,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     isCurrentCell = true;
                 }
-                foreach (RichLabelItem item in ex.Items)
+                foreach (RichLabelItem item in richColumn.Items)
                 {
                     // Each item gets the cell's effective background, including the selection and
                     // disabled colours, before drawing. Items can then blend against what is
@@ -1362,43 +1359,43 @@ namespace Microsoft.WinControls.Default.DataGrid
                 config.Caller = _dg;
                 config.Data = row.DataBoundItem;
                 config.Value = cell.Value;
-                config.Parameters = new object[] { ex, cell };
+                config.Parameters = new object[] { richColumn, cell };
                 // Hot-area offsets must match the spacing and padding subtracted from rect above.
                 // Otherwise, clicks on rich label items would be tested against shifted bounds.
                 config.HotAreaOffsetX = listViewItemParameters.Space + cellPadding.Left;
                 config.HotAreaOffsetY = listViewItemParameters.Space + cellPadding.Top;
-                RichItemsDrawResult result = RichItemTool.DrawRichLabel(graphics, rect, ex.Items, row.DataBoundItem, config, isCurrentCell);
+                RichItemsDrawResult result = RichItemTool.DrawRichLabel(graphics, rect, richColumn.Items, row.DataBoundItem, config, isCurrentCell);
                 int offsetY = result.OffsetY;
                 cell.SetHotAreas(result.HotAreas);
                 // The extra height of the current row is kept apart from the content height. It is
                 // added to row.Height but taken back out before SetHeight, so the stored height
                 // excludes it.
                 int rowOffsetHeight = ((_dg.CurrentRow != null) && (e.RowIndex == _dg.CurrentRow.Index)) && _dg.CurrentRowOffsetHeightVisible ? _dg.CurrentRowOffsetHeight : 0;
-                int num13 = rowOffsetHeight + cell.GetOffsetHeight();
+                int extraHeight = rowOffsetHeight + cell.GetOffsetHeight();
                 if (_dg.ViewMode == GridViewMode.Grid)
                 {
                     // In grid mode the row grows to fit the rendered content plus vertical
                     // padding, but never drops below MinRowHeight. For example, content OffsetY 30
                     // with padding 4+4 and MinRowHeight 24 gives 38 plus any offset height.
-                    int num14 = (offsetY + cellPadding.Top) + cellPadding.Bottom;
-                    if (num14 > _dg.MinRowHeight)
+                    int contentHeight = (offsetY + cellPadding.Top) + cellPadding.Bottom;
+                    if (contentHeight > _dg.MinRowHeight)
                     {
-                        row.Height = num14 + num13;
+                        row.Height = contentHeight + extraHeight;
                     }
                     else
                     {
-                        row.Height = _dg.MinRowHeight + num13;
+                        row.Height = _dg.MinRowHeight + extraHeight;
                     }
                 }
                 else
                 {
-                    row.Height = listViewItemParameters.Height + num13;
+                    row.Height = listViewItemParameters.Height + extraHeight;
                 }
-                int height1 = row.GetHeight();
+                int storedHeight = row.GetHeight();
                 // SetHeight is only called when the stored value differs. This avoids redundant
                 // updates on every paint pass, because setting row.Height above can itself trigger
                 // another paint.
-                if (height1 != (row.Height - rowOffsetHeight))
+                if (storedHeight != (row.Height - rowOffsetHeight))
                 {
                     row.SetHeight(row.Height - rowOffsetHeight);
                 }
@@ -1414,7 +1411,7 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             catch
             {
-                flag = true;
+                handled = true;
             }
             finally
             {
@@ -1427,7 +1424,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                     image.Dispose();
                 }
             }
-            return flag;
+            return handled;
         }
 
         private static void DrawDataCell_DisableMask(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e, Graphics _g = null)
@@ -1482,17 +1479,17 @@ namespace Microsoft.WinControls.Default.DataGrid
                         // The scale is clamped to 1..8, and anything outside falls back to 8. The
                         // circle diameter is the shorter cell side times (scale-2)/scale. For
                         // example, with a 40x24 cell and scale 8 the diameter is 24*6/8 = 18.
-                        int num2 = ((_dg.DisableCircleScale >= 1) && (_dg.DisableCircleScale <= 8)) ? _dg.DisableCircleScale : 8;
-                        int width = (cellBounds.Width > cellBounds.Height) ? cellBounds.Height : cellBounds.Width;
-                        width = (width * (num2 - 2)) / num2;
-                        int num4 = cellBounds.Left + ((cellBounds.Width - width) / 2);
-                        int num5 = cellBounds.Top + ((cellBounds.Height - width) / 2);
-                        Rectangle rectangle2 = new Rectangle(num4, num5, width, width);
-                        _g.DrawEllipse(pen, rectangle2);
+                        int circleScale = ((_dg.DisableCircleScale >= 1) && (_dg.DisableCircleScale <= 8)) ? _dg.DisableCircleScale : 8;
+                        int diameter = (cellBounds.Width > cellBounds.Height) ? cellBounds.Height : cellBounds.Width;
+                        diameter = (diameter * (circleScale - 2)) / circleScale;
+                        int circleX = cellBounds.Left + ((cellBounds.Width - diameter) / 2);
+                        int circleY = cellBounds.Top + ((cellBounds.Height - diameter) / 2);
+                        Rectangle circleRect = new Rectangle(circleX, circleY, diameter, diameter);
+                        _g.DrawEllipse(pen, circleRect);
                     }
-                    SizeF ef = _g.MeasureString(toolTipText, disableFont, cellBounds.Width);
-                    float x = (cellBounds.Width - ef.Width) / 2f;
-                    float y = (cellBounds.Height - ef.Height) / 2f;
+                    SizeF textSize = _g.MeasureString(toolTipText, disableFont, cellBounds.Width);
+                    float x = (cellBounds.Width - textSize.Width) / 2f;
+                    float y = (cellBounds.Height - textSize.Height) / 2f;
                     // Text wider or taller than the cell is pinned to the top-left corner instead
                     // of being centred at a negative offset.
                     if (x < 0f)
@@ -1514,8 +1511,8 @@ namespace Microsoft.WinControls.Default.DataGrid
             DataGridViewCell currentCell = _dg.CurrentCell;
             // With full-row selection, every cell of the current row uses the selection fore
             // colour.
-            bool flag = (currentCell != null) && ((_rix == currentCell.RowIndex) && ((_cix == currentCell.ColumnIndex) || (_dg.SelectionMode == DataGridViewSelectionMode.FullRowSelect)));
-            Color foreColor = (flag && !_dg.HideSelection) ? _cellStyle.SelectionForeColor : _cellStyle.ForeColor;
+            bool isCurrent = (currentCell != null) && ((_rix == currentCell.RowIndex) && ((_cix == currentCell.ColumnIndex) || (_dg.SelectionMode == DataGridViewSelectionMode.FullRowSelect)));
+            Color foreColor = (isCurrent && !_dg.HideSelection) ? _cellStyle.SelectionForeColor : _cellStyle.ForeColor;
             // A disabled grid or row overrides the selection colour.
             if (!_dg.Enabled || !_dg.GetRowEnable(_rix))
             {
@@ -1568,7 +1565,7 @@ namespace Microsoft.WinControls.Default.DataGrid
 
         private static Image GetCheckCellIcon(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e)
         {
-            Image unChecked = null;
+            Image checkIcon = null;
             DataGridViewCheckBoxColumn column = _dg.Columns[e.ColumnIndex] as DataGridViewCheckBoxColumn;
             int rowIx = e.RowIndex;
             if (column.GetCheckStyle() == CheckCellStyle.System)
@@ -1577,14 +1574,14 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     // The check state compares by value to TrueValue, and a null TrueValue stands
                     // for true.
-                    unChecked = IsCheckedValue(e.Value, column.TrueValue) ? ((Image) Resources.check_system_true_disable) : ((Image) Resources.check_system_false_disable);
+                    checkIcon = IsCheckedValue(e.Value, column.TrueValue) ? ((Image) Resources.check_system_true_disable) : ((Image) Resources.check_system_false_disable);
                 }
                 else
                 {
-                    unChecked = IsCheckedValue(e.Value, column.TrueValue) ? ((Image) Resources.check_system_true) : ((Image) Resources.check_system_false);
+                    checkIcon = IsCheckedValue(e.Value, column.TrueValue) ? ((Image) Resources.check_system_true) : ((Image) Resources.check_system_false);
                 }
             }
-            return unChecked;
+            return checkIcon;
         }
 
         private static bool IsCheckedValue(object _value, object _trueValue)
