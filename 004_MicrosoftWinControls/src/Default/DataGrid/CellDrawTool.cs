@@ -621,7 +621,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     if (IsDrawBottomLine(_dg, e))
                     {
-                        _g.DrawLine(pen, (int) (x + leftIndent), bottom, (int) (right - rightIndent), bottom);
+                        _g.DrawLine(pen, x + leftIndent, bottom, right - rightIndent, bottom);
                     }
                 }
                 else if (_dg.CellBorderStyle == DataGridViewCellBorderStyle.SingleVertical)
@@ -635,7 +635,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 {
                     if (IsDrawBottomLine(_dg, e))
                     {
-                        _g.DrawLine(pen, (int) (x + leftIndent), bottom, (int) (right - rightIndent), bottom);
+                        _g.DrawLine(pen, x + leftIndent, bottom, right - rightIndent, bottom);
                     }
                     if (IsDrawRightLine(_dg, e, _rect, x + leftIndent, y, right - rightIndent, bottom))
                     {
@@ -719,7 +719,7 @@ namespace Microsoft.WinControls.Default.DataGrid
                 if ((_dg.ViewMode == GridViewMode.ListView) && (_dg.ListViewItemParameters.Radius != 0))
                 {
                     Pen pen = new Pen(_dg.RepairBottomLineColor, 1f);
-                    graphics.DrawLine(pen, (int) (x + space), lineY, (int) (right - space), lineY);
+                    graphics.DrawLine(pen, x + space, lineY, right - space, lineY);
                 }
             }
         }
@@ -1207,15 +1207,15 @@ namespace Microsoft.WinControls.Default.DataGrid
             }
             else
             {
-                drawLine = rowEcStatus ? true : hasNoChildren;
+                drawLine = rowEcStatus || hasNoChildren;
             }
             return drawLine;
         }
 
         private static bool IsDrawRightLine(DataGridViewEx _dg, DataGridViewCellPaintingEventArgs e, Rectangle _rect, int _x1, int _y1, int _x2, int _y2)
         {
-            bool drawsOuterBorder = ((_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder) ? true : false;
-            bool hasSpaceOnRight = ((_dg.BorderStyle != BorderStyle.None) && ((_rect.Right + 2) < _dg.Width)) ? true : false;
+            bool drawsOuterBorder = (_dg.BorderStyle == BorderStyle.None) && _dg.IsDrawCellOutBorder;
+            bool hasSpaceOnRight = (_dg.BorderStyle != BorderStyle.None) && ((_rect.Right + 2) < _dg.Width);
             // Columns other than the last visible one always get a right line.
             if (e.ColumnIndex != GetLastVisibleColumnIndex(_dg))
             {
@@ -1270,7 +1270,7 @@ namespace Microsoft.WinControls.Default.DataGrid
             // This returns the column index only when this cell is the leftmost one, which is the
             // row header if shown and column 0 otherwise. In all other cases it returns -99, which
             // never equals a real index.
-            bool isLeftmostCell = ((_dg.RowHeadersVisible && (e.ColumnIndex == -1)) || (!_dg.RowHeadersVisible && (e.ColumnIndex == 0))) ? true : false;
+            bool isLeftmostCell = (_dg.RowHeadersVisible && (e.ColumnIndex == -1)) || (!_dg.RowHeadersVisible && (e.ColumnIndex == 0));
             if (!isLeftmostCell)
             {
                 return -99;
