@@ -1597,8 +1597,7 @@ namespace Microsoft.WinControls.Default.DataGrid
             // rectangle height plus one.
             for (int i = 0; i < _rect.Width; i += width)
             {
-                int x = i;
-                _g.DrawImage(_img, _rect.X + x, 0, _img.Width, _rect.Height + 1);
+                _g.DrawImage(_img, _rect.X + i, 0, _img.Width, _rect.Height + 1);
             }
         }
     }
