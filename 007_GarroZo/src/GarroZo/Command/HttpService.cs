@@ -64,7 +64,6 @@ namespace GarroZo.Command
             // ContentLength is the UTF-8 byte count, not the character count; e.g. one CJK
             // character counts as 3 bytes.
             request.ContentLength = data.Length;
-            Stream reqStream = null;
             if (isUseCert)
             {
                 // The client certificate comes from a PKCS#12 file whose password is the
@@ -73,7 +72,7 @@ namespace GarroZo.Command
                 request.ClientCertificates.Add(cer);
                 _log.WriteInfoFile("WxPayApi:PostXml used cert");
             }
-            reqStream = request.GetRequestStream();
+            Stream reqStream = request.GetRequestStream();
             reqStream.Write(data, 0, data.Length);
             reqStream.Close();
             HttpWebResponse restHttpWebResponse = (HttpWebResponse)request.GetResponse();
