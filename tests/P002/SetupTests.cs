@@ -74,8 +74,9 @@ namespace Till.Tests.P002
                 if (!finished)
                 {
                     setup.Kill();
+                    output.Wait(5000);
                 }
-                Assert.True(finished, "setup did not finish");
+                Assert.True(finished, "setup did not finish; it printed: " + (output.IsCompleted ? output.Result : ""));
                 Assert.Equal(0, setup.ExitCode);
                 return output.Result.Split('\n').Where(l => l.Contains("=")).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1).TrimEnd('\r'));
             }

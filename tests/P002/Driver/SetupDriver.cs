@@ -24,18 +24,14 @@ namespace Till.Tests.P002
         static void Main(string[] args)
         {
             _args = args;
-            Application.Idle += StartTimer;
-            string[] mainArgs = args[0] == "-u" ? new[] { args[0], args[1] } : new string[0];
-            typeof(FrmInstall).Assembly.EntryPoint.Invoke(null, new object[] { mainArgs });
-            PrintValues();
-        }
-
-        static void StartTimer(object sender, EventArgs e)
-        {
-            Application.Idle -= StartTimer;
+            // Started here on the UI thread: under Mono, Application.Idle can also be raised on
+            // the rollback worker, and a timer started there never ticks on the form's thread.
             var timer = new Timer { Interval = 100 };
             timer.Tick += Drive;
             timer.Start();
+            string[] mainArgs = args[0] == "-u" ? new[] { args[0], args[1] } : new string[0];
+            typeof(FrmInstall).Assembly.EntryPoint.Invoke(null, new object[] { mainArgs });
+            PrintValues();
         }
 
         static T Get<T>(Form form, string field)
