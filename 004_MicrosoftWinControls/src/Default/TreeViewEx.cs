@@ -411,9 +411,9 @@ namespace Microsoft.WinControls.Default
             List<Object> list = new List<object>();
             if (CheckBoxes)
             {
-                // Reads the cached list as it is, without rebuilding it. Only checked nodes that
-                // have a non-null Tag are returned.
-                foreach (TreeNode node in m_nodeList)
+                // Reads the list through NodeList, which builds it when it is missing. Only checked
+                // nodes that have a non-null Tag are returned.
+                foreach (TreeNode node in NodeList)
                 {
                     if (node.Checked && node.Tag != null)
                     {
@@ -455,7 +455,8 @@ namespace Microsoft.WinControls.Default
             }
 
             // Only clicks at or right of the node bounds toggle the check state. Clicks in the
-            // indent area to the left go to the expand branch instead.
+            // indent area to the left toggle the node's expansion instead; the plus/minus box and
+            // the check box left of the bounds are handled by the TreeView itself.
             if (e.X >= node.Bounds.X)
             {
                 var type = node.GetOptionStyle();
@@ -475,15 +476,15 @@ namespace Microsoft.WinControls.Default
                 this.IsChecking = false;
                 node.Checked = !node.Checked;
             }
-            else if (node.Nodes.Count > 0)
+            else if (node.Nodes.Count > 0 && HitTest(e.X, e.Y).Location == TreeViewHitTestLocations.Indent)
             {
                 if (node.IsExpanded)
                 {
-                    node.Expand();
+                    node.Collapse();
                 }
                 else
                 {
-                    node.Collapse();
+                    node.Expand();
                 }
             }
 
