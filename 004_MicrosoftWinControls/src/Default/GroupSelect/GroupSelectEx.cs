@@ -256,15 +256,14 @@ namespace Microsoft.WinControls.Default.GroupSelect
             }
             else
             {
-                // When a tail exists, the tail text is measured with TitleFont for the title
-                // column and the title text with TailFont for the tail column. The columns are
-                // swapped as the code stands.
-                SizeF size = _g.MeasureString(tail, _cfg.HeaderStyle.TitleFont);
+                // When a tail exists, the title text is measured with TitleFont for the title
+                // column and the tail text with TailFont for the tail column.
+                SizeF size = _g.MeasureString(title, _cfg.HeaderStyle.TitleFont);
                 if (size.Width > titleWidth)
                 {
                     titleWidth = (int)size.Width;
                 }
-                size = _g.MeasureString(title, _cfg.HeaderStyle.TailFont);
+                size = _g.MeasureString(tail, _cfg.HeaderStyle.TailFont);
                 if (size.Width > tailWidth)
                 {
                     tailWidth = (int)size.Width;
