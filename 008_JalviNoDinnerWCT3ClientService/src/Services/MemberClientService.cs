@@ -362,12 +362,12 @@ namespace JalviNo.Dinner.WCT3.ClientService.Services
                 param.Add("oper_type", loginViewModel.OperType);
                 param.Add("ch_ver", 1);
                 param.Add("branch_no", loginViewModel.BranchNo);
-                // Under plaza v5 the card type is fixed to "WX" with an empty password. BranchNo
-                // is reset to "0000" only after branch_no was already added, so the parameter
-                // keeps the caller's branch while the log line shows "0000".
+                // Under plaza v5 the card type is fixed to "WX" with an empty password, and the
+                // branch to "0000".
                 if (ClientContext.Current.Isplazav5)
                 {
                     loginViewModel.BranchNo = "0000";
+                    param.Add("branch_no", loginViewModel.BranchNo);
                     param.Add("card_type", "WX");
                     param.Add("vip_pass", "");
                     var logsql = $"pr_wxsf_member_bind_write_mid_wct '{flow_no}','{ShopId}','{(loginViewModel.OperType == "9" ? loginViewModel.OpenId : loginViewModel.SXId)}','{loginViewModel.PhoneNo}','{loginViewModel.NickName}','{loginViewModel.Birthday}','{(loginViewModel.Sex == "1" ? "男" : "女")}','WX','','{loginViewModel.PhoneNo}','{loginViewModel.OperType}',1,'{loginViewModel.BranchNo}'";
