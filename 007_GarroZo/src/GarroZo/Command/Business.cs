@@ -367,10 +367,6 @@ namespace GarroZo.Command
         }
 
 
-        /// <summary>
-        /// From this method onward, the fallback sets logicCode and leaves resultCode at its type's
-        /// default.
-        /// </summary>
         internal RechargeBackContirmRet CancelStoreCardRechargeForHedging(RechargeBackConfirm model)
         {
             try
