@@ -31,6 +31,7 @@ namespace Till.Tests.P004
         public string Name { get; set; }
         public string Checked { get; set; } = "0";
         public List<Node> Items { get; set; } = new List<Node>();
+        public Node Owner { get; set; }
     }
 
     [Collection("P004 WinForms")]
@@ -81,7 +82,24 @@ namespace Till.Tests.P004
                 Assert.Equal(new[] { "chicken", "pork" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
                 tree.Nodes[1].Nodes[0].Checked = true;
                 Assert.Equal(new object[] { list[4] }, tree.GetCheckedList());
+
+                // A click in the indent area left of a parent toggles it; the plus/minus box still toggles it once.
+                var hot = tree.Nodes[0];
+                hot.Expand();
+                int y = hot.Bounds.Y + 3;
+                var left = Enumerable.Range(0, hot.Bounds.X).ToList();
+                int indent = left.First(x => tree.HitTest(x, y).Location == TreeViewHitTestLocations.Indent);
+                int plusMinus = left.First(x => tree.HitTest(x, y).Location == TreeViewHitTestLocations.PlusMinus);
+                Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, indent, y, 0));
+                Assert.False(hot.IsExpanded);
+                Raise(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, plusMinus, y, 0));
+                Assert.True(hot.IsExpanded);
             }
+
+            // Nodes added straight to Nodes are found before any list was built.
+            var loose = new TreeViewEx { CheckBoxes = true };
+            loose.Nodes.Add(new TreeNode("loose") { Checked = true, Tag = list[0] });
+            Assert.Equal(new object[] { list[0] }, loose.GetCheckedList());
         }
 
         [Fact]
@@ -297,7 +315,7 @@ namespace Till.Tests.P004
         {
             var areas = new List<Node>
             {
-                new Node { Name = "hall", Items = { new Node { Id = 1, Name = "t1" }, new Node { Id = 2, Name = "t2" } } },
+                new Node { Name = "the long main hall", Owner = new Node { Name = "x" }, Items = { new Node { Id = 1, Name = "t1" }, new Node { Id = 2, Name = "t2" } } },
                 new Node { Name = "room", Items = { new Node { Id = 3, Name = "r1" } } },
             };
             var view = new Panel { Size = new Size(400, 60) };
@@ -307,13 +325,18 @@ namespace Till.Tests.P004
             {
                 groups.ShowData(areas);
                 Assert.Empty(groups.Controls);
-                groups.GetGroupConfigHandler = d => ((Node)d).Name == "hall" || ((Node)d).Name == "room"
-                    ? new GroupConfig { HeaderStyle = { DisplayMember = "Name" }, ItemStyle = { DisplayMember = "Name", DataSource = "Items", Width = 80, Height = 40 } }
+                groups.GetGroupConfigHandler = d => ((Node)d).Name == "the long main hall" || ((Node)d).Name == "room"
+                    ? new GroupConfig { HeaderStyle = { DisplayMember = "Name", OwnerMember = "Owner", TitleFont = new Font(FontFamily.GenericSansSerif, 20) }, ItemStyle = { DisplayMember = "Name", DataSource = "Items", Width = 80, Height = 40 } }
                     : null;
                 groups.ShowData(areas);
                 var made = groups.Controls.OfType<Group>().ToList();
                 Assert.Equal(2, made.Count);
-                Assert.Equal("hall", made.Single(g => g.Top == 0).Title.Text);
+                var hall = made.Single(g => g.Top == 0);
+                Assert.Equal("the long main hall", hall.Title.Text);
+                Assert.Equal("x", hall.Tail.Text);
+                // The header fits the title in its own font, though the group also has a tail.
+                using (var g = groups.CreateGraphics())
+                    Assert.True(hall.Header.Width >= g.MeasureString(hall.Title.Text, hall.Title.Font).Width, hall.Header.Width.ToString());
                 made.Single(g => g.Top == 0).ckList.Items[1].Checked = true;
                 Assert.Equal(new[] { "t2" }, groups.GetCheckedItems<Node>().Select(n => n.Name));
                 Assert.True(groups.IsCanPageDown());

@@ -46,6 +46,20 @@ namespace Till.Tests.P008
             var forBind = Store.Api(M, "GetMemberInfoForBind", phone);
             Assert.True(forBind.State, forBind.Msg);
             Assert.Contains(member.memberNo, JsonConvert.SerializeObject(forBind.Data));
+
+            // On plaza v5 a new member is opened in branch "0000", whatever branch the caller gives.
+            var context = Store.NewContext();
+            context.Isplazav5 = true;
+            ClientContext.Current = context;
+            try
+            {
+                var v5 = NewMember();
+                Assert.Equal("0000", Store.Sql("SELECT ch_branchno FROM t_m_member WHERE vch_memberno = @m", ("@m", v5.memberNo)));
+            }
+            finally
+            {
+                ClientContext.Current = Store.NewContext();
+            }
         }
 
         [Fact]
