@@ -337,7 +337,7 @@ namespace Till.Tests.P004
                 // The header fits the title in its own font, though the group also has a tail.
                 using (var g = groups.CreateGraphics())
                     Assert.True(hall.Header.Width >= g.MeasureString(hall.Title.Text, hall.Title.Font).Width, hall.Header.Width.ToString());
-                made.Single(g => g.Top == 0).ckList.Items[1].Checked = true;
+                hall.ckList.Items[1].Checked = true;
                 Assert.Equal(new[] { "t2" }, groups.GetCheckedItems<Node>().Select(n => n.Name));
                 Assert.True(groups.IsCanPageDown());
                 groups.PageDown();
